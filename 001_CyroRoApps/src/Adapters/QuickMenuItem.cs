@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+using Soldetix.Builder.Framework.Helpers;
+using DevExpress.XtraEditors;
+using CyroRo.Defs;
+using CyroRo.Apps.Defs;
+
+namespace CyroRo.Apps.Adapters
+{
+  public partial class QuickMenuItem : ToolStripMenuItem
+  {
+    /// <summary>
+    /// Menu entry for quick actions; the constructor only sets up its component container.
+    /// </summary>
+    public QuickMenuItem()
+      : base()
+    {
+      InitializeComponent();
+    }
+  }
+}

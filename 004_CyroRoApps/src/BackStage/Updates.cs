@@ -1,0 +1,27 @@
+using Belsavo.Help;
+using Belsavo.Help.Interface;
+
+namespace CyroRo.Apps.BackStage
+{
+    public partial class Updates : BackStageBase
+    {
+        public Updates()
+        {
+            InitializeComponent();
+        }
+
+        #region IHelpContext Members
+
+        /// <summary>
+        /// Identifies this page to the help system as the update center topic.
+        /// </summary>
+        public override BelsavoHelpId HelpContextId()
+        {
+            return BelsavoHelpId.BackStageUpdateCenter;
+        }
+
+        #endregion
+
+    }
+
+}

@@ -1,0 +1,44 @@
+using Belsavo.Apps.Core;
+using Belsavo.Apps.WinForms;
+using DevExpress.XtraBars;
+using Soldetix.Auriga.App.WinForms.Controls;
+using CyroRo.Apps.Adapters;
+using CyroRo.Apps.AssistCtrl;
+using System.Windows.Forms;
+
+namespace CyroRo.Apps.OldAssembly
+{
+	/// <summary>
+	/// Activity record view, giving its work-item adapter and the date used when creating a work
+	/// item.
+	/// </summary>
+	public interface IFrmActivityRec : IUIProvider
+	{
+		IAdapterWorkItemsList AdapterWorkItems { get; }
+		Soldetix.Auriga.Db.Types.DbDateWn GetContextDateForWorkItemCreation();
+	}
+
+	public interface IFrmTasks : IUIProvider
+	{
+		ITaskSelectionProvider AdapterTaskTreeView { get; }
+		TaskTreeView TaskTreeView { get; }
+	}
+
+	public enum MapleFormType
+	{
+		/// <summary>
+		/// None is 0, the default value when no form type is assigned.
+		/// </summary>
+		None,
+		ProjectsCls,
+		ProjectsExp,
+		TasksCls,
+		TasksExp,
+	}
+
+	static class SymbolsLocal
+	{
+		internal const char DataSeparatorSemicolon = ';';
+		internal const char DataSeparatorComma = ',';
+	}
+}

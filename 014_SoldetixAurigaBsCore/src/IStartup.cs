@@ -1,0 +1,14 @@
+namespace Soldetix.Auriga.Bs.Core
+{
+
+  /// <summary>
+  /// Single startup entry point.
+  /// </summary>
+  public interface IStartup
+  {
+
+    void StartUp();
+
+  } // class
+
+} // namespace

@@ -1,0 +1,69 @@
+using System;
+using System.Data.SqlServerCe;
+using Soldetix.Auriga.Db.Inter;
+using Soldetix.Auriga.Bs.Tools.Extenders;
+
+namespace Soldetix.Auriga.Db.SqlCompact
+{
+	/// <summary>
+	/// Driver registered for DbaEngine.SqlCompact; handles file-level operations through
+	/// SqlCeEngine.
+	/// </summary>
+	internal sealed class DbaDriver : IDbaDriver
+	{
+		IDbaDatabase IDbaDriver.GetDatabase()
+		{
+			return new DbaDatabase();
+		}
+
+		/// <summary>
+		/// Re-keys the file by compacting it into a new file that carries the new password; a null
+		/// or empty new password yields an unencrypted database.
+		/// </summary>
+		void IDbaDriver.ChangePassword(DbaSpecification dbSpecification, String newPassword)
+		{
+			ConnectionStringBuilder.CheckSpec(dbSpecification, newPassword);
+
+			try
+			{
+				using (SqlCeEngine engine = new SqlCeEngine())
+				{
+					// The source is opened Exclusive so no other connection uses the file while it
+					// is rewritten.
+					engine.LocalConnectionString = ConnectionStringBuilder.Calc(dbSpecification.Location, dbSpecification.Password, DbaOpenMode.Exclusive);
+					engine.Compact(ConnectionStringBuilder.Calc(dbSpecification.Location, newPassword, DbaOpenMode.Default));
+				}
+			}
+			catch (SqlCeException ex)
+			{
+				if (ex.NativeError == 25028 || ex.NativeError == 25140)
+				{
+					throw Exceptions.InvalidPassword(ex);
+				}
+
+				throw;
+			}
+		}
+
+		void IDbaDriver.CreateDatabase(DbaSpecification dbSpecification)
+		{
+			ConnectionStringBuilder.CheckSpec(dbSpecification);
+
+			using (SqlCeEngine engine = new SqlCeEngine())
+			{
+				engine.LocalConnectionString = ConnectionStringBuilder.Calc(dbSpecification.Location, dbSpecification.Password);
+				engine.CreateDatabase();
+			}
+		}
+
+		/// <summary>
+		/// Deletion only removes the file at Location; the password is validated but never checked
+		/// against the file.
+		/// </summary>
+		void IDbaDriver.DeleteDatabase(DbaSpecification dbSpecification)
+		{
+			ConnectionStringBuilder.CheckSpec(dbSpecification);
+			dbSpecification.Location.DeleteWithoutException();
+		}
+	}
+}
