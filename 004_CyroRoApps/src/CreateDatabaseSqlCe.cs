@@ -20,7 +20,7 @@ namespace CyroRo.Apps
         {
             InitializeComponent();
             
-            var mtrcs = DbaMetrics.Instance[DbaEngine.SqlCe];
+            var mtrcs = DbaMetrics.Instance[DbaEngine.MsSqlCompact];
             // Overrides the designer's 30000-character limit; the identifier is capped at 8
             // characters.
             this.tbDbIdent.Properties.MaxLength = 8;

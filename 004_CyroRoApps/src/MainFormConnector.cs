@@ -485,7 +485,7 @@ namespace CyroRo.Apps
 		{
 			try
 			{
-				DbaDrivers.Ptr.GetDriver(DbaEngine.SqlCE).ChangePassword(new DbaSpecification(databaseLocation, DbaOpenMode.Exclusive, oldPassword), newPassword);
+				DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).ChangePassword(new DbaSpecification(databaseLocation, DbaOpenMode.Exclusive, oldPassword), newPassword);
 			}
 			catch (AurigaException exception)
 			{

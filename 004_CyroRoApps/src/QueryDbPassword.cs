@@ -77,7 +77,7 @@ namespace CyroRo.Apps
 
             if (pw.Length == 0) return false;
             // Over-long entries disable OK rather than being cut to length.
-            if (pw.Length > DbaMetrics.Instance[DbaEngine.Firebird].MaxPasswordLength) return false;
+            if (pw.Length > DbaMetrics.Instance[DbaEngine.MsSqlCompact].MaxPasswordLength) return false;
 
             return true;
         }

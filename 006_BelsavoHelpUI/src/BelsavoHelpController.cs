@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Belsavo.Help.Interface;
 using Belsavo.Help.UI.Properties;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Core.Extensions;

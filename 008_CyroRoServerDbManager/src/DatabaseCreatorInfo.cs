@@ -44,7 +44,7 @@ namespace CyroRo.Server.DbManager
             {
                 // The length limit comes from the Oracle metrics whatever engine the database will
                 // use.
-                var maxPasswordLength = DbaMetrics.Instance[DbaEngine.Oracle].MaxPasswordLength;
+                var maxPasswordLength = DbaMetrics.Instance[DbaEngine.MsSqlCompact].MaxPasswordLength;
                 if (info.PasswordTxt != info.PasswordTxt.Trim())
                     throw CheckPoint.ParameterIsOutOfRange("info.PasswordTxt", "Trimmable");
                 if (info.PasswordTxt.Length > maxPasswordLength)

@@ -756,10 +756,10 @@ namespace CyroRo.Server.DbManager
 		{
 			DatabaseCreatorInfo.Check("DatabaseCreator.CreateSQLCE", info);
 
-			var finder = DbaDrivers.Ptr.GetDriver(DbaEngine.SqlCe);
+			var finder = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact);
 			// Deletes any existing file at the location first, so creating overwrites silently.
-			finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Open, null));
-			finder.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Open, info.PasswordTxt));
+			finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
+			finder.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, info.PasswordTxt));
 
 			try
 			{
@@ -782,7 +782,7 @@ namespace CyroRo.Server.DbManager
 			}
 			catch
 			{
-				finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Open, null));
+				finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
 				throw;
 			}
 		}

@@ -117,8 +117,8 @@ namespace CyroRo.Server
 
       try
       {
-        db = DbaDrivers.Ptr.GetDriver(DbaEngine.SqlCe40).GetDatabase();
-        db.Open(new DbaSpecification(databaseLocation, DbaOpenMode.ReadOnly | DbaOpenMode.ExclusiveAccess, databasePassword));
+        db = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).GetDatabase();
+        db.Open(new DbaSpecification(databaseLocation, DbaOpenMode.Exclusive, databasePassword));
       }
       catch
       {
@@ -160,11 +160,11 @@ namespace CyroRo.Server
       {
         if (_dbsDatabase == null)
         {
-          _dbsDatabase = DbaDrivers.Ptr.GetDriver(DbaEngine.SqlCe40).GetDatabase();
+          _dbsDatabase = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).GetDatabase();
         }
 
         // Non-shared access opens read-only and exclusive; shared access uses the default mode.
-        _dbsDatabase.Open(new DbaSpecification(databaseLocation, sharedAccess ? DbaOpenMode.Default : DbaOpenMode.ReadOnly | DbaOpenMode.ExclusiveAccess, databasePassword));
+        _dbsDatabase.Open(new DbaSpecification(databaseLocation, sharedAccess ? DbaOpenMode.Unspecified : DbaOpenMode.Exclusive, databasePassword));
 
         sqlLayer = SqlLayer.MakeInstance(_dbsDatabase);
         logicLayer = LogicLayer.MakeInstance(sqlLayer);

@@ -14,7 +14,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 	{
 		internal static void CheckSpec(DbaSpecification dbSpecification, String newPassword = null)
 		{
-			Int32 maxPasswordLength = DbaMetrics.Instance[DbaEngine.SqlCompact].MaxPasswordLength;
+			Int32 maxPasswordLength = DbaMetrics.Instance[DbaEngine.MsSqlCompact].MaxPasswordLength;
 
 			if (dbSpecification == null)
 			{
@@ -44,7 +44,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 		/// Source="a.sdf";Encrypt=true;Password="pw";Mode="Read Only"; an empty password gives an
 		/// unencrypted file.
 		/// </summary>
-		internal static String Calc(String dbLocation, String dbPassword, DbaOpenMode mode = DbaOpenMode.Default)
+		internal static String Calc(String dbLocation, String dbPassword, DbaOpenMode mode = DbaOpenMode.Unspecified)
 		{
 			StringBuilder connectionString = new StringBuilder(250);
 			connectionString.AppendFormat("Data Source=\"{0}\";", dbLocation);
@@ -60,8 +60,8 @@ namespace Soldetix.Auriga.Db.SqlCompact
 				connectionString.AppendFormat("Password={0};", GetQuotedPassword(dbPassword));
 			}
 
-			// Default adds no Mode key, leaving the engine's own default.
-			if (mode != DbaOpenMode.Default)
+			// Unspecified adds no Mode key, leaving the engine's own default.
+			if (mode != DbaOpenMode.Unspecified)
 			{
 				connectionString.AppendFormat("Mode=\"{0}\";", OpenModeToString(mode));
 			}

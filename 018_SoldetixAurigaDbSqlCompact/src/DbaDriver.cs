@@ -6,7 +6,7 @@ using Soldetix.Auriga.Bs.Tools.Extenders;
 namespace Soldetix.Auriga.Db.SqlCompact
 {
 	/// <summary>
-	/// Driver registered for DbaEngine.SqlCompact; handles file-level operations through
+	/// Driver registered for DbaEngine.MsSqlCompact; handles file-level operations through
 	/// SqlCeEngine.
 	/// </summary>
 	internal sealed class DbaDriver : IDbaDriver
@@ -31,7 +31,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 					// The source is opened Exclusive so no other connection uses the file while it
 					// is rewritten.
 					engine.LocalConnectionString = ConnectionStringBuilder.Calc(dbSpecification.Location, dbSpecification.Password, DbaOpenMode.Exclusive);
-					engine.Compact(ConnectionStringBuilder.Calc(dbSpecification.Location, newPassword, DbaOpenMode.Default));
+					engine.Compact(ConnectionStringBuilder.Calc(dbSpecification.Location, newPassword, DbaOpenMode.Unspecified));
 				}
 			}
 			catch (SqlCeException ex)

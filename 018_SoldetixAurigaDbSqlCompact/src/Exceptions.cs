@@ -67,25 +67,25 @@ namespace Soldetix.Auriga.Db.SqlCompact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static AurigaException DatabaseNotFound(Exception innerException, String filename)
 		{
-			return AurigaException.Make(ModuleName, ExceptionsDbCommon.DatabaseNotFound, String.Format("{0} database file '{1}' not found.", DbaEngine.SqlCompact, filename), innerException);
+			return AurigaException.Make(ModuleName, ExceptionsDbCommon.DatabaseNotFound, String.Format("{0} database file '{1}' not found.", DbaEngine.MsSqlCompact, filename), innerException);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static AurigaException FileAccessDenied(Exception innerException, String filename)
 		{
-			return AurigaException.Make(ModuleName, ExceptionsDbCommon.FileAccessDenied, String.Format("{0} database access denied on file '{1}'.", DbaEngine.SqlCompact, filename), innerException);
+			return AurigaException.Make(ModuleName, ExceptionsDbCommon.FileAccessDenied, String.Format("{0} database access denied on file '{1}'.", DbaEngine.MsSqlCompact, filename), innerException);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static AurigaException FileSharingViolation(Exception innerException, String filename)
 		{
-			return AurigaException.Make(ModuleName, ExceptionsDbCommon.FileSharingViolation, String.Format("{0} database sharing violation on file '{1}'.", DbaEngine.SqlCompact, filename), innerException);
+			return AurigaException.Make(ModuleName, ExceptionsDbCommon.FileSharingViolation, String.Format("{0} database sharing violation on file '{1}'.", DbaEngine.MsSqlCompact, filename), innerException);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static AurigaException InvalidPassword(Exception innerException)
 		{
-			return AurigaException.Make(ModuleName, ExceptionsDbCommon.InvalidPassword, String.Format("Invalid database password ({0}).", DbaEngine.SqlCompact), innerException);
+			return AurigaException.Make(ModuleName, ExceptionsDbCommon.InvalidPassword, String.Format("Invalid database password ({0}).", DbaEngine.MsSqlCompact), innerException);
 		}
 	}
 }

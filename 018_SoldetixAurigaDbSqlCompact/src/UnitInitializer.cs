@@ -9,7 +9,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 	{
 		public static void Initialize(IDbaDrivers dbaDrivers)
 		{
-			dbaDrivers.AddDriver(DbaEngine.SqlCompact, new DbaDriver());
+			dbaDrivers.AddDriver(DbaEngine.MsSqlCompact, new DbaDriver());
 		}
 	}
 }

@@ -476,12 +476,12 @@ namespace CyroRo
 
 
         /// <summary>
-        /// The length limit is read from DbaMetrics for DbaEngine.Ms each time it is needed.
+        /// The length limit is read from DbaMetrics for DbaEngine.MsSqlCompact each time it is needed.
         /// </summary>
         static int MaxPasswordLength()
         {
 
-            return DbaMetrics.Instance[DbaEngine.Ms].MaxPasswordLength;
+            return DbaMetrics.Instance[DbaEngine.MsSqlCompact].MaxPasswordLength;
 
         }
 

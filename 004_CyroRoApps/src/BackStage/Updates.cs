@@ -1,5 +1,4 @@
 using Belsavo.Help;
-using Belsavo.Help.Interface;
 
 namespace CyroRo.Apps.BackStage
 {

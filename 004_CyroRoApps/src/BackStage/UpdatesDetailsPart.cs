@@ -1,7 +1,6 @@
 using Belsavo.Apps;
 using Belsavo.Apps.Client;
 using Belsavo.Apps.Defs;
-using Belsavo.Help.Interface;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Specific;
 using CyroRo.Apps.Properties;

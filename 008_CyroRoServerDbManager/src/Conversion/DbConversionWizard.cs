@@ -142,9 +142,9 @@ namespace CyroRo.Server.DbManager.Conversion {
       // Steps are resolved before the database is opened, so an unsupported version pair fails
       // without a connection.
       IList<ConversionScripts.ScriptStep> steps = ConversionScripts.GetSteps(_verSource, _verTarget);
-      using (IDbaDatabase database = DbaDrivers.Ptr.GetDriver(DbaEngine.Firebird).GetDatabase()) {
+      using (IDbaDatabase database = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).GetDatabase()) {
         _wizardForm.OpenStep(DbWizardResx.StepPrepareDatabase);
-        database.Open(new DbaSpecification(_databaseLocation, DbaOpenMode.Create, _databasePassword));
+        database.Open(new DbaSpecification(_databaseLocation, DbaOpenMode.ReadWrite, _databasePassword));
         SqlLayer layer = SqlLayer.MakeInstance(database);
         RecordDatabase recDatabase = layer.DatabaseQuery();
         // A failed parse leaves dbVer null, which never equals _verSource, so an unreadable stored

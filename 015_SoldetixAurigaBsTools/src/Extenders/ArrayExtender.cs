@@ -13,7 +13,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <param name="arr1">The left argument.</param>
     /// <param name="arr2">The right argument.</param>
     /// <returns>True if both array have the same length and all elements are equal. The elements are compared using the <see cref="EquatableComparer.IsEqual{T}(T?,T?)"/> method.</returns>
-    public static bool AreEqual<T>(T[]? arr1, T[]? arr2) where T : IEquatable<T> => AreEqualImpl(arr1, arr2, EquatableComparer.IsEqual);
+    public static bool AreEqual<T>(this T[]? arr1, T[]? arr2) where T : IEquatable<T> => AreEqualImpl(arr1, arr2, EquatableComparer.IsEqual);
 
     /// <summary>
     /// This method allows compare for equality two arrays.
@@ -22,7 +22,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <param name="arr1">The left argument.</param>
     /// <param name="arr2">The right argument.</param>
     /// <param name="procElemEquality">A customized function to determine if two element objects are equal.</param>
-    public static bool AreEqual<T>(T[]? arr1, T[]? arr2, ProcEquality<T> procElemEquality) =>
+    public static bool AreEqual<T>(this T[]? arr1, T[]? arr2, ProcEquality<T> procElemEquality) =>
       procElemEquality is null
         ? throw CheckPoint.ParameterIsNull(nameof(procElemEquality))
         : AreEqualImpl(arr1, arr2, procElemEquality);

@@ -15,7 +15,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <param name="dc1">The left argument.</param>
     /// <param name="dc2">The right argument.</param>
     /// <param name="procElemEquality">A customized function to determine if two element objects are equal.</param>
-    public static bool AreEqual<TK, TV>(IDictionary<TK, TV> dc1, IDictionary<TK, TV> dc2, ProcEquality<TV> procElemEquality) =>
+    public static bool AreEqual<TK, TV>(this IDictionary<TK, TV> dc1, IDictionary<TK, TV> dc2, ProcEquality<TV> procElemEquality) =>
       procElemEquality is null
         ? throw CheckPoint.ParameterIsNull(nameof(procElemEquality))
         : AreEqualImpl(dc1, dc2, procElemEquality);
@@ -29,7 +29,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <param name="dc1">The left argument.</param>
     /// <param name="dc2">The right argument.</param>
     /// <returns> True if both dictionaries have the same length and all elements are equal. The elements are compared using the <see cref="EquatableComparer.IsEqual{T}(T?,T?)" /> method.</returns>
-    public static bool AreEqual<TK, TV>(IDictionary<TK, TV>? dc1, IDictionary<TK, TV>? dc2) where TV : IEquatable<TV> => AreEqualImpl(dc1, dc2, EquatableComparer.IsEqual);
+    public static bool AreEqual<TK, TV>(this IDictionary<TK, TV>? dc1, IDictionary<TK, TV>? dc2) where TV : IEquatable<TV> => AreEqualImpl(dc1, dc2, EquatableComparer.IsEqual);
 
 
     /// <summary>

@@ -7,7 +7,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
   {
   public static class ExceptionExtender
     {
-    public static string GetMultilineDesc(Exception? ex)
+    public static string GetMultilineDesc(this Exception? ex)
       {
       if (ex == null)
         return string.Empty;
@@ -26,5 +26,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
 
       return sb.ToString();
       }
+
+    public static bool IsBusiness(this Exception? ex, Enum code) => BusinessException.IsBusiness(ex, code);
     }
   }

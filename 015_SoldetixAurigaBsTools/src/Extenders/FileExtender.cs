@@ -8,7 +8,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// Swallows every exception from the existence check and the delete, so a locked, missing or
     /// inaccessible file leaves no trace and the caller cannot tell whether the file is gone.
     /// </summary>
-    public static void DeleteWithoutException(string filename)
+    public static void DeleteWithoutException(this string filename)
     {
       try
       {

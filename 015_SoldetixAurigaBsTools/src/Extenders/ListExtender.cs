@@ -15,7 +15,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <returns>True if two sequences are identical - ordered by index and
     /// correspond items of both sequence are equal each other.
     /// In other case it is false.</returns>
-    public static bool AreEqual<T>(List<T> list1, List<T> list2)
+    public static bool AreEqual<T>(this List<T> list1, List<T> list2)
                                 where T : IEquatable<T>
     {
       // Element equality comes from IEquatable<T> through EquatableComparer.IsEqual, so a null
@@ -23,7 +23,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
       return AreEqualImpl(list1, list2, EquatableComparer.IsEqual);
     } // AreEqual
 
-    public static bool AreEqual<T>(List<T> list1, List<T> list2,
+    public static bool AreEqual<T>(this List<T> list1, List<T> list2,
                                      ProcEquality<T> procElemEquality)
     {
       if (procElemEquality == null)

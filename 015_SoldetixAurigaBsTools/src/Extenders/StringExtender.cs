@@ -16,7 +16,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
 
     private static readonly char[] _eolChars = {'\r', '\n'};
 
-    public static bool EqualsCaseInsensitive(string str1, string str2)
+    public static bool EqualsCaseInsensitive(this string str1, string str2)
     {
       return string.Equals(str1, str2, StringComparison.CurrentCultureIgnoreCase);
     } // EqualsCaseInsensitive
@@ -26,7 +26,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// maxChars long. Example: "abcdefghij" with maxChars 6 gives "...hij". maxChars below 3
     /// throws.
     /// </summary>
-    public static string ShortenEllipsisOnBegin(string str, int maxChars)
+    public static string ShortenEllipsisOnBegin(this string str, int maxChars)
     {
       if (maxChars < EllipsisLength)
       {
@@ -58,7 +58,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// </summary>
     /// <param name="str">String to convert</param>
     /// <returns>Single line string.</returns>
-    public static string ToSingleLine(string str)
+    public static string ToSingleLine(this string str)
     {
       // Text with no CR or LF goes through Norm as a whole, the same as null.
       if (str == null || str.IndexOfAny(_eolChars) == -1)
@@ -79,7 +79,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// Doubles each occurrence of escapeChar, then wraps the result in escapeChar on both sides.
     /// Example: ab'c with ' gives 'ab''c'. Null text becomes two escape characters.
     /// </summary>
-    public static string Escape(string str, char escapeChar)
+    public static string Escape(this string str, char escapeChar)
     {
       // It is character which must be escaped itself.
       if (str != null && str.IndexOf(escapeChar) != -1)

@@ -7,7 +7,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// <summary>
     /// Same clamping rule as the Int32 version: min is tested before max.
     /// </summary>
-    public static UInt16 FixRange(UInt16 value, UInt16 min, UInt16 max)
+    public static UInt16 FixRange(this UInt16 value, UInt16 min, UInt16 max)
     {
       if (value < min)
       {

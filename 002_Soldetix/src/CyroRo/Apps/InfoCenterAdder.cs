@@ -3,7 +3,6 @@ using System.Text;
 
 using Belsavo.Apps.Defs;
 using Soldetix.Auriga.App.Services;
-using Belsavo.Help.Interface;
 using Soldetix.Auriga.Db.Types;
 using Soldetix.Builder.ServicesUI.WinTools;
 using Soldetix.Auriga.App.WinForms;
