@@ -1,0 +1,10 @@
+namespace Soldetix.Auriga.Bs.Win32.Enum
+{
+  /// <summary>
+  /// Virtual-key codes (VK_*).
+  /// </summary>
+  public enum VIRTUALKEY
+  {
+    VK_CONTROL = 0x11
+  }
+}
