@@ -12,7 +12,8 @@ namespace Soldetix.Auriga.Bs.Win32.Library
   {
     /// <summary>
     /// The shell's taskbar list (ITaskbarList3), in its vtable order; only the thumbnail toolbar
-    /// methods are used, the others just hold their places.
+    /// methods are used, the others just hold their places. The toolbar calls give their HRESULT:
+    /// they fail until the window's taskbar button exists.
     /// </summary>
     [ComImport, Guid("ea1afb91-9e28-4b86-90e9-9e9f8a5eefaf"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ITaskbarList3
@@ -29,8 +30,8 @@ namespace Soldetix.Auriga.Bs.Win32.Library
       void UnregisterTab(IntPtr hwndTab);
       void SetTabOrder(IntPtr hwndTab, IntPtr hwndInsertBefore);
       void SetTabActive(IntPtr hwndTab, IntPtr hwndMdi, uint reserved);
-      void ThumbBarAddButtons(IntPtr hwnd, uint count, [MarshalAs(UnmanagedType.LPArray)] THUMBBUTTON[] buttons);
-      void ThumbBarUpdateButtons(IntPtr hwnd, uint count, [MarshalAs(UnmanagedType.LPArray)] THUMBBUTTON[] buttons);
+      [PreserveSig] int ThumbBarAddButtons(IntPtr hwnd, uint count, [MarshalAs(UnmanagedType.LPArray)] THUMBBUTTON[] buttons);
+      [PreserveSig] int ThumbBarUpdateButtons(IntPtr hwnd, uint count, [MarshalAs(UnmanagedType.LPArray)] THUMBBUTTON[] buttons);
     }
 
     private static readonly Guid ClsidTaskbarList = new Guid("56FDF344-FD6D-11d0-958A-006097C9A090");
