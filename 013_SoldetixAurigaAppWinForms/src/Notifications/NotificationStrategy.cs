@@ -52,10 +52,10 @@ namespace Soldetix.Auriga.App.WinForms.Notifications {
 
     internal static NotificationStrategy GetStrategy() {
       // Checked from newest down, since each strategy extends the older one.
-      if( WindowsFamilyProvider.Instance.Family >= WindowsFamily.Win10 )
+      if( WindowsFamilyProvider.Instance.Family >= WindowsFamily.Windows10 )
         return new StrategyWin10();
 
-      if( WindowsFamilyProvider.Instance.Family >= WindowsFamily.WinVista )
+      if( WindowsFamilyProvider.Instance.Family >= WindowsFamily.WindowsVista )
         return new StrategyVista();
 
       return new StrategyXp();
