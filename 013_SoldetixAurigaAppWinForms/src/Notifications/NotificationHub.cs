@@ -41,7 +41,16 @@ namespace Soldetix.Auriga.App.WinForms.Notifications {
           base.WndProc(ref msg);
       } // WndProc
 
-      void IDisposable.Dispose() => DestroyHandle();
+      /// <summary>
+      /// Mono cannot destroy the window of a plain NativeWindow (its DestroyWindow takes each window
+      /// for a control's), so there the window is only let go and ends with the process.
+      /// </summary>
+      void IDisposable.Dispose() {
+        if( Type.GetType("Mono.Runtime") == null )
+          DestroyHandle();
+        else
+          ReleaseHandle();
+      } // Dispose
     } // NotificationWindow
 
     private readonly IScheduler _scheduler;
@@ -71,7 +80,8 @@ namespace Soldetix.Auriga.App.WinForms.Notifications {
       _taskBarCreatedMessage = LibUser32.RegisterWindowMessage("TaskbarCreated");
       _strategy = NotificationStrategy.GetStrategy();
       _notificationWindow = new NotificationWindow(HandleWndProc);
-      _notificationWindow.CreateHandle(new CreateParams());
+      // An empty caption, since Mono's X11 driver refuses a null one.
+      _notificationWindow.CreateHandle(new CreateParams { Caption = string.Empty });
     } // NotificationHub - constructor
 
     #region Implementation of INotificationHub
