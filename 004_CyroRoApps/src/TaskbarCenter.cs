@@ -107,10 +107,10 @@ namespace CyroRo.Apps
         {
             // Each creation request gets a new bitmap, and the post-processing phase disposes it,
             // so every request releases its own bitmap.
-            if (e.Phase == ThumbnailBitmapRequestPhase.BitmapCreationRequest)
+            if (e.Phase == ThumbnailBitmapRequestPhase.Request)
                 e.Bitmap = painter.CreateBitmap(e.Width, e.Height);
 
-            if (e.Phase == ThumbnailBitmapRequestPhase.PostProcessingRequest && e.Bitmap is not null)
+            if (e.Phase == ThumbnailBitmapRequestPhase.Dispose && e.Bitmap is not null)
                 e.Bitmap.Dispose();
         }
 

@@ -9,6 +9,7 @@ using Belsavo.Help;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.Bs.Core.Extensions;
 using Soldetix.Auriga.Bs.Tools.Extensions;
+using Taskbar = Soldetix.Auriga.App.WinForms.Taskbar;
 
 namespace CyroRo.Apps.OldAssembly
 {
