@@ -27,7 +27,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extenders
     /// </summary>
     /// <param name="directory">Directory path</param>
     /// <remarks>Intended just for temporary files deletion.</remarks>
-    public static void DeleteWithoutException(this string directory)
+    public static void DeleteWithoutException(string directory)
       {
       // Every failure, such as a locked file, is swallowed and may leave the folder partly
       // deleted.
