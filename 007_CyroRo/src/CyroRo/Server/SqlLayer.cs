@@ -139,12 +139,12 @@ namespace CyroRo.Server
             // a WHERE clause that accepts a trailing AND. Values still travel as parameters, never
             // inside the text.
             if (projectId.IsNotNull) commandText = commandText + " AND AC.ACT_TSK_ID = @PrjId";
-            // Two groups of filters exist. NonInvoiced and Invoiced test whether ACT_INVOICED is
-            // null. InvoicedEqTrue and InvoicedEqFalse compare its value through @Invoiced. Any
-            // other filter value adds no invoiced condition.
-            if (filterByInvoiced == FilterByInvoiced.NonInvoiced) commandText += " AND AC.ACT_INVOICED IS NULL";
-            if (filterByInvoiced == FilterByInvoiced.Invoiced) commandText += " AND AC.ACT_INVOICED IS NOT NULL";
-            if (filterByInvoiced == FilterByInvoiced.InvoicedEqTrue || filterByInvoiced == FilterByInvoiced.InvoicedEqFalse)
+            // Two groups of filters exist. NonInvoicable and Invoiceable test whether ACT_INVOICED
+            // is null. Invoiced and NotInvoiced compare its value through @Invoiced. Any other
+            // filter value adds no invoiced condition.
+            if (filterByInvoiced == FilterByInvoiced.NonInvoicable) commandText += " AND AC.ACT_INVOICED IS NULL";
+            if (filterByInvoiced == FilterByInvoiced.Invoiceable) commandText += " AND AC.ACT_INVOICED IS NOT NULL";
+            if (filterByInvoiced == FilterByInvoiced.Invoiced || filterByInvoiced == FilterByInvoiced.NotInvoiced)
                 commandText += " AND AC.ACT_INVOICED = @Invoiced";
             using (IDbaCommand cmd = _dbsDatabase.CreateCommand(commandText))
             {
@@ -153,8 +153,8 @@ namespace CyroRo.Server
                 if (projectId.IsNotNull) cmd.AddParam<DbIntWn>("@PrjId", projectId);
                 // @Invoiced is added only when the matching AND clause was appended above. The two
                 // conditions must stay identical, or the text and the parameters will disagree.
-                if (filterByInvoiced == FilterByInvoiced.InvoicedEqTrue || filterByInvoiced == FilterByInvoiced.InvoicedEqFalse)
-                    cmd.AddParam<DbBool>("@Invoiced", (DbBool)(filterByInvoiced == FilterByInvoiced.InvoicedEqTrue));
+                if (filterByInvoiced == FilterByInvoiced.Invoiced || filterByInvoiced == FilterByInvoiced.NotInvoiced)
+                    cmd.AddParam<DbBool>("@Invoiced", (DbBool)(filterByInvoiced == FilterByInvoiced.Invoiced));
                 using (IDataReader reader = cmd.Select(false))
                 {
                     while (reader.Read()) workItemEnumProc(RecordFactory.MakeInstanceOfWorkItem(reader));
@@ -473,7 +473,7 @@ namespace CyroRo.Server
         /// </summary>
         public IEnumerable<RecordProject> ProjectEnumerate(DbIntWn parentId, bool ordered)
         {
-            SqlQueryName sqlQueryName = (ordered ? SqlQueryName.TaskEnumerateByParentOrdered : SqlQueryName.TaskEnumerateByParent);
+            SqlQueryName sqlQueryName = (ordered ? SqlQueryName.TaskEnumerateOrdered : SqlQueryName.TaskEnumerateByParent);
             using (IDbaCommand cmd = _dbsDatabase.CreateCommand(LoadCommand(sqlQueryName)))
             {
                 cmd.AddParam<DbIntWn>("@ParentId", parentId);

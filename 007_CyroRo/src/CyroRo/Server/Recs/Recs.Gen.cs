@@ -13,7 +13,7 @@ namespace CyroRo.Server.Recs {
             set {
                 // The limit of 8 matches the DB_SID column width.
                 if (value.Length > 8) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_SID", value.Length, 8);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_SID", value.Length, 8);
                 }
                 db_sid = value;
             }
@@ -24,7 +24,7 @@ namespace CyroRo.Server.Recs {
             get { return db_guid; }
             set {
                 if (value.Length > 32) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_GUID", value.Length, 32);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_GUID", value.Length, 32);
                 }
                 db_guid = value;
             }
@@ -35,7 +35,7 @@ namespace CyroRo.Server.Recs {
             get { return db_ver; }
             set {
                 if (value.Length > 24) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_VER", value.Length, 24);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordDatabase", "DB_VER", value.Length, 24);
                 }
                 db_ver = value;
             }
@@ -58,7 +58,7 @@ namespace CyroRo.Server.Recs {
                 if (value.Length > 255) {
                     // The table name passed to the error is RecordJob, while the limit applies to
                     // RUN_DESCRIPTION of this class.
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordJob", "RUN_DESCRIPTION", value.Length, 255);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordJob", "RUN_DESCRIPTION", value.Length, 255);
                 }
                 run_description = value;
             }
@@ -69,7 +69,7 @@ namespace CyroRo.Server.Recs {
             get { return run_evidence; }
             set {
                 if (value.Length > 40) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordRunning", "RUN_EVIDENCE", value.Length, 40);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordRunning", "RUN_EVIDENCE", value.Length, 40);
                 }
                 run_evidence = value;
             }
@@ -86,7 +86,7 @@ namespace CyroRo.Server.Recs {
             get { return st_ident; }
             set {
                 if (value.Length > 32) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordSetting", "ST_IDENT", value.Length, 32);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordSetting", "ST_IDENT", value.Length, 32);
                 }
                 st_ident = value;
             }
@@ -119,7 +119,7 @@ namespace CyroRo.Server.Recs {
             get { return tsk_name; }
             set {
                 if (value.Length > 64) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_NAME", value.Length, 64);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_NAME", value.Length, 64);
                 }
                 tsk_name = value;
             }
@@ -130,7 +130,7 @@ namespace CyroRo.Server.Recs {
             get { return tsk_nickname; }
             set {
                 if (value.Length > 40) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_NICKNAME", value.Length, 40);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_NICKNAME", value.Length, 40);
                 }
                 tsk_nickname = value;
             }
@@ -141,7 +141,7 @@ namespace CyroRo.Server.Recs {
             get { return tsk_description; }
             set {
                 if (value.Length > 255) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_DESCRIPTION", value.Length, 255);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordProject", "TSK_DESCRIPTION", value.Length, 255);
                 }
                 tsk_description = value;
             }
@@ -190,7 +190,7 @@ namespace CyroRo.Server.Recs {
             get { return act_evidence; }
             set {
                 if (value.Length > 40) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordTask", "ACT_EVIDENCE", value.Length, 40);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordTask", "ACT_EVIDENCE", value.Length, 40);
                 }
                 act_evidence = value;
             }
@@ -201,7 +201,7 @@ namespace CyroRo.Server.Recs {
             get { return act_description; }
             set {
                 if (value.Length > 255) {
-                    Belsavo.Apps.Defs.SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordTask", "ACT_DESCRIPTION", value.Length, 255);
+                    SqlLayer.RaiseExceptionOnStringInitExceedsMaxChars("RecordTask", "ACT_DESCRIPTION", value.Length, 255);
                 }
                 act_description = value;
             }

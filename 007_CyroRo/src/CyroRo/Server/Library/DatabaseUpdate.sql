@@ -1,0 +1,1 @@
+UPDATE [DATABASE] SET DB_SID = @DbSid, DB_VERSION = @DbVersion, DB_GUID = @DbGuid

@@ -1,0 +1,2 @@
+INSERT INTO RUNNING (RUN_TSK_ID, RUN_STARTED, RUN_DESCRIPTION, RUN_EVIDENCE, RUN_RATE, RUN_INVOICED)
+VALUES (@RunPrjId, @RunStarted, @RunDescription, @RunEvidence, @RunRate, @RunInvoiced)

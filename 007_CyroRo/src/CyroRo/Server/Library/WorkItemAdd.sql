@@ -1,0 +1,2 @@
+INSERT INTO ACTIVITY (ACT_TSK_ID, ACT_STARTED, ACT_FINISHED, ACT_DESCRIPTION, ACT_RATE, ACT_INVOICED, ACT_EVIDENCE)
+VALUES (@ActTskId, @ActStarted, @ActFinished, @ActDescription, @ActRate, @ActInvoiced, @ActEvidence)
