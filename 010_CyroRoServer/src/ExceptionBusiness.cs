@@ -12,7 +12,7 @@ namespace CyroRo.Server
         {
             // Takes no inner exception or filename, unlike the two database-opening messages
             // below, since a wrong password does not depend on the file.
-            return (BusinessException.Make(ExceptionBusinessCodes.MsSqlCompactInvalidPassword,
+            return (BusinessException.Make(ExceptionBusinessCodes.Password,
                                            ExceptionBusinessResx.MsSqlCompactInvalidPassword));
         }
 
@@ -23,7 +23,7 @@ namespace CyroRo.Server
         {
             // The innerException parameter is not passed to Make, so only the code, message and
             // filename reach the caller.
-            return (BusinessException.Make(ExceptionBusinessCodes.MsSqlCompactSharingViolation,
+            return (BusinessException.Make(ExceptionBusinessCodes.Sharing,
                                                      ExceptionBusinessResx.
                                                          MsSqlCompactSharingViolation, filename));
         }
@@ -35,7 +35,7 @@ namespace CyroRo.Server
         {
             // Like the sharing violation, the filename fills the {0} slot and innerException is
             // not forwarded.
-            return (BusinessException.Make(ExceptionBusinessCodes.MsSqlCompactAccessDenied,
+            return (BusinessException.Make(ExceptionBusinessCodes.AccessDenied,
                                                      ExceptionBusinessResx.
                                                          MsSqlCompactAccessDenied, filename));
         }

@@ -282,7 +282,7 @@ namespace CyroRo.Server {
 
 			if(parentTaskId.IsNotNull && !(sqlLayer.ProjectCheck(parentTaskId)))
 				throw ExceptionFactory.LogicLayer_ParentTaskNotFound(parentTaskId);
-			if(isContainer.ValueNative && favourite != ProjectFavourite.NotFavourite)
+			if(isContainer.ValueNative && favourite != ProjectFavourite.Regular)
 				throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
 
 			Recs.RecordProject parentRec = parentTaskId.IsNotNull ? sqlLayer.ProjectQuery(parentTaskId) : null;
@@ -303,7 +303,7 @@ namespace CyroRo.Server {
 			switch(sqlLayer.ProjectAdd(taskRec)) {
 				case ProjectAddModifyResult.DuplicateName:
 					throw ExceptionBusiness.Logic_DuplicateTaskNameCreate(taskName.ValueNative);
-				case ProjectAddModifyResult.NicknameAmbiguous:
+				case ProjectAddModifyResult.DuplicateNickname:
 					throw ExceptionBusiness.Logic_DuplicateTaskNicknameCreate(taskNickname.ValueNative);
 			}
 
@@ -317,7 +317,7 @@ namespace CyroRo.Server {
 				throw CheckPoint.ParameterDataTypeIsNull("taskId");
 
 			ThrowIfDisposed();
-			if(isContainer.ValueNative && favourite != ProjectFavourite.NotFavourite)
+			if(isContainer.ValueNative && favourite != ProjectFavourite.Regular)
 				throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
 
 			UpdateTask(nCollector, taskId, delegate(Recs.RecordProject taskRecord) {
@@ -441,7 +441,7 @@ namespace CyroRo.Server {
 			sortStateQueue.Enqueue(sortRootId);
 			bool anyTaskSorted = false;
 			TaskSorter comparer = new TaskSorter(sortOrder);
-			bool recursive = (sortOrder & ProjectSortOrder.Recursive) == ProjectSortOrder.Recursive;
+			bool recursive = (sortOrder & ProjectSortOrder.RecursiveYes) == ProjectSortOrder.RecursiveYes;
 			using(IDbaTransaction dbTransaction = sqlLayer.OpenTransaction()) {
 				while(sortStateQueue.Count > 0) {
 					DbIntWn parentId = sortStateQueue.Dequeue();
@@ -459,9 +459,9 @@ namespace CyroRo.Server {
 				throw CheckPoint.ParameterIsNull("nCollector");
 			if(sourceTaskId.IsNull)
 				throw CheckPoint.ParameterDataTypeIsNull("sourceTaskId");
-			// A value is required exactly when the policy is to replace the name, and must be
-			// absent otherwise.
-			if((policy == PolicyPasteStructure.ReplaceNameWithValue) ^ String.IsNullOrEmpty(strValue))
+			// A value is required exactly when the policy uses one (the root's new name or the
+			// rename suffix), and must be absent otherwise.
+			if((policy == PolicyPasteStructure.SubSkip) ^ String.IsNullOrEmpty(strValue))
 				throw CheckPoint.ParameterIsOutOfRange("strValue", "Invalid for policy");
 
 			ThrowIfDisposed();
@@ -469,7 +469,7 @@ namespace CyroRo.Server {
 			TreeCollection<Recs.RecordProject> newTaskStructure = new TreeCollection<Recs.RecordProject>();
 			ITreeNode<Recs.RecordProject> rootNode = newTaskStructure;
 			// With the root included, the copied top node takes the supplied name.
-			if(policy == PolicyPasteStructure.IncludeRoot) {
+			if(policy == PolicyPasteStructure.Root) {
 				Recs.RecordProject taskRec = sqlLayer.ProjectQuery(sourceTaskId);
 				taskRec.TSK_NAME = strValue;
 				rootNode = rootNode.Add(taskRec);
@@ -610,7 +610,7 @@ namespace CyroRo.Server {
 			if(enumWorkItems == null)
 				throw CheckPoint.ParameterDataTypeIsNull("enumWorkItems");
 
-			if((flags & ModifyWorkItemsFlags.Project) == ModifyWorkItemsFlags.Project && taskId.IsNull)
+			if((flags & ModifyWorkItemsFlags.Task) == ModifyWorkItemsFlags.Task && taskId.IsNull)
 				throw CheckPoint.ParameterDataTypeIsNull("taskId");
 
 			ThrowIfDisposed();
@@ -627,7 +627,7 @@ namespace CyroRo.Server {
 
 				foreach(IDtoTask wiOld in enumWorkItems) {
 					Recs.RecordTask taskRecord = sqlLayer.WorkItemQuery(wiOld.Id);
-					if((flags & ModifyWorkItemsFlags.Project) == ModifyWorkItemsFlags.Project) {
+					if((flags & ModifyWorkItemsFlags.Task) == ModifyWorkItemsFlags.Task) {
 						taskRecord.ACT_PRJ_ID = taskId;
 					}
 					if((flags & ModifyWorkItemsFlags.Description) == ModifyWorkItemsFlags.Description) {
@@ -641,11 +641,11 @@ namespace CyroRo.Server {
 					}
 					// An explicit rate takes precedence over the project rate when both flags are
 					// set.
-					if((flags & ModifyWorkItemsFlags.Rate) == ModifyWorkItemsFlags.Rate) {
+					if((flags & ModifyWorkItemsFlags.RateSpecific) == ModifyWorkItemsFlags.RateSpecific) {
 						// Ставка из формы диалога
 						taskRecord.ACT_RATE = rate;
 					}
-					else if((flags & ModifyWorkItemsFlags.RateProject) == ModifyWorkItemsFlags.RateProject) {
+					else if((flags & ModifyWorkItemsFlags.RateDefault) == ModifyWorkItemsFlags.RateDefault) {
 						// Ставка задачи
 						if(!mapProject.ContainsKey(taskRecord.ACT_PRJ_ID)) {
 							Recs.RecordProject taskRec = sqlLayer.ProjectQuery(taskRecord.ACT_PRJ_ID);
@@ -732,26 +732,26 @@ namespace CyroRo.Server {
 
 		#region Реализация конкретных операций Task
 
-		void UpdateTask(NotificationCollector nCollector, DbIntWn taskId, Action<Recs.RecordProject> modifierAction, PolicyChangeProjectRate ratePolicy = PolicyChangeProjectRate.NoOperation) {
+		void UpdateTask(NotificationCollector nCollector, DbIntWn taskId, Action<Recs.RecordProject> modifierAction, PolicyChangeProjectRate ratePolicy = PolicyChangeProjectRate.ProjectOnly) {
 			// Получаем данные и сначала сохраняем исходное состояние
 			Recs.RecordProject oldTaskRecord = sqlLayer.ProjectQuery(taskId);
 			Recs.RecordProject newTaskRecord = RecordWrapper.Clone(oldTaskRecord);
 			modifierAction(newTaskRecord);
 			TaskChangedFields fields = CompareTaskRecords(oldTaskRecord, newTaskRecord);
-			if(fields == TaskChangedFields.None && ratePolicy == PolicyChangeProjectRate.NoOperation)
+			if(fields == TaskChangedFields.None && ratePolicy == PolicyChangeProjectRate.ProjectOnly)
 				return;
 
 			// Тут задачка проверить контракты - нельзя менять настройки
-			if((fields & ~(TaskChangedFields.NameChanged | TaskChangedFields.NicknameChanged | TaskChangedFields.DescriptionChanged | TaskChangedFields.ContainerChanged | TaskChangedFields.FavouriteChanged | TaskChangedFields.HiddenChanged | TaskChangedFields.TaskRateChanged | TaskChangedFields.TaskRateInitInvoiceChanged)) != 0)
-				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.NameChanged | TaskChangedFields.NicknameChanged | TaskChangedFields.DescriptionChanged | TaskChangedFields.ContainerChanged | TaskChangedFields.FavouriteChanged | TaskChangedFields.HiddenChanged | TaskChangedFields.TaskRateChanged | TaskChangedFields.TaskRateInitInvoiceChanged));
+			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
+				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
 			if(newTaskRecord.TSK_CONTAINER.ValueNative) {
 				if(newTaskRecord.TSK_FAVOURITE.ValueNative != 0)
 					throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
 			}
 
 			// Все готовимся к проверке - а после этого обновим запись.
-			bool nameChanged = (fields & TaskChangedFields.NameChanged) == TaskChangedFields.NameChanged;
-			bool nicknameChanged = (fields & TaskChangedFields.NicknameChanged) == TaskChangedFields.NicknameChanged;
+			bool nameChanged = (fields & TaskChangedFields.Name) == TaskChangedFields.Name;
+			bool nicknameChanged = (fields & TaskChangedFields.Nickname) == TaskChangedFields.Nickname;
 
 			Recs.RecordRunning runningRec = sqlLayer.RunningQuery();
 			// Turning the timer's project into a container drops the stopped timer record; a
@@ -772,7 +772,7 @@ namespace CyroRo.Server {
 			IFrozenCollection<DbIntWn> propgatedTaskIds = null;
 			// A hidden flag change under a hidden parent is refused; otherwise the new flag is
 			// copied to every descendant.
-			if((fields & TaskChangedFields.HiddenChanged) == TaskChangedFields.HiddenChanged) {
+			if((fields & TaskChangedFields.IsHidden) == TaskChangedFields.IsHidden) {
 				// Попробуем спасти, если там ГОСПОДИН ЗАПРЕЩАЮ!=!, то уходим.
 				if(newTaskRecord.TSK_PARENT_ID.IsNotNull) {
 					if(sqlLayer.ProjectQuery(newTaskRecord.TSK_PARENT_ID).TSK_HIDDEN.ValueNative)
@@ -802,8 +802,8 @@ namespace CyroRo.Server {
 						sqlLayer.RunningDelete();
 					}
 				}
-				if(ratePolicy != PolicyChangeProjectRate.NoOperation) {
-					sqlLayer.WorkItemUpdateTaskRate(newTaskRecord.TSK_ID, newTaskRecord.TSK_RATE, ratePolicy == PolicyChangeProjectRate.AffectAllWorkItems);
+				if(ratePolicy != PolicyChangeProjectRate.ProjectOnly) {
+					sqlLayer.WorkItemUpdateTaskRate(newTaskRecord.TSK_ID, newTaskRecord.TSK_RATE, ratePolicy != PolicyChangeProjectRate.AllItems);
 				}
 				dbTransaction.Commit();
 			}
@@ -814,7 +814,7 @@ namespace CyroRo.Server {
 				nCollector.OpJobDeleted();
 			if(nameChanged)
 				nCollector.OpTasksPathsChanged(newTaskRecord.TSK_ID);
-			if(ratePolicy != PolicyChangeProjectRate.NoOperation)
+			if(ratePolicy != PolicyChangeProjectRate.ProjectOnly)
 				nCollector.OpWorkItemsRate(newTaskRecord.TSK_ID);
 		}
 
@@ -826,7 +826,7 @@ namespace CyroRo.Server {
 			switch(sqlLayer.ProjectUpdate(task)) {
 				case ProjectAddModifyResult.DuplicateName:
 					throw exceptionProviderName != null ? exceptionProviderName(task.TSK_NAME.ValueNative) : ExceptionFactory.LogicLayer_UnexpectedDuplicateNameExc();
-				case ProjectAddModifyResult.NicknameAmbiguous:
+				case ProjectAddModifyResult.DuplicateNickname:
 					throw exceptionPrividerNickname != null ? exceptionPrividerNickname(task.TSK_NICKNAME.ValueNative) : ExceptionFactory.LogicLayer_UnexpectedDuplicateNicknameExc();
 			}
 		}
@@ -835,29 +835,29 @@ namespace CyroRo.Server {
 			TaskChangedFields fields = TaskChangedFields.None;
 
 			if(rec1.TSK_CREATED != rec2.TSK_CREATED)
-				fields |= TaskChangedFields.CreatedChanged;
+				fields |= TaskChangedFields.DateCreated;
 			if(rec1.TSK_DESCRIPTION != rec2.TSK_DESCRIPTION)
-				fields |= TaskChangedFields.DescriptionChanged;
+				fields |= TaskChangedFields.DescriptionX;
 			if(rec1.TSK_NICKNAME != rec2.TSK_NICKNAME)
-				fields |= TaskChangedFields.NicknameChanged;
+				fields |= TaskChangedFields.Nickname;
 			if(rec1.TSK_ID != rec2.TSK_ID)
-				fields |= TaskChangedFields.IdChanged;
+				fields |= TaskChangedFields.Id;
 			if(rec1.TSK_CONTAINER != rec2.TSK_CONTAINER)
-				fields |= TaskChangedFields.ContainerChanged;
+				fields |= TaskChangedFields.IsContainer;
 			if(rec1.TSK_FAVOURITE != rec2.TSK_FAVOURITE)
-				fields |= TaskChangedFields.FavouriteChanged;
+				fields |= TaskChangedFields.Favourite;
 			if(rec1.TSK_ORDER != rec2.TSK_ORDER)
-				fields |= TaskChangedFields.TaskOrderChanged;
+				fields |= TaskChangedFields.Order;
 			if(rec1.TSK_PARENT_ID != rec2.TSK_PARENT_ID)
-				fields |= TaskChangedFields.TaskParentChanged;
+				fields |= TaskChangedFields.ParentId;
 			if(rec1.TSK_NAME != rec2.TSK_NAME)
-				fields |= TaskChangedFields.NameChanged;
+				fields |= TaskChangedFields.Name;
 			if(rec1.TSK_HIDDEN != rec2.TSK_HIDDEN)
-				fields |= TaskChangedFields.HiddenChanged;
+				fields |= TaskChangedFields.IsHidden;
 			if(rec1.TSK_RATE != rec2.TSK_RATE)
-				fields |= TaskChangedFields.TaskRateChanged;
+				fields |= TaskChangedFields.Rate;
 			if(rec1.TSK_INIT_INVOICED != rec2.TSK_INIT_INVOICED)
-				fields |= TaskChangedFields.TaskRateInitInvoiceChanged;
+				fields |= TaskChangedFields.InitInvoiced;
 
 			return fields;
 		}
@@ -1121,7 +1121,7 @@ namespace CyroRo.Server {
 				throw CheckPoint.ParameterDataTypeIsNull("task.ACT_FINISHED");
 			}
 
-			if(rxTask.inPolicyShortJob == PolicyShortJobServer.NoPolicy)
+			if(rxTask.inPolicyShortJob == PolicyShortJobServer.RegisterAll)
 				return true;
 
 			TimeSpan lengthJob = workItem.ACT_FINISHED - workItem.ACT_STARTED;
@@ -1131,7 +1131,7 @@ namespace CyroRo.Server {
 				return true;
 
 			rxTask.OutShortTask = RecordWrapper.Wrap(workItem);
-			rxTask.outShortWotkItemAbandon = rxTask.inPolicyShortJob == PolicyShortJobServer.AbandonShort;
+			rxTask.outShortWotkItemAbandon = rxTask.inPolicyShortJob == PolicyShortJobServer.SilentAbandon;
 			return false;
 		}
 
@@ -1166,7 +1166,7 @@ namespace CyroRo.Server {
 
 			foreach(ITreeNode<Recs.RecordProject> srcNode in sourceNodesRoot.GetChildren()) {
 				string nodeName = srcNode.Item.TSK_NAME.ValueNative;
-				if(firstLevel && policy == PolicyPasteStructure.AddSuffix) {
+				if(firstLevel && policy == PolicyPasteStructure.SubRename) {
 					nodeName = PasteTaskStructure_GetName(nodeName, presentNodes, duplicateSuffix);
 					// A clashing name with no suffix is skipped together with its whole subtree.
 					if(nodeName == null)
@@ -1194,7 +1194,7 @@ namespace CyroRo.Server {
 				switch(sqlLayer.ProjectAdd(taskRecord)) {
 					case ProjectAddModifyResult.DuplicateName:
 						throw ExceptionBusiness.Logic_DuplicateTaskNamePasteStruct(nodeName);
-					case ProjectAddModifyResult.NicknameAmbiguous:
+					case ProjectAddModifyResult.DuplicateNickname:
 						throw ExceptionFactory.LogicLayer_ProjectNicknameDuplicatePasteStructure();
 				}
 
@@ -1252,31 +1252,17 @@ namespace CyroRo.Server {
 		#region Реализация вспомогательных функций
 
 		/// <summary>
-		/// A sort order is valid only with one known subject, one known direction, an optional
-		/// recursive flag and no other bits.
+		/// A sort order is valid only with one known sort key, at most one container placement, an
+		/// optional recursive flag and no other bits.
 		/// </summary>
 		void CheckTaskSortOrder(ProjectSortOrder sortOrder) {
-			ProjectSortOrder subj = sortOrder & ProjectSortOrder.SubjectMask;
-			if(subj != ProjectSortOrder.BySubjName && subj != ProjectSortOrder.BySubjOrder &&
-					subj != ProjectSortOrder.BySubjState && subj != ProjectSortOrder.ByFavourite)
+			ProjectSortOrder by = sortOrder & ProjectSortOrder.MaskBy;
+			if(by != ProjectSortOrder.ByName && by != ProjectSortOrder.ByNameRev &&
+					by != ProjectSortOrder.ByTime && by != ProjectSortOrder.ByTimeRev)
 				throw ExceptionFactory.LogicLayer_TaskOrder(sortOrder);
 
-			ProjectSortOrder dir = sortOrder & ProjectSortOrder.DirectionMask;
-			switch(dir) {
-				case ProjectSortOrder.Ascending:
-				case ProjectSortOrder.Descending:
-				case ProjectSortOrder.Alternate:
-					switch(sortOrder & ProjectSortOrder.Recursive) {
-						case ProjectSortOrder.None:
-						case ProjectSortOrder.Recursive:
-							if((sortOrder & ~(ProjectSortOrder.SubjectMask | ProjectSortOrder.DirectionMask | ProjectSortOrder.Recursive)) != 0)
-								throw ExceptionFactory.LogicLayer_TaskOrder(sortOrder);
-							return;
-					}
-					break;
-			}
-
-			throw ExceptionFactory.LogicLayer_TaskOrder(sortOrder);
+			if((sortOrder & ProjectSortOrder.MaskContainer) == ProjectSortOrder.MaskContainer || (sortOrder & ~ProjectSortOrder.MaskAll) != 0)
+				throw ExceptionFactory.LogicLayer_TaskOrder(sortOrder);
 		}
 		#endregion
 	}

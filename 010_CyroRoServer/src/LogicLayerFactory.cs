@@ -84,17 +84,17 @@ namespace CyroRo.Server
     /// </summary>
     private void TranslateOpenException(AurigaException ex, string filename)
     {
-      if (ex.Is(ExceptionsDbCommon.DbDecryptFailure))
+      if (ex.Is(ExceptionsDbCommon.InvalidPassword))
       {
         throw ExceptionBusiness.MsSqlCompactInvalidPassword();
       }
 
-      if (ex.Is(ExceptionsDbCommon.DbExclusiveAccessViolation))
+      if (ex.Is(ExceptionsDbCommon.FileSharingViolation))
       {
         throw ExceptionBusiness.MsSqlCompactSharingViolation(ex, filename);
       }
 
-      if (ex.Is(ExceptionsDbCommon.DbOpenFailure))
+      if (ex.Is(ExceptionsDbCommon.FileAccessDenied))
       {
         throw ExceptionBusiness.MsSqlCompactAccessDenied(ex, filename);
       }
