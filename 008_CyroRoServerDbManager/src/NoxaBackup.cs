@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml;
-using Belsavo.Apps.Core;
 using Belsavo.Apps.Defs;
 using CyroRo.Server.Recs;
 using Soldetix.Auriga.Bs.Core;

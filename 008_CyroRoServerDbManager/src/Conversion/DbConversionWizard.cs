@@ -76,27 +76,27 @@ namespace CyroRo.Server.DbManager.Conversion {
 
     private bool CheckPrerequisitesSourceVersion() {
       if (ApkDbVersion.IsNewerThanBase(_verSource)) {
-        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, DbWizardResx.PreCheckSourceVersion,
+        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, string.Format(DbWizardResx.PreCheckSourceVersion, _verSource),
           string.Format(DbWizardResx.PreCheckSourceNewer, _verSource));
         return false;
       }
       if (!ConversionScripts.IsConversionPossibleFrom(_verSource)) {
-        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, DbWizardResx.PreCheckSourceVersion,
+        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, string.Format(DbWizardResx.PreCheckSourceVersion, _verSource),
           string.Format(DbWizardResx.PreCheckSourceErr, _verSource));
         return false;
       }
-      _wizardForm.AddPrerequisiteCheck(CheckResult.Info, DbWizardResx.PreCheckSourceVersion,
+      _wizardForm.AddPrerequisiteCheck(CheckResult.Info, string.Format(DbWizardResx.PreCheckSourceVersion, _verSource),
         string.Format(DbWizardResx.PreCheckSourceOk, _verSource));
       return true;
     }
 
     private bool CheckPrerequisitesTargetVersion() {
       if (!ConversionScripts.IsConversionPossibleTo(_verTarget)) {
-        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, DbWizardResx.PreCheckTargetVersion,
+        _wizardForm.AddPrerequisiteCheck(CheckResult.Error, string.Format(DbWizardResx.PreCheckTargetVersion, _verTarget),
           string.Format(DbWizardResx.PreCheckTargetErr, _verTarget));
         return false;
       }
-      _wizardForm.AddPrerequisiteCheck(CheckResult.Info, DbWizardResx.PreCheckTargetVersion,
+      _wizardForm.AddPrerequisiteCheck(CheckResult.Info, string.Format(DbWizardResx.PreCheckTargetVersion, _verTarget),
         string.Format(DbWizardResx.PreCheckTargetOk, _verTarget));
       return true;
     }
