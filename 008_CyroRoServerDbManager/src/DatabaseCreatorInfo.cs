@@ -42,8 +42,7 @@ namespace CyroRo.Server.DbManager
             // A null or empty password skips the password rules entirely.
             if (!string.IsNullOrEmpty(info.PasswordTxt))
             {
-                // The length limit comes from the Oracle metrics whatever engine the database will
-                // use.
+                // The length limit comes from the SQL Server Compact metrics.
                 var maxPasswordLength = DbaMetrics.Instance[DbaEngine.MsSqlCompact].MaxPasswordLength;
                 if (info.PasswordTxt != info.PasswordTxt.Trim())
                     throw CheckPoint.ParameterIsOutOfRange("info.PasswordTxt", "Trimmable");

@@ -101,7 +101,7 @@ namespace CyroRo.Server
     }
 
     /// <summary>
-    /// Returns a separate read-only, exclusive connection that the caller owns and must dispose;
+    /// Returns a separate exclusive connection that the caller owns and must dispose;
     /// the host's own state is not touched.
     /// </summary>
     public IDbaDatabase OpenForRestore(string databaseLocation, string databasePassword)
@@ -163,7 +163,7 @@ namespace CyroRo.Server
           _dbsDatabase = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).GetDatabase();
         }
 
-        // Non-shared access opens read-only and exclusive; shared access uses the default mode.
+        // Non-shared access opens exclusive; shared access uses the default mode.
         _dbsDatabase.Open(new DbaSpecification(databaseLocation, sharedAccess ? DbaOpenMode.Unspecified : DbaOpenMode.Exclusive, databasePassword));
 
         sqlLayer = SqlLayer.MakeInstance(_dbsDatabase);
