@@ -23,7 +23,7 @@ namespace CyroRo.Server.DbManager.Conversion {
       _wizard = wizard;
       Text = DbWizardResx.TitleConversion;
       Icon = Resources.gear;
-      ClientSize = new Size(640, 400);
+      ClientSize = new Size(760, 400);
       FormBorderStyle = FormBorderStyle.FixedDialog;
       MaximizeBox = MinimizeBox = false;
       StartPosition = FormStartPosition.CenterParent;
@@ -33,8 +33,8 @@ namespace CyroRo.Server.DbManager.Conversion {
       _list.SmallImageList = new ImageList();
       // Indexed by DbConversionWizard.CheckResult: Info, Warning, Error.
       _list.SmallImageList.Images.AddRange(new Image[] { Resources.Info16, Resources.Warning16, Resources.Error16 });
-      _list.Columns.Add(string.Empty, 300);
-      _list.Columns.Add(string.Empty, 300);
+      _list.Columns.Add(string.Empty, 250);
+      _list.Columns.Add(string.Empty, 380);
 
       FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft };
       buttons.Controls.AddRange(new Control[] { _cancel, _next });
