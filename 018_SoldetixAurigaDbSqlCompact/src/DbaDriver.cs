@@ -63,7 +63,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 		void IDbaDriver.DeleteDatabase(DbaSpecification dbSpecification)
 		{
 			ConnectionStringBuilder.CheckSpec(dbSpecification);
-			FileExtender.DeleteWithoutException(dbSpecification.Location);
+			dbSpecification.Location.DeleteWithoutException();
 		}
 	}
 }
