@@ -84,24 +84,24 @@ namespace CyroRo.Server
     /// </summary>
     private void TranslateOpenException(AurigaException ex, string filename)
     {
-      if (ex.Is(ExceptionsDbCommon.DbDecryptFailure))
+      if (ex.Is(ExceptionsDbCommon.InvalidPassword))
       {
         throw ExceptionBusiness.MsSqlCompactInvalidPassword();
       }
 
-      if (ex.Is(ExceptionsDbCommon.DbExclusiveAccessViolation))
+      if (ex.Is(ExceptionsDbCommon.FileSharingViolation))
       {
         throw ExceptionBusiness.MsSqlCompactSharingViolation(ex, filename);
       }
 
-      if (ex.Is(ExceptionsDbCommon.DbOpenFailure))
+      if (ex.Is(ExceptionsDbCommon.FileAccessDenied))
       {
         throw ExceptionBusiness.MsSqlCompactAccessDenied(ex, filename);
       }
     }
 
     /// <summary>
-    /// Returns a separate read-only, exclusive connection that the caller owns and must dispose;
+    /// Returns a separate exclusive connection that the caller owns and must dispose;
     /// the host's own state is not touched.
     /// </summary>
     public IDbaDatabase OpenForRestore(string databaseLocation, string databasePassword)
@@ -163,7 +163,7 @@ namespace CyroRo.Server
           _dbsDatabase = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact).GetDatabase();
         }
 
-        // Non-shared access opens read-only and exclusive; shared access uses the default mode.
+        // Non-shared access opens exclusive; shared access uses the default mode.
         _dbsDatabase.Open(new DbaSpecification(databaseLocation, sharedAccess ? DbaOpenMode.Unspecified : DbaOpenMode.Exclusive, databasePassword));
 
         sqlLayer = SqlLayer.MakeInstance(_dbsDatabase);
