@@ -100,7 +100,7 @@ BOOL IsIconic(void *hWnd) {
 }
 
 /* X windows belong to no thread: the windows on the display's screen, down to Mono's inner windows,
-   are given. Hidden ones are left out, as Mono's Control.FromHandle throws on the hidden window of a
+   are given, whichever thread made them (a program's forms are all made on its one UI thread). Hidden ones are left out, as Mono's Control.FromHandle throws on the hidden window of a
    plain NativeWindow; so a walk to the end is TRUE even without windows (on Windows the thread
    always has its hidden ones). */
 BOOL EnumThreadWindows(unsigned threadId, BOOL (*callback)(void *, LPARAM), LPARAM lParam) {
