@@ -68,7 +68,14 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemTextEdit Properties { get; }
 
-        internal virtual RepositoryItemTextEdit CreateProperties() { return new RepositoryItemTextEdit(); }
+        /// <summary>
+        /// The repository item registered for the editor's type name, or a plain one.
+        /// </summary>
+        internal virtual RepositoryItemTextEdit CreateProperties()
+        {
+            Registrator.EditorClassInfo info = Registrator.EditorRegistrationInfo.Default.Find(EditorTypeName);
+            return info != null ? (RepositoryItemTextEdit)Activator.CreateInstance(info.RepositoryType) : new RepositoryItemTextEdit();
+        }
     }
 
     public class MemoEdit : TextEdit
@@ -445,17 +452,20 @@ namespace DevExpress.XtraEditors.Registrator
             Drawing.BaseEditPainter painter, bool designTimeVisible, Image image)
         {
             Name = name;
+            RepositoryType = repositoryType;
             Painter = painter;
         }
 
         internal string Name { get; }
+        internal Type RepositoryType { get; }
         internal Drawing.BaseEditPainter Painter { get; }
     }
 
     public class EditorClassInfoCollection : List<EditorClassInfo> { }
 
     /// <summary>
-    /// The registered editors, looked up by name to find how a repository item's values are drawn.
+    /// The registered editors, looked up by name for an editor's repository item and for the painter
+    /// that draws a repository item's values.
     /// </summary>
     public class EditorRegistrationInfo
     {

@@ -1,7 +1,6 @@
 namespace Soldetix.Builder.Framework.Forms {
     using System.Windows.Forms;
     using System.Drawing;
-    using Soldetix.Builder.Framework.Reporting;
     using Soldetix.Builder.Framework;
     using Soldetix.Auriga.Bs.Core;
     using System.ComponentModel;

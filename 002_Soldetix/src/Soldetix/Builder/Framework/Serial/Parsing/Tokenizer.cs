@@ -136,7 +136,7 @@ namespace Soldetix.Builder.Framework.Serial.Parsing {
                     throw ExceptionFactory.Tokenizer_ExpectedWord();
                 }
                 this.CurrentObject.Value = this.Tk.Value;
-                this.CurrentObject.Type = this.Tk.Type == TokenType.WordSimple ? ParsedObject.ParsedType.ValueUnquoted : ParsedObject.ParsedType.ValueQuoted;
+                this.CurrentObject.Type = this.Tk.Type == TokenType.WordSimple ? ParsedObject.ParsedType.Single : ParsedObject.ParsedType.SingleQuoted;
                 this.FinishObject();
             }
 

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Belsavo.Help;
+using Soldetix.Auriga.App.Services;
+using Soldetix.Auriga.Bs.Core;
+using Soldetix.Auriga.Bs.Tools;
+using Soldetix.Auriga.Bs.Win32.Enum;
+using Soldetix.Builder.Framework;
+using Soldetix.Builder.Framework.Components;
+using Soldetix.Builder.Framework.DvExpress;
+using Soldetix.Builder.Framework.Forms;
+using Soldetix.Builder.Framework.Serial;
+using Soldetix.Builder.Serialization;
+using Xunit;
+
+namespace ObvaVia.Tests
+{
+  public class QsSerializerTests
+  {
+    readonly IQsSerializer serializer = SerializerFactory.MakeInstance();
+
+    [Fact]
+    public void RoundTripsListsArraysStructsAndQuotedStrings()
+    {
+      var sizes = new List<Size> { new Size(3, 4), new Size(0, -1) };
+      string text = serializer.Serialize(sizes);
+      Assert.Equal("[(Width: 3, Height: 4), (Width: 0, Height: -1)]", text);
+      Assert.Equal(sizes, serializer.Deserialize<List<Size>>(text));
+
+      var words = new[] { "plain", "with space", "quo\"te", "" };
+      Assert.Equal(words, serializer.Deserialize<string[]>(serializer.Serialize(words)));
+      var nested = new List<int[]> { new[] { 1, 2 }, new int[0] };
+      Assert.Equal(nested, serializer.Deserialize<List<int[]>>(serializer.Serialize(nested)));
+      Assert.Equal(new Point(-5, 7), serializer.Deserialize<Point>(serializer.Serialize(new Point(-5, 7))));
+      // An empty text is no object at all: a value type gets its default.
+      Assert.Equal(Size.Empty, serializer.Deserialize<Size>(""));
+    }
+
+    [Fact]
+    public void RejectsMalformedTextAndValuesOfTheWrongShape()
+    {
+      foreach (string bad in new[] { "[1, 2", "[1 2]", "[1,,2]", "(Width: 1", "x y" })
+      {
+        Assert.Throws<ApplicationException>(() => serializer.Deserialize<int[]>(bad));
+      }
+      Assert.Throws<ApplicationException>(() => serializer.Deserialize<int>("\"5\""));
+      Assert.Throws<ApplicationException>(() => serializer.Deserialize<int>("(Width: 1, Height: 2)"));
+      Assert.Throws<ApplicationException>(() => serializer.Deserialize<int[]>("(Width: 1, Height: 2)"));
+      var missing = Assert.Throws<ApplicationException>(() => serializer.Deserialize<Size>("(Width: 1, Depth: 2)"));
+      Assert.Contains("Height", missing.Message);
+      Assert.Throws<ApplicationException>(() => serializer.Serialize(new object()));
+    }
+  }
+
+  /// <summary>
+  /// The services that the dialogs reach through ServiceHub, registered as the program does.
+  /// </summary>
+  internal static class BuilderServices
+  {
+    static readonly object Gate = new object();
+
+    internal static void Ensure()
+    {
+      lock (Gate)
+      {
+        try
+        {
+          ServiceHub.Ptr.Get<IServiceManager>(false);
+          return;
+        }
+        catch (Exception)
+        {
+          // Not set up yet.
+        }
+        IMonitor monitor = UnitFactory.GetMonitor();
+        IServiceRegister register = UnitFactory.GetServiceRegister(monitor);
+        Soldetix.Auriga.App.Services.UnitInitializer.Initialize(register);
+        Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
+        Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(UnitFactory.GetServiceManager(register, monitor));
+        AppInfo.Ptr.Init("ObvaVia", new string[0]);
+      }
+    }
+
+    /// <summary>
+    /// Runs show, which opens a modal window, and hands that window to act once it is up.
+    /// </summary>
+    internal static T WithModal<T>(Func<T> show, Action<Form> act)
+    {
+      using (var timer = new Timer { Interval = 100 })
+      {
+        Exception failure = null;
+        timer.Tick += (s, e) =>
+        {
+          Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+          if (modal == null) return;
+          timer.Stop();
+          try { act(modal); }
+          catch (Exception ex) { failure = ex; modal.Close(); }
+        };
+        timer.Start();
+        T result = show();
+        if (failure != null) throw failure;
+        return result;
+      }
+    }
+
+    internal static List<Button> Buttons(Control parent)
+    {
+      return parent.Controls.Cast<Control>().SelectMany(c => c is Button ? new[] { (Button)c } : Buttons(c).ToArray())
+        .Where(b => b.Visible).ToList();
+    }
+  }
+
+  [Collection("WinForms")]
+  public class InformationDialogTests
+  {
+    public InformationDialogTests() { BuilderServices.Ensure(); }
+
+    [Fact]
+    public void TakesOneButtonSetOneHelpIdAndNeedsBothDetailsAndButtons()
+    {
+      Assert.ThrowsAny<AurigaException>(() => InformationDialog.MakeInstance("", "message", ICON_IDI.QUESTION));
+      Assert.ThrowsAny<AurigaException>(() => InformationDialog.MakeInstance("caption", "message", 0));
+
+      using (var dialog = InformationDialog.MakeInstance("caption", "message", ICON_IDI.QUESTION))
+      {
+        Assert.Throws<ApplicationException>(() => dialog.ExecuteDialog());
+        dialog.AddDetailsPair("Task", "Write tests");
+        Assert.Throws<ApplicationException>(() => dialog.ExecuteDialog());
+
+        dialog.AddYesNoButtons("Yes", "No");
+        Assert.Throws<ApplicationException>(() => dialog.AddOkButton());
+        Assert.Throws<ApplicationException>(() => dialog.AddButtons("a", "b"));
+
+        Assert.ThrowsAny<AurigaException>(() => dialog.AddHelpButton(BelsavoHelpId.None));
+        dialog.AddHelpButton(BelsavoHelpId.WiDeleteTaskDialog);
+        Assert.Throws<ApplicationException>(() => dialog.AddHelpButton(BelsavoHelpId.Feedback));
+      }
+    }
+  }
+
+  [Collection("WinForms")]
+  public class DvExpressTests
+  {
+    [Fact]
+    public void AdvancedTextEditGetsItsRegisteredRepositoryItem()
+    {
+      using (var edit = new AdvancedTextEdit())
+      {
+        Assert.NotNull(edit.Properties);
+        Assert.Equal(RepositoryItemAdvancedTextEdit.RepoName, edit.Properties.EditorTypeName);
+        var source = new RepositoryItemAdvancedTextEdit { ReadOnly = true, MaxLength = 12 };
+        edit.Properties.Assign(source);
+        Assert.True(edit.ReadOnly);
+        Assert.Equal(12, edit.MaxLength);
+      }
+      var layout = new AdvancedTextEditLayout();
+      layout.RowUpper.AppendText("{0} new", 3);
+      Assert.Equal("<layout><row><text>3 new</text></row><row /></layout>", layout.ToString());
+    }
+
+    [Fact]
+    public void UpdateLockIgnoresNullAndEndsTheUpdateOnce()
+    {
+      using (UpdateLock.Begin((ListView)null)) { }
+      using (UpdateLock.Begin((DevExpress.XtraTreeList.TreeList)null)) { }
+      using (var list = new ReportListView())
+      {
+        var column = new DevExpress.XtraTreeList.Columns.TreeListColumn();
+        list.Columns.AddRange(new[] { column });
+        IDisposable updateLock = UpdateLock.Begin(list);
+        list.Nodes.Add("first");
+        updateLock.Dispose();
+        updateLock.Dispose();
+        Assert.Single(list.Nodes.Cast<object>());
+      }
+    }
+  }
+}
