@@ -246,16 +246,23 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
-    public void UpdateLockIgnoresNullAndEndsTheUpdateOnce()
+    public void ReportListViewSharesOutItsWidthAndFillsUnderAnUpdateLock()
     {
       using (UpdateLock.Begin((ListView)null)) { }
       using (UpdateLock.Begin((DevExpress.XtraTreeList.TreeList)null)) { }
-      using (var list = new ReportListView())
+      using (var list = new ReportListView { Width = 500 })
       {
-        var column = new DevExpress.XtraTreeList.Columns.TreeListColumn();
-        list.Columns.AddRange(new[] { column });
+        var columns = new[] { new DevExpress.XtraTreeList.Columns.TreeListColumn(), new DevExpress.XtraTreeList.Columns.TreeListColumn(), new DevExpress.XtraTreeList.Columns.TreeListColumn() };
+        list.Columns.AddRange(columns);
+        // 500 less the 40 kept for the scroll bar and the fixed 24 leaves 436, shared 1:2.
+        list.SetColumnWidths(new[] { 24, -1, -2 });
+        Assert.Equal(new[] { 24, 145, 290 }, columns.Select(c => c.Width));
+        list.Width = 150;
+        Assert.Equal(new[] { 24, 45, 57 }, columns.Select(c => c.Width));
+        Assert.Throws<ApplicationException>(() => list.SetColumnWidths(new[] { 24, -1 }));
+
         IDisposable updateLock = UpdateLock.Begin(list);
-        list.Nodes.Add("first");
+        list.Nodes.Add(null, null, "first");
         updateLock.Dispose();
         updateLock.Dispose();
         Assert.Single(list.Nodes.Cast<object>());
