@@ -36,12 +36,13 @@ namespace CyroRo.Apps
 
             userAppFolder = Path.Combine(
                             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                            @"Soldetix Software\ObvaVia 3");
+                            "Soldetix Software",
+                            "ObvaVia 3");
         }
 
         private static string GetUserAppFile(string filename)
         {
-            return UserAppFolder + @"\" + filename;
+            return Path.Combine(UserAppFolder, filename);
         }
         
         public static string FileSettingsUser

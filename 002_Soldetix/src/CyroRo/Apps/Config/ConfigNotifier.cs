@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 using Soldetix.Auriga.Bs.Core;
 
-using CyroRo.Help;
-
 #endregion
 
 namespace CyroRo.Apps.Config

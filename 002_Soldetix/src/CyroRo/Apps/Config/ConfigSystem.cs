@@ -5,8 +5,6 @@ using System;
 using Soldetix.Builder.Framework.Serial;
 using Soldetix.Builder.Serialization;
 
-using CyroRo.Help;
-
 #endregion
 
 namespace CyroRo.Apps.Config

@@ -116,8 +116,8 @@ namespace CyroRo.Apps.Config
 			//
 			// Window / Options
 			//
-			WindowGuiMainMinimizeOnClose = new ConfigurationItemStruct<bool>( this, _WindowGuiMainMinimizeOnClose );
-			WindowGuiAlwaysStartMinimized = new ConfigurationItemStruct<bool>( this, _WindowGuiAlwaysStartMinimized );
+			WindowGuiMainMinimizeOnClose = new ConfigurationItemStruct<bool>( this, _WindowGuiMainMinimizeOnClose, false );
+			WindowGuiAlwaysStartMinimized = new ConfigurationItemStruct<bool>( this, _WindowGuiAlwaysStartMinimized, false );
 			//
 			WindowGuiWorkItemsDropDownCalendar =
 				new ConfigurationItemStruct<bool>( this, _WindowGuiWorkItemsDropDownCalendar, true ) {
@@ -141,12 +141,12 @@ namespace CyroRo.Apps.Config
 				};
 			//
 			WindowGuiTaskCreateTimeOnStatus =
-				new ConfigurationItemStruct<bool>( this, _WindowGuiTaskCreateTimeOnStatus ) {
+				new ConfigurationItemStruct<bool>( this, _WindowGuiTaskCreateTimeOnStatus, false ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.TaskCreateTimeShownInStatus ),
 				};
 			//
 			WindowGuiTaskControlAdjacentMinutes =
-				new ConfigurationItemStruct<ushort>( this, _WindowGuiTaskControlAdjacentMinutes ) {
+				new ConfigurationItemStruct<ushort>( this, _WindowGuiTaskControlAdjacentMinutes, 0 ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.AdjacentTaskMinutes ),
 				};
 			//
@@ -292,19 +292,19 @@ namespace CyroRo.Apps.Config
 				);
 			//
 			ConfirmationsStartTaskContWarningEnabled =
-				new ConfigurationItemStruct<bool>( this, _ConfirmationsStartTaskContWarningEnabled );
+				new ConfigurationItemStruct<bool>( this, _ConfirmationsStartTaskContWarningEnabled, false );
 			// Warning minutes are a ushort without a normalizer, so any value from 0 to 65535 is
 			// accepted as is.
 			ConfirmationsStartTaskContWarningMinutes =
-				new ConfigurationItemStruct<ushort>( this, _ConfirmationsStartTaskContWarningMinutes );
+				new ConfigurationItemStruct<ushort>( this, _ConfirmationsStartTaskContWarningMinutes, 0 );
 			ConfirmationsStartTaskContMessageCenter =
 				new ConfigurationItemStruct<bool>( this, _ConfirmationsStartTaskContMessageCenter,true );
 			//
 			ConfirmationsRestartWorkItemWarningEnabled =
-				new ConfigurationItemStruct<bool>( this, _ConfirmationsRestartWorkItemWarningEnabled );
+				new ConfigurationItemStruct<bool>( this, _ConfirmationsRestartWorkItemWarningEnabled, false );
 			// Same range as the start-task warning minutes: a ushort with no normalizer.
 			ConfirmationsRestartWorkItemWarningMinutes =
-				new ConfigurationItemStruct<ushort>( this, _ConfirmationsRestartWorkItemWarningMinutes );
+				new ConfigurationItemStruct<ushort>( this, _ConfirmationsRestartWorkItemWarningMinutes, 0 );
 			ConfirmationsRestartWorkItemMessageCenter =
 				new ConfigurationItemStruct<bool>( this, _ConfirmationsRestartWorkItemMessageCenter, true );
 			//
@@ -321,31 +321,31 @@ namespace CyroRo.Apps.Config
 				};
 			//
 			DatabaseDbOpenWarnMinutes =
-				new ConfigurationItemStruct<int>( this, _DatabaseDbOpenWarnMinutes );
+				new ConfigurationItemStruct<int>( this, _DatabaseDbOpenWarnMinutes, 0 );
 			// The open-warning minutes above are an int with no normalizer, so negative values are
 			// stored unchanged.
 			DatabaseDbOpenWarnIfRunning =
-				new ConfigurationItemStruct<bool>( this, _DatabaseDbOpenWarnIfRunning );
+				new ConfigurationItemStruct<bool>( this, _DatabaseDbOpenWarnIfRunning, false );
 			DatabaseDbOpenRestoreWindows =
-				new ConfigurationItemStruct<bool>( this, _DatabaseDbOpenRestoreWindows );
+				new ConfigurationItemStruct<bool>( this, _DatabaseDbOpenRestoreWindows, false );
 			//
 			DatabaseReviewActivityWhenFromJobPad =
-				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromJobPad );
+				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromJobPad, false );
 			DatabaseReviewActivityWhenFromSysTray =
-				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromSysTray );
+				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromSysTray, false );
 			DatabaseReviewActivityWhenFromTaskTree =
-				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromTaskTree );
+				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromTaskTree, false );
 			DatabaseReviewActivityWhenFromWorkItems =
-				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromWorkItems );
+				new ConfigurationItemStruct<bool>( this, _DatabaseReviewActivityWhenFromWorkItems, false );
 			DatabasePresentationAsLogicalName =
-				new ConfigurationItemStruct<bool>( this, _DatabasePresentationAsLogicalName ) {
+				new ConfigurationItemStruct<bool>( this, _DatabasePresentationAsLogicalName, false ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.DatabasePresentation ),
 				};
 			//
 			DatabaseRememberLastDatabaseAlways =
-				new ConfigurationItemStruct<bool>( this, _DatabaseRememberLastDatabaseAlways );
+				new ConfigurationItemStruct<bool>( this, _DatabaseRememberLastDatabaseAlways, false );
 			DatabaseOpenDatabaseShared =
-				new ConfigurationItemStruct<bool>( this, _DatabaseOpenDatabaseShared );
+				new ConfigurationItemStruct<bool>( this, _DatabaseOpenDatabaseShared, false );
 			//
 			UpdatesAutomationEnabled =
 				new ConfigurationItemStruct<bool>( this, _UpdatesAutomationEnabled, true ) {
@@ -497,26 +497,26 @@ namespace CyroRo.Apps.Config
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.NotificationSettings ),
 				};
 			GeneralReminderTooLateCheck =
-				new ConfigurationItemStruct<bool>( this, _GeneralReminderTooLateCheck ) {
+				new ConfigurationItemStruct<bool>( this, _GeneralReminderTooLateCheck, false ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.NotificationSettings ),
 				};
 			GeneralReminderTooLongCheck =
-				new ConfigurationItemStruct<bool>( this, _GeneralReminderTooLongCheck ) {
+				new ConfigurationItemStruct<bool>( this, _GeneralReminderTooLongCheck, false ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.NotificationSettings ),
 				};
 			GeneralReminderEveryMinCheck =
-				new ConfigurationItemStruct<bool>( this, _GeneralReminderEveryMinCheck ) {
+				new ConfigurationItemStruct<bool>( this, _GeneralReminderEveryMinCheck, false ) {
 					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.NotificationSettings ),
 				};
 			//
 			// Local settings / Restore at start-up
 			//
 			GeneralRestoreMainWindow =
-				new ConfigurationItemStruct<bool>( this, _GeneralRestoreMainWindow );
+				new ConfigurationItemStruct<bool>( this, _GeneralRestoreMainWindow, false );
 			// The restore-at-start-up flags have no changer. They are only meaningful when read
 			// during start-up.
 			GeneralRestoreDatabase =
-				new ConfigurationItemStruct<bool>( this, _GeneralRestoreDatabase );
+				new ConfigurationItemStruct<bool>( this, _GeneralRestoreDatabase, false );
 			//
 			// Local settings / Notification Area
 			//
@@ -675,14 +675,14 @@ namespace CyroRo.Apps.Config
 
 		/// <summary>
 		/// Running-task policy normalizer for closing a database and exiting the app. Cancel,
-		/// Decide, Stop and Ask are kept. Any other value, including one unknown to the enum, is
+		/// CancelAction, Stop and Ask are kept. Any other value, including one unknown to the enum, is
 		/// replaced by Leave. This matches the default given to both items.
 		/// </summary>
 		private PolicyRunningTask NormalizeRunningTaskPolicyUIA( PolicyRunningTask policy )
 		{
 			if (
 				policy == PolicyRunningTask.Cancel
-				|| policy == PolicyRunningTask.Decide
+				|| policy == PolicyRunningTask.CancelAction
 				|| policy == PolicyRunningTask.Stop
 				|| policy == PolicyRunningTask.Ask
 			) {
@@ -700,7 +700,7 @@ namespace CyroRo.Apps.Config
 		{
 			if (
 				policy == PolicyRunningTask.Cancel
-				|| policy == PolicyRunningTask.Decide
+				|| policy == PolicyRunningTask.CancelAction
 				|| policy == PolicyRunningTask.Stop
 			) {
 				return policy;
