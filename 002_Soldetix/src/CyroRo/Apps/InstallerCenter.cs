@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 
 using Belsavo.Apps.Defs;
@@ -258,6 +259,10 @@ namespace CyroRo.Apps
         private List<string> guiLanguages;
         #endregion
         
+        /// <summary>
+        /// The neutral language is always installed; another GUI language counts as installed when
+        /// a folder of its name beside this assembly holds satellite resources.
+        /// </summary>
         private void EnsureGuiLanguages()
         {
             if (this.guiLanguages != null)
@@ -265,7 +270,17 @@ namespace CyroRo.Apps
                 return;
             }
 
-            this.guiLanguages = new List<string>();
+            this.guiLanguages = new List<string> { LanguageCenter.LcEnglish };
+
+            string folder = Path.GetDirectoryName(typeof(InstallerCenter).Assembly.Location);
+            foreach (string directory in Directory.GetDirectories(folder))
+            {
+                string code = Path.GetFileName(directory).ToLower();
+                if (code != LanguageCenter.LcEnglish && CoreCtx.Language.IsGuiLanguage(code) && Directory.GetFiles(directory, "*.resources.dll").Length > 0)
+                {
+                    this.guiLanguages.Add(code);
+                }
+            }
         }
 
         /// <summary>

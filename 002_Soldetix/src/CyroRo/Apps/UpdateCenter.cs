@@ -264,7 +264,7 @@ namespace CyroRo.Apps
                 return;
             }
 
-            var nvInfo = CoreCtx.VerManager.GetMostRecent( ApkChannelId.Release );
+            var nvInfo = CoreCtx.VerManager.GetMostRecent( ApkChannelId.Rtm );
             // A null result or a version no newer than the running one counts as no update. A null
             // version leaves VersionSeen unchanged.
             if( nvInfo == null || nvInfo.Version <= VersionCurrent )

@@ -28,7 +28,7 @@ namespace CyroRo.Apps
             var dlgRes = dialogBox.ExecuteDialog();
             dialogBox.Dispose();
 
-            if( dlgRes == InformationDialog.ResButton.None )
+            if( dlgRes == InformationDialog.ResButton.Nothing )
                 throw ExceptionFactory.URD_InvalidDialogResult( dlgRes );
 
             return dlgRes;

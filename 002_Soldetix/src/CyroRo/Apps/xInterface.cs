@@ -1,9 +1,6 @@
 using Belsavo.Help;
 using System;
 
-using TTkJobState = Belsavo.Apps.Defs.TTkJobState;
-using TTkJobTransition = Belsavo.Apps.Defs.TTkJobTransition;
-
 namespace CyroRo.Apps {
     // Interface for forms offering contextual help
     public interface IFormHelpIdProvider {
