@@ -140,6 +140,89 @@ namespace ObvaVia.Tests
         Assert.Throws<ApplicationException>(() => dialog.AddHelpButton(BelsavoHelpId.Feedback));
       }
     }
+
+    [Fact]
+    public void InformationAndQuestionDialogsShowTheirButtonsAndReturnThePressedOne()
+    {
+      var info = InformationDialog.MakeInstance("Saved", "The settings were saved.", ICON_IDI.QUESTION);
+      info.AddDetailsPair("File", "settings.xml");
+      info.AddOkButton();
+      List<string> seen = null;
+      var pressed = BuilderServices.WithModal(info.ExecuteDialog, form =>
+      {
+        seen = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        Assert.False(form.HelpButton);
+        BuilderServices.Buttons(form).Single().PerformClick();
+      });
+      Assert.Equal(new[] { "OK" }, seen);
+      Assert.Equal(InformationDialog.ResButton.ResButtonOk, pressed);
+
+      var question = InformationDialog.MakeInstance("Delete", "Delete the task?", ICON_IDI.QUESTION);
+      question.AddDetailsPair("Task", "Write tests");
+      question.AddDetailsPair("Duration", "2:30");
+      question.AddYesNoButtons("Delete", "Keep");
+      question.AddHelpButton(BelsavoHelpId.WiDeleteTaskDialog);
+      pressed = BuilderServices.WithModal(question.ExecuteDialog, form =>
+      {
+        seen = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        Assert.True(form.HelpButton);
+        BuilderServices.Buttons(form).Single(b => b.Text == "Keep").PerformClick();
+      });
+      Assert.Equal(new[] { "Delete", "Keep" }, seen);
+      Assert.Equal(InformationDialog.ResButton.ResButtonNo, pressed);
+    }
+  }
+
+  [Collection("WinForms")]
+  public class DialogBoxCenterTests
+  {
+    public DialogBoxCenterTests() { BuilderServices.Ensure(); }
+
+    static Form ShowException(Exception exc, Action<Form> act)
+    {
+      Form shown = null;
+      BuilderServices.WithModal(() => { DialogBoxCenter.Exception(exc); return 0; }, form =>
+      {
+        shown = form;
+        act(form);
+        ((IButtonControl)form.CancelButton ?? BuilderServices.Buttons(form).First()).PerformClick();
+      });
+      return shown;
+    }
+
+    [Fact]
+    public void ExceptionDialogShowsTheStandardMessageItsButtonsAndTogglesTheDetails()
+    {
+      string body = null;
+      List<string> buttons = null;
+      int collapsed = 0, expanded = 0;
+      Form shown = ShowException(new InvalidOperationException("disk full"), form =>
+      {
+        body = form.Controls.Find("lblBody", true).Single().Text;
+        buttons = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        collapsed = form.Height;
+        ((Button)form.Controls.Find("btnShowHideDetails", true).Single()).PerformClick();
+        expanded = form.Height;
+      });
+      Assert.Equal("The operation could not be completed because of an error.", body);
+      Assert.Equal(new[] { "Copy to clipboard", "Show details >>", "Close" }, buttons.OrderBy(t => t != "Copy to clipboard").ThenBy(t => t == "Close"));
+      Assert.True(expanded > collapsed);
+      Assert.Equal(AppInfo.Ptr.Name, shown.Text);
+    }
+
+    [Fact]
+    public void BusinessExceptionShowsItsOwnMessageAndADialogOnlyWithAnInnerException()
+    {
+      string body = null;
+      Form shown = ShowException(BusinessException.Make(new System.IO.IOException("no space"), "The backup failed."),
+        form => body = form.Controls.Find("lblBody", true).Single().Text);
+      Assert.IsAssignableFrom<DialogBox>(shown);
+      Assert.Equal("The backup failed.", body);
+
+      shown = ShowException(BusinessException.Make("The task is locked."), form => { });
+      Assert.False(shown is DialogBox);
+      Assert.Equal(AppInfo.Ptr.Name, shown.Text);
+    }
   }
 
   [Collection("WinForms")]
