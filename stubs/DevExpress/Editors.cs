@@ -39,6 +39,17 @@ namespace DevExpress.XtraEditors
                 return cp;
             }
         }
+
+        /// <summary>
+        /// Windows turns F1 into a help request (WM_HELP) that reaches the window; Mono does not,
+        /// so the stand-in does it. An MDI child leaves the key to its parent, as WM_HELP goes up.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData != Keys.F1 || IsMdiChild) return base.ProcessCmdKey(ref msg, keyData);
+            OnHelpRequested(new HelpEventArgs(MousePosition));
+            return true;
+        }
     }
 
     public class LabelControl : Label
