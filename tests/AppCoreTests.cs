@@ -289,7 +289,7 @@ namespace ObvaVia.Tests
       }
     }
 
-    private sealed class RunningVersion : IEntryAssemblyInfo
+    internal sealed class RunningVersion : IEntryAssemblyInfo
     {
       public string ExePath => "obvavia.exe";
       public string ExeName => "obvavia.exe";

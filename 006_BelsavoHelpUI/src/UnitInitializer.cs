@@ -1,3 +1,4 @@
+using Belsavo.Apps.Defs;
 using Soldetix.Auriga.App.Services;
 
 namespace Belsavo.Help.UI {
@@ -7,6 +8,17 @@ namespace Belsavo.Help.UI {
         /// </summary>
         public static void Initialize(IServiceRegister register) {
             register.Register<IBelsavoHelpController, BelsavoHelpController>();
+        }
+
+        /// <summary>
+        /// Registers the program's whole help: the help content (Belsavo.Help), the controller, and
+        /// the help window's provider as IHelpProvider and IApkHelpConfigurator.
+        /// </summary>
+        public static void InitializeProgramHelp(IServiceRegister register) {
+            Belsavo.Help.UnitInitializer.Initialize(register);
+            Initialize(register);
+            register.Register<IHelpProvider, HelpWindowProvider>();
+            register.Register<IApkHelpConfigurator, HelpWindowProvider>();
         }
     }
 }
