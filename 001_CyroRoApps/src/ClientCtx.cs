@@ -138,7 +138,7 @@ namespace CyroRo.Apps
             public static void EnumerateAllWiCls(DbDateWn filterPeriodBegin, DbDateWn filterPeriodEnd, FilterByHidden filterByHidden, FilterByInvoiced filterByInvoiced, Action<IDtoTask> enumerateProc)
             {
 
-                if (filterByHidden == FilterByHidden.Ignore)
+                if (filterByHidden == FilterByHidden.NoFiltering)
                 {
 
                     SLogic.WorkItem.EnumerateAll(DbIntWn.Null, filterPeriodBegin, filterPeriodEnd, filterByInvoiced, enumerateProc);

@@ -11,7 +11,7 @@ namespace CyroRo.Apps
     /// ExceptionFactoryResx and are filled with String.Format, so each resource string must have
     /// placeholders matching the arguments passed here.
     /// </summary>
-    static class ExceptionFactory
+    static partial class ExceptionFactory
     {
 
         #region TaskTreeView

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using CyroRo.Apps.Config.Specific;
 using CyroRo.Apps.Extensions;
 using CyroRo.Server;
 using Soldetix.Auriga.Db.Types;
@@ -210,7 +211,7 @@ namespace CyroRo.Apps
                     proxy.Enabled = ctx.TaskSelection != null;
                     if (ctx.TaskSelection != null)
                     {
-                        proxy.Text = FormatCaptionForRibbonNewWorkItem(ctx.TaskSelection.Started);
+                        proxy.Text = FormatCaptionForRibbonNewWorkItem((DbDateWn)ctx.TaskSelection.Started);
                     }
                 }
             });
@@ -383,14 +384,14 @@ namespace CyroRo.Apps
 
             Add(MenuCommandId.GotoPeriodPrev, (ctx, proxy) =>
             {
-                // A missing work-item list counts as AnalysisPeriod.None, so period navigation is
+                // A missing work-item list counts as PolicyAnalysisPeriod.Independent, so period navigation is
                 // disabled rather than throwing.
-                proxy.Enabled = (ctx.AdapterWorkItemList?.AnalysisPeriod ?? AnalysisPeriod.None) != AnalysisPeriod.None;
+                proxy.Enabled = (ctx.AdapterWorkItemList?.AnalysisPeriod ?? PolicyAnalysisPeriod.Independent) != PolicyAnalysisPeriod.Independent;
             });
 
             Add(MenuCommandId.GotoPeriodNext, (ctx, proxy) =>
             {
-                proxy.Enabled = (ctx.AdapterWorkItemList?.AnalysisPeriod ?? AnalysisPeriod.None) != AnalysisPeriod.None;
+                proxy.Enabled = (ctx.AdapterWorkItemList?.AnalysisPeriod ?? PolicyAnalysisPeriod.Independent) != PolicyAnalysisPeriod.Independent;
             });
         }
         

@@ -6,7 +6,7 @@ using CyroRo.Apps.Config.Specific;
 namespace CyroRo.Apps
 {
     /// <summary>
-    /// Formats a rounding policy as a short code "formula/quantum", for example Full with the 6th
+    /// Formats a rounding policy as a short code "formula/quantum", for example Floor with the 6th
     /// quantum gives "F/1M", and as a longer tooltip text.
     /// </summary>
     public static class PolicyQuantumDescriptor
@@ -33,13 +33,13 @@ namespace CyroRo.Apps
 
         private static string FormulaToString(PolicyQuantumFormula formula)
         {
-            // Full maps to "F" and Any maps to "A". Half and any other value fall through to "H".
+            // Floor maps to "F" and Ceil maps to "A". Round and any other value fall through to "H".
             switch (formula)
             {
-                case PolicyQuantumFormula.Full:
+                case PolicyQuantumFormula.Floor:
                     return FormulaFloor;
 
-                case PolicyQuantumFormula.Any:
+                case PolicyQuantumFormula.Ceil:
                     return FormulaCeil;
 
                 default:
@@ -101,15 +101,15 @@ namespace CyroRo.Apps
 
             switch (formula)
             {
-                case PolicyQuantumFormula.Full:
+                case PolicyQuantumFormula.Floor:
                     sb.Append(ClientResx.FormulaFull);
                     break;
 
-                case PolicyQuantumFormula.Any:
+                case PolicyQuantumFormula.Ceil:
                     sb.Append(ClientResx.FormulaAny);
                     break;
 
-                case PolicyQuantumFormula.Half:
+                case PolicyQuantumFormula.Round:
                     sb.Append(ClientResx.FormulaHalf);
                     break;
 

@@ -307,7 +307,7 @@ namespace CyroRo.Apps
 
                 case DbCloseReasonEx.ApplicationRestart:
                     // A restart never asks and never stops the running task.
-                    runningPolicy = PolicyRunningTask.Nothing;
+                    runningPolicy = PolicyRunningTask.Leave;
                     break;
 
                 case DbCloseReasonEx.SystemShutdown:
@@ -318,7 +318,7 @@ namespace CyroRo.Apps
                     throw CheckPoint.SwitchCaseMissing(closeReason);
             }
 
-            if (runningPolicy == PolicyRunningTask.Nothing)
+            if (runningPolicy == PolicyRunningTask.Leave)
             {
                 return true;
             }
@@ -335,7 +335,7 @@ namespace CyroRo.Apps
                         closeReason == DbCloseReasonEx.ApplicationQuit);
                 }
 
-                // An answer of Nothing or Ask leaves the task running and allows the close.
+                // An answer of Leave or Ask leaves the task running and allows the close.
                 switch (runningPolicy)
                 {
                     case PolicyRunningTask.Cancel:
@@ -346,7 +346,7 @@ namespace CyroRo.Apps
                         StandardOperations.Running.Stop(false);
                         break;
 
-                    case PolicyRunningTask.Wait:
+                    case PolicyRunningTask.CancelAction:
                         return false;
                 }
             }

@@ -77,7 +77,7 @@ namespace CyroRo.Apps
         {
             return new RxTask
             {
-                inPolicyShortJob = ConfigProxy.Policies.ShortJob,
+                inPolicyShortJob = (PolicyShortJobServer)ConfigProxy.Policies.ShortJob,
                 inShortJobThreshold = ConfigProxy.Policies.ShortJobThreshold,
                 OutAddedTask = null,
                 OutShortTask = null,
@@ -142,36 +142,36 @@ namespace CyroRo.Apps
                 // Any other policy value leaves the field at its StartTaskParams default.
                 switch (ConfigProxy.Policies.StartSameProjectInitDescription)
                 {
-                    case PolicyCopyPropertiesFrom.FromWorkItem:
+                    case PolicyCopyPropertiesFrom.FromReferenceTask:
                         startTaskData.Description = wrkItem.Description;
                         break;
                 }
 
                 switch (ConfigProxy.Policies.StartSameProjectInitEvidence)
                 {
-                    case PolicyCopyPropertiesFrom.FromWorkItem:
+                    case PolicyCopyPropertiesFrom.FromReferenceTask:
                         startTaskData.Evidence = wrkItem.Evidence;
                         break;
                 }
 
                 switch (ConfigProxy.Policies.StartSameProjectInitInvoiced)
                 {
-                    case PolicyCopyPropertiesFrom.FromWorkItem:
+                    case PolicyCopyPropertiesFrom.FromReferenceTask:
                         startTaskData.Invoiced = wrkItem.Invoiced;
                         break;
 
-                    case PolicyCopyPropertiesFrom.FromTaskTree:
+                    case PolicyCopyPropertiesFrom.FromRespectiveProject:
                         startTaskData.Invoiced = project.InitInvoiced;
                         break;
                 }
 
                 switch (ConfigProxy.Policies.StartSameProjectInitRate)
                 {
-                    case PolicyCopyPropertiesFrom.FromWorkItem:
+                    case PolicyCopyPropertiesFrom.FromReferenceTask:
                         startTaskData.Rate = wrkItem.Rate;
                         break;
 
-                    case PolicyCopyPropertiesFrom.FromTaskTree:
+                    case PolicyCopyPropertiesFrom.FromRespectiveProject:
                         startTaskData.Rate = project.Rate;
                         break;
                 }
@@ -422,6 +422,11 @@ namespace CyroRo.Apps
             public static IDtoDatabase GetInfo()
             {
                 return ClientCtx.SLogic.Database.Get();
+            }
+
+            public static bool SetSid(string databaseSid)
+            {
+                return ExecuteOp(ClientCtx.SLogic.Database.SetSid, databaseSid);
             }
         }
 

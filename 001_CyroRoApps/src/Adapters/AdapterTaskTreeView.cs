@@ -5,6 +5,7 @@ using Soldetix.Builder.Framework;
 using Soldetix.Builder.Framework.Config;
 using Soldetix.Builder.Framework.DvExpress;
 using CyroRo.Server;
+using CyroRo.Apps.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -453,7 +453,7 @@ namespace CyroRo.Apps.Adapters
 
 		void updateShiftButtons()
 		{
-			btnNext.Enabled = btnPrev.Enabled = AnalysisPeriod != PolicyAnalysisPeriod.None;
+			btnNext.Enabled = btnPrev.Enabled = AnalysisPeriod != PolicyAnalysisPeriod.Independent;
 		}
 		void btnNext_Click(object sender, EventArgs e)
 		{
@@ -792,26 +792,26 @@ namespace CyroRo.Apps.Adapters
 
 			CopyToClipboardContext ctx = new CopyToClipboardContext(ctc);
 
-			if ((ctc & WorkItemCopyToClipboard.FL_PASTE_TITLES) != 0)
+			if ((ctc & WorkItemCopyToClipboard.IncludeHeader) != 0)
 			{
-				ctx.Append(WorkItemCopyToClipboard.FLC_PROJECTPATH, AdapterWorkItemsListResx.ExportHeaderTaskPath);
-				ctx.Append(WorkItemCopyToClipboard.FLC_PROJECTNICKNAME, AdapterWorkItemsListResx.ExportHeaderTaskNickname);
-				ctx.Append(WorkItemCopyToClipboard.FLC_STARTED, AdapterWorkItemsListResx.ExportHeaderStarted);
-				ctx.Append(WorkItemCopyToClipboard.FLC_FINISHED, AdapterWorkItemsListResx.ExportHeaderFinished);
-				ctx.Append(WorkItemCopyToClipboard.FLC_DURATIONEXACT, AdapterWorkItemsListResx.ExportHeaderDurationExact);
-				ctx.Append(WorkItemCopyToClipboard.FLC_DURATIONQNT, AdapterWorkItemsListResx.ExportHeaderDurationQnt);
-				ctx.Append(WorkItemCopyToClipboard.FLC_RATE, AdapterWorkItemsListResx.ExportHeaderRate);
-				ctx.Append(WorkItemCopyToClipboard.FLC_VALUEEXACT, AdapterWorkItemsListResx.ExportHeaderValueExact);
-				ctx.Append(WorkItemCopyToClipboard.FLC_VALUEQNT, AdapterWorkItemsListResx.ExportHeaderValueQnt);
-				ctx.Append(WorkItemCopyToClipboard.FLC_INVOICED, AdapterWorkItemsListResx.ExportHeaderInvoiced);
-				ctx.Append(WorkItemCopyToClipboard.FLC_EVIDENCE, AdapterWorkItemsListResx.ExportHeaderEvicence);
-				ctx.Append(WorkItemCopyToClipboard.FLC_DESCRIPTION, AdapterWorkItemsListResx.ExportHeaderDescription);
+				ctx.Append(WorkItemCopyToClipboard.ColumnTaskPath, AdapterWorkItemsListResx.ExportHeaderTaskPath);
+				ctx.Append(WorkItemCopyToClipboard.ColumnTaskNickname, AdapterWorkItemsListResx.ExportHeaderTaskNickname);
+				ctx.Append(WorkItemCopyToClipboard.ColumnStarted, AdapterWorkItemsListResx.ExportHeaderStarted);
+				ctx.Append(WorkItemCopyToClipboard.ColumnFinished, AdapterWorkItemsListResx.ExportHeaderFinished);
+				ctx.Append(WorkItemCopyToClipboard.ColumnDurationExact, AdapterWorkItemsListResx.ExportHeaderDurationExact);
+				ctx.Append(WorkItemCopyToClipboard.ColumnDurationQnt, AdapterWorkItemsListResx.ExportHeaderDurationQnt);
+				ctx.Append(WorkItemCopyToClipboard.ColumnRate, AdapterWorkItemsListResx.ExportHeaderRate);
+				ctx.Append(WorkItemCopyToClipboard.ColumnValueExact, AdapterWorkItemsListResx.ExportHeaderValueExact);
+				ctx.Append(WorkItemCopyToClipboard.ColumnValueQnt, AdapterWorkItemsListResx.ExportHeaderValueQnt);
+				ctx.Append(WorkItemCopyToClipboard.ColumnInvoiced, AdapterWorkItemsListResx.ExportHeaderInvoiced);
+				ctx.Append(WorkItemCopyToClipboard.ColumnEvidence, AdapterWorkItemsListResx.ExportHeaderEvicence);
+				ctx.Append(WorkItemCopyToClipboard.ColumnDescription, AdapterWorkItemsListResx.ExportHeaderDescription);
 				ctx.AppendLine();
 			}
 
-			// Without FL_SELECTED every filtered row is copied in sorted order. Otherwise only the
+			// Without SelectedOnly every filtered row is copied in sorted order. Otherwise only the
 			// selected rows are copied, in view order.
-			IEnumerable<DvNamedWorkItem> consumer = (ctc & WorkItemCopyToClipboard.FL_SELECTED) == 0 ?
+			IEnumerable<DvNamedWorkItem> consumer = (ctc & WorkItemCopyToClipboard.SelectedOnly) == 0 ?
 				sortedList :
 				workItemsListView.SelectedItems.Cast<ListViewItem>().Select(lv => (DvNamedWorkItem)lv.Tag);
 			foreach (DvNamedWorkItem namedWorkItem in consumer)
@@ -820,18 +820,18 @@ namespace CyroRo.Apps.Adapters
 				// Copied durations and amounts are the range-clipped values, the same as the
 				// totals and not as shown in the list cells.
 				GetWorkItemDurationAcc(namedWorkItem, out wiData);
-				ctx.Append(WorkItemCopyToClipboard.FLC_PROJECTPATH, namedWorkItem.TaskPath);
-				ctx.Append(WorkItemCopyToClipboard.FLC_PROJECTNICKNAME, namedWorkItem.TaskNickname);
-				ctx.Append(WorkItemCopyToClipboard.FLC_STARTED, namedWorkItem.Task.Started.ValueNative.ToString(dateFormatProvider));
-				ctx.Append(WorkItemCopyToClipboard.FLC_FINISHED, namedWorkItem.Task.Finished.ValueNative.ToString(dateFormatProvider));
-				ctx.Append(WorkItemCopyToClipboard.FLC_DURATIONEXACT, FormattingCenter.Duration.FormatForWorkItems(wiData.tsExact));
-				ctx.Append(WorkItemCopyToClipboard.FLC_DURATIONQNT, FormattingCenter.Duration.FormatForWorkItems(wiData.tsQnt));
-				ctx.Append(WorkItemCopyToClipboard.FLC_RATE, FormattingCenter.Currency.ToString(namedWorkItem.Task.Rate));
-				ctx.Append(WorkItemCopyToClipboard.FLC_VALUEEXACT, FormattingCenter.Currency.ToString(wiData.labourExact));
-				ctx.Append(WorkItemCopyToClipboard.FLC_VALUEQNT, FormattingCenter.Currency.ToString(wiData.labourQnt));
-				ctx.Append(WorkItemCopyToClipboard.FLC_INVOICED, namedWorkItem.Task.Invoiced.IsNull ? AdapterWorkItemsListResx.InvoicedNull : namedWorkItem.Task.Invoiced.ValueNative ? AdapterWorkItemsListResx.InvoicedYes : AdapterWorkItemsListResx.InvoicedNo);
-				ctx.Append(WorkItemCopyToClipboard.FLC_EVIDENCE, namedWorkItem.Task.Evidence.ValueNative);
-				ctx.Append(WorkItemCopyToClipboard.FLC_DESCRIPTION, namedWorkItem.Task.Description.ValueNative);
+				ctx.Append(WorkItemCopyToClipboard.ColumnTaskPath, namedWorkItem.TaskPath);
+				ctx.Append(WorkItemCopyToClipboard.ColumnTaskNickname, namedWorkItem.TaskNickname);
+				ctx.Append(WorkItemCopyToClipboard.ColumnStarted, namedWorkItem.Task.Started.ValueNative.ToString(dateFormatProvider));
+				ctx.Append(WorkItemCopyToClipboard.ColumnFinished, namedWorkItem.Task.Finished.ValueNative.ToString(dateFormatProvider));
+				ctx.Append(WorkItemCopyToClipboard.ColumnDurationExact, FormattingCenter.Duration.FormatForWorkItems(wiData.tsExact));
+				ctx.Append(WorkItemCopyToClipboard.ColumnDurationQnt, FormattingCenter.Duration.FormatForWorkItems(wiData.tsQnt));
+				ctx.Append(WorkItemCopyToClipboard.ColumnRate, FormattingCenter.Currency.ToString(namedWorkItem.Task.Rate));
+				ctx.Append(WorkItemCopyToClipboard.ColumnValueExact, FormattingCenter.Currency.ToString(wiData.labourExact));
+				ctx.Append(WorkItemCopyToClipboard.ColumnValueQnt, FormattingCenter.Currency.ToString(wiData.labourQnt));
+				ctx.Append(WorkItemCopyToClipboard.ColumnInvoiced, namedWorkItem.Task.Invoiced.IsNull ? AdapterWorkItemsListResx.InvoicedNull : namedWorkItem.Task.Invoiced.ValueNative ? AdapterWorkItemsListResx.InvoicedYes : AdapterWorkItemsListResx.InvoicedNo);
+				ctx.Append(WorkItemCopyToClipboard.ColumnEvidence, namedWorkItem.Task.Evidence.ValueNative);
+				ctx.Append(WorkItemCopyToClipboard.ColumnDescription, namedWorkItem.Task.Description.ValueNative);
 
 				ctx.AppendLine();
 			}
@@ -947,7 +947,7 @@ namespace CyroRo.Apps.Adapters
 		{
 			// With no analysis period there is no fixed length to step by. Next and Previous are
 			// ignored, which matches the shift buttons being disabled.
-			if (AnalysisPeriod == PolicyAnalysisPeriod.None
+			if (AnalysisPeriod == PolicyAnalysisPeriod.Independent
 				&& (updatePeriodMode == UpdatePeriodMode.Next
 				|| updatePeriodMode == UpdatePeriodMode.Previous))
 			{
@@ -1008,7 +1008,7 @@ namespace CyroRo.Apps.Adapters
 
 			switch (AnalysisPeriod)
 			{
-				case PolicyAnalysisPeriod.None:
+				case PolicyAnalysisPeriod.Independent:
 					{
 						if (bFrom && dTo < dFrom)
 						{
@@ -1032,9 +1032,9 @@ namespace CyroRo.Apps.Adapters
 						}
 						break;
 					}
-				case PolicyAnalysisPeriod.Week6:
-				case PolicyAnalysisPeriod.WeekSun:
-				case PolicyAnalysisPeriod.WeekMon:
+				case PolicyAnalysisPeriod.Week:
+				case PolicyAnalysisPeriod.WeekFromSun:
+				case PolicyAnalysisPeriod.WeekFromMon:
 					{
 						if (bFrom)
 						{
@@ -1044,7 +1044,7 @@ namespace CyroRo.Apps.Adapters
 						{
 							dFrom = dTo.AddDays(-6);
 						}
-						if (AnalysisPeriod != PolicyAnalysisPeriod.Week6)
+						if (AnalysisPeriod != PolicyAnalysisPeriod.Week)
 						{
 							//weekday correction
 							var dow = 0;
@@ -1054,7 +1054,7 @@ namespace CyroRo.Apps.Adapters
 								// (WeekSun). A positive offset would move the week forward, so 7
 								// is taken off. Example: WeekMon with dFrom on Sunday (0) gives 1
 								// - 0 = 1, then -6, so it moves back six days to Monday.
-								dow = (AnalysisPeriod == PolicyAnalysisPeriod.WeekMon ? 1 : 0) - (int)dFrom.DayOfWeek;
+								dow = (AnalysisPeriod == PolicyAnalysisPeriod.WeekFromMon ? 1 : 0) - (int)dFrom.DayOfWeek;
 								if (dow > 0)
 								{
 									dow -= 7;
@@ -1065,7 +1065,7 @@ namespace CyroRo.Apps.Adapters
 								// A To-driven week moves forward so it ends on Sunday (WeekMon) or
 								// Saturday (WeekSun). A negative offset gets 7 added so the end
 								// never moves backwards.
-								dow = (AnalysisPeriod == PolicyAnalysisPeriod.WeekMon ? 0 : 6) - (int)dTo.DayOfWeek;
+								dow = (AnalysisPeriod == PolicyAnalysisPeriod.WeekFromMon ? 0 : 6) - (int)dTo.DayOfWeek;
 								if (dow < 0)
 								{
 									dow += 7;
@@ -1080,14 +1080,14 @@ namespace CyroRo.Apps.Adapters
 						}
 						break;
 					}
-				case PolicyAnalysisPeriod.Month:
+				case PolicyAnalysisPeriod.MonthAligned:
 					{
 						var o = bFrom ? dFrom : dTo;
 						dFrom = new DateTime(o.Year, o.Month, 1);
 						dTo = dFrom.AddMonths(1).AddDays(-1);
 						break;
 					}
-				case PolicyAnalysisPeriod.Month28:
+				case PolicyAnalysisPeriod.Month:
 					{
 						if (bFrom)
 						{
@@ -1106,7 +1106,7 @@ namespace CyroRo.Apps.Adapters
 						}
 						break;
 					}
-				case PolicyAnalysisPeriod.Quarter:
+				case PolicyAnalysisPeriod.QuarterAligned:
 					{
 						var o = bFrom ? dFrom : dTo;
 						// Snaps to the first month of the calendar quarter: month 5 gives 5 - (4 %
@@ -1116,7 +1116,7 @@ namespace CyroRo.Apps.Adapters
 						dTo = dFrom.AddMonths(3).AddDays(-1);
 						break;
 					}
-				case PolicyAnalysisPeriod.QuarterDst:
+				case PolicyAnalysisPeriod.Quarter:
 					{
 						if (bFrom)
 						{
@@ -1134,7 +1134,7 @@ namespace CyroRo.Apps.Adapters
 						}
 						break;
 					}
-				case PolicyAnalysisPeriod.Year:
+				case PolicyAnalysisPeriod.YearAligned:
 					{
 						var o = bFrom ? dFrom : dTo;
 						dFrom = new DateTime(o.Year, 1, 1);
@@ -1142,7 +1142,7 @@ namespace CyroRo.Apps.Adapters
 
 						break;
 					}
-				case PolicyAnalysisPeriod.Year365:
+				case PolicyAnalysisPeriod.Year:
 					{
 						if (bFrom)
 						{
@@ -1587,12 +1587,12 @@ namespace CyroRo.Apps.Adapters
 			new ColumnInfoStatic {id = WiColumnId.Finished, flag = ColumnFlags.Finished, name = WiColumnNameResx.ClmNameFinished, defWidth=120, alignment = HorizontalAlignment.Left},
 
 			new ColumnInfoStatic {id = WiColumnId.DurationExact, flag = ColumnFlags.DurationExact, name = WiColumnNameResx.ClmNameDurationExact, defWidth=120, alignment = HorizontalAlignment.Right},
-			new ColumnInfoStatic {id = WiColumnId.DurationQuant, flag = ColumnFlags.DurationQnt, name = WiColumnNameResx.ClmNameDurationQnt, defWidth=120, alignment = HorizontalAlignment.Right},
+			new ColumnInfoStatic {id = WiColumnId.DurationQnt, flag = ColumnFlags.DurationQnt, name = WiColumnNameResx.ClmNameDurationQnt, defWidth=120, alignment = HorizontalAlignment.Right},
 
 			new ColumnInfoStatic {id = WiColumnId.Rate, flag = ColumnFlags.Rate, name = WiColumnNameResx.ClmNameRate, defWidth=120, alignment = HorizontalAlignment.Right},
 
 			new ColumnInfoStatic {id = WiColumnId.ValueExact, flag = ColumnFlags.ValueExact, name = WiColumnNameResx.ClmNameValueExact, defWidth=120, alignment = HorizontalAlignment.Right},
-			new ColumnInfoStatic {id = WiColumnId.ValiueQuant, flag = ColumnFlags.ValueQnt, name = WiColumnNameResx.ClmNameValueQnt, defWidth = 120, alignment = HorizontalAlignment.Right},
+			new ColumnInfoStatic {id = WiColumnId.ValueQnt, flag = ColumnFlags.ValueQnt, name = WiColumnNameResx.ClmNameValueQnt, defWidth = 120, alignment = HorizontalAlignment.Right},
 			new ColumnInfoStatic {id = WiColumnId.Invoiced, flag = ColumnFlags.Invoiced, name = WiColumnNameResx.ClmNameInvoiced, defWidth =  60, alignment = HorizontalAlignment.Center},
 			
 			new ColumnInfoStatic {id = WiColumnId.Evidence, flag = ColumnFlags.Evidence, name = WiColumnNameResx.ClmNameEvidence, defWidth =  120, alignment = HorizontalAlignment.Left},
@@ -1733,10 +1733,10 @@ namespace CyroRo.Apps.Adapters
 					WiData wiData;
 					GetWorkItemDurationDisplay((DvNamedWorkItem)lvItem.Tag, out wiData);
 					SetupColumn(lvItem, requestedColumns, WiColumnId.DurationExact, nwi => FormattingCenter.Duration.FormatForWorkItems(wiData.tsExact));
-					SetupColumn(lvItem, requestedColumns, WiColumnId.DurationQuant, nwi => FormattingCenter.Duration.FormatForWorkItems(wiData.tsQnt));
+					SetupColumn(lvItem, requestedColumns, WiColumnId.DurationQnt, nwi => FormattingCenter.Duration.FormatForWorkItems(wiData.tsQnt));
 
 					SetupColumn(lvItem, requestedColumns, WiColumnId.ValueExact, nwi => FormattingCenter.Currency.ToString(wiData.labourExact));
-					SetupColumn(lvItem, requestedColumns, WiColumnId.ValiueQuant, nwi => FormattingCenter.Currency.ToString(wiData.labourQnt));
+					SetupColumn(lvItem, requestedColumns, WiColumnId.ValueQnt, nwi => FormattingCenter.Currency.ToString(wiData.labourQnt));
 				}
 			}
 

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
-using Soldetix.Builder.Framework.Helpers;
 using DevExpress.XtraEditors;
-using CyroRo.Defs;
-using CyroRo.Apps.Defs;
 
 namespace CyroRo.Apps.Adapters
 {

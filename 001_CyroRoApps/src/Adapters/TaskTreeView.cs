@@ -11,14 +11,10 @@ using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Core.Extensions;
 using Soldetix.Auriga.Bs.Tools;
 using Soldetix.Auriga.Db.Types;
-using Soldetix.Auriga.Db.Types.SystemInt;
-using Soldetix.Auriga.Db.Types.Universal;
 using Soldetix.Builder.Framework;
 using Soldetix.Builder.Framework.Config;
 using Soldetix.Builder.Framework.Controls;
-using Soldetix.Builder.Framework.Interface;
 using Soldetix.Builder.ServicesUI.WinTools;
-using Soldetix.Builder.ServicesUI.WinForms;
 using Strings = Soldetix.Auriga.Bs.Core.Extensions.StringExtension;
 using DevExpress.Utils;
 
@@ -748,17 +744,17 @@ namespace CyroRo.Apps.Adapters
             }
             else
             {
-                // Favoured tasks use their own block 13..16 and skip the Fav1 offset. Running adds
+                // Favourite tasks use their own block 13..16 and skip the Pinned offset. Running adds
                 // 1 here, not 2, so 13 becomes 14 and 15 becomes 16.
-                if (task.Favourite == ProjectFavourite.Favoured)
+                if (task.Favourite == ProjectFavourite.Favourite)
                     return (fHidden ? IcTskHiddenFavourite : IcTskFavourite) + (fIsRunning ? 1 : 0);
 
                 // Task icons are laid out so that flags add up: hidden picks base 4 or regular
-                // picks base 8, Fav1 adds 1 and running adds 2. A hidden, Fav1, running task gives
+                // picks base 8, Pinned adds 1 and running adds 2. A hidden, Pinned, running task gives
                 // 4 + 1 + 2 = 7.
                 nodeIndex =
                     (fHidden ? IcTskHidden : IcTskRegular) +
-                    (task.Favourite == ProjectFavourite.Fav1 ? 1 : 0) +
+                    (task.Favourite == ProjectFavourite.Pinned ? 1 : 0) +
                     (fIsRunning ? 2 : 0);
             }
             return nodeIndex;

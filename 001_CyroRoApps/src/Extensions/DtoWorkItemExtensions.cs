@@ -65,22 +65,22 @@ namespace CyroRo.Apps.Extensions
         }
         /// <summary>
         /// Rounds seconds to a multiple of quantumSecs. Example with a 900 s quantum: 1000 s gives
-        /// 1800 (Up), 900 (Nearest), 900 (Down). A formula not listed leaves the seconds unrounded.
+        /// 1800 (Ceil), 900 (Round), 900 (Floor). A formula not listed leaves the seconds unrounded.
         /// quantumSecs is never 0 when it comes from ToSeconds.
         /// </summary>
         private static TimeSpan CalcDurationQuant(double seconds, PolicyQuantumFormula quantumFormula, ushort quantumSecs)
         {
             switch (quantumFormula)
             {
-                case PolicyQuantumFormula.Up:
+                case PolicyQuantumFormula.Ceil:
                     seconds = quantumSecs * Math.Ceiling(seconds / quantumSecs);
                     break;
-                case PolicyQuantumFormula.Nearest:
+                case PolicyQuantumFormula.Round:
                     // Math.Round uses banker's rounding, so an exact half goes to the even
                     // multiple: 450 s with a 300 s quantum gives 1.5, rounded to 2, so 600 s.
                     seconds = quantumSecs * Math.Round(seconds / quantumSecs);
                     break;
-                case PolicyQuantumFormula.Down:
+                case PolicyQuantumFormula.Floor:
                     seconds = quantumSecs * Math.Floor(seconds / quantumSecs);
                     break;
             }

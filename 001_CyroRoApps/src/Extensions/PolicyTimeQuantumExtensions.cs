@@ -14,35 +14,35 @@ namespace CyroRo.Apps.Extensions
         {
             switch (timeQuantum)
             {
-                case PolicyTimeQuantum.S1:
+                case PolicyTimeQuantum.Q1s:
                     return 1;
-                case PolicyTimeQuantum.S5:
+                case PolicyTimeQuantum.Q5s:
                     return 5;
-                case PolicyTimeQuantum.S10:
+                case PolicyTimeQuantum.Q10s:
                     return 10;
-                case PolicyTimeQuantum.S15:
+                case PolicyTimeQuantum.Q15s:
                     return 15;
-                case PolicyTimeQuantum.S20:
+                case PolicyTimeQuantum.Q20s:
                     return 20;
-                case PolicyTimeQuantum.S30:
+                case PolicyTimeQuantum.Q30s:
                     return 30;
-                case PolicyTimeQuantum.S60:
+                case PolicyTimeQuantum.Q1m:
                     return 60;
-                case PolicyTimeQuantum.S120:
+                case PolicyTimeQuantum.Q2m:
                     return 120;
-                case PolicyTimeQuantum.S300:
+                case PolicyTimeQuantum.Q5m:
                     return 300;
-                case PolicyTimeQuantum.S360:
+                case PolicyTimeQuantum.Q6m:
                     return 360;
-                case PolicyTimeQuantum.S600:
+                case PolicyTimeQuantum.Q10m:
                     return 600;
-                case PolicyTimeQuantum.S900:
+                case PolicyTimeQuantum.Q15m:
                     return 900;
-                case PolicyTimeQuantum.S1200:
+                case PolicyTimeQuantum.Q20m:
                     return 1200;
-                case PolicyTimeQuantum.S1800:
+                case PolicyTimeQuantum.Q30m:
                     return 1800;
-                case PolicyTimeQuantum.S3600:
+                case PolicyTimeQuantum.Q1h:
                     return 3600;
                 default:
                     throw CheckPoint.SwitchCaseMissing(timeQuantum);

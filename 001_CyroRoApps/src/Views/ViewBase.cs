@@ -154,71 +154,71 @@ namespace CyroRo.Apps.Views
 
             switch (notification.Type)
             {
-                case NotificationType.OpeJobDeleted:
+                case NotificationType.JobDeleted:
                     OnOpeJobDeleted(notification.Casted<OpeJobDeleted>());
                     break;
 
-                case NotificationType.OpeJobStarted:
+                case NotificationType.JobStarted:
                     OnOpeJobStarted(notification.Casted<OpeJobStarted>());
                     break;
 
-                case NotificationType.OpeJobStopped:
+                case NotificationType.JobStopped:
                     OnOpeJobStopped(notification.Casted<OpeJobStopped>());
                     break;
 
-                case NotificationType.OpeTaskAdded:
+                case NotificationType.TaskAdded:
                     OnOpeTaskAdded(notification.Casted<OpeTaskAdded>());
                     break;
 
-                case NotificationType.OpeTaskChanged:
+                case NotificationType.TaskChanged:
                     OnOpeTaskChanged(notification.Casted<OpeTaskChanged>());
                     break;
 
-                case NotificationType.OpeTaskDeleted:
+                case NotificationType.TaskDeleted:
                     OnOpeTaskDeleted(notification.Casted<OpeTaskDeleted>());
                     break;
 
-                case NotificationType.OpeTaskSorted:
+                case NotificationType.TaskSorted:
                     OnOpeTaskSorted(notification.Casted<OpeTaskSorted>());
                     break;
 
-                case NotificationType.OpeTasksPathsChanged:
+                case NotificationType.TasksPathsChanged:
                     OnOpeTasksPathsChanged(notification.Casted<OpeTasksPathsChanged>());
                     break;
 
-                case NotificationType.OpeWorkItemAdded:
+                case NotificationType.WorkItemAdded:
                     OnOpeWorkItemAdded(notification.Casted<OpeWorkItemAdded>());
                     break;
 
-                case NotificationType.OpeWorkItemUpdated:
+                case NotificationType.WorkItemUpdated:
                     OnOpeWorkItemUpdated(notification.Casted<OpeWorkItemUpdated>());
                     break;
 
-                case NotificationType.OpeWorkItemDeleted:
+                case NotificationType.WorkItemDeleted:
                     OnOpeWorkItemDeleted(notification.Casted<OpeWorkItemDeleted>());
                     break;
 
-                case NotificationType.OpeWorkItemsDeleted:
+                case NotificationType.WorkItemsDeleted:
                     OnOpeWorkItemsDeleted(notification.Casted<OpeWorkItemsDeleted>());
                     break;
 
-                case NotificationType.OpeWorkItemsRate:
+                case NotificationType.WorkItemsRate:
                     OnOpeWorkItemsRate(notification.Casted<OpeWorkItemsRate>());
                     break;
 
-                case NotificationType.OpeWorkItemUpdateMany:
+                case NotificationType.WorkItemUpdateMany:
                     OnOpeWorkItemUpdateMany(notification.Casted<OpeWorkItemUpdateMany>());
                     break;
 
-                case NotificationType.OpeDatabaseChanged:
+                case NotificationType.DatabaseChanged:
                     OnOpeDatabaseChanged(notification.Casted<OpeDatabaseChanged>());
                     break;
 
-                case NotificationType.OpeTaskReparent:
+                case NotificationType.TaskReparent:
                     OnOpeTaskReparent(notification.Casted<OpeTaskReparent>());
                     break;
 
-                case NotificationType.OpeTaskStructurePaste:
+                case NotificationType.TaskStructurePaste:
                     OnOpeTaskStructurePaste(notification.Casted<OpeTaskStructurePaste>());
                     break;
 

@@ -139,7 +139,7 @@ namespace CyroRo.Apps.Views
         protected override void OnOpeTaskChanged(OpeTaskChanged iOpeTaskChanged)
         {
             const TaskChangedFields changedFields =
-                TaskChangedFields.Prefix | TaskChangedFields.Name | TaskChangedFields.Rate;
+                TaskChangedFields.ParentId | TaskChangedFields.Name | TaskChangedFields.Rate;
 
             var taskId = presentJob.CxTaskId();
 

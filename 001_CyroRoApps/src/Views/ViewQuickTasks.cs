@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using CyroRo.Apps.Extensions;
-using CyroRo.Apps.Sory;
 using CyroRo.Server;
 using CyroRo.Server.Notifications;
 using Soldetix.Auriga.Bs.Core;
@@ -157,7 +156,7 @@ namespace CyroRo.Apps.Views
 
 			// Deleted or no longer favourite: the entry is removed, and its former index is where
 			// the slots start to shift.
-			if (deleted || project.Favourite != ProjectFavourite.Yes)
+			if (deleted || project.Favourite != ProjectFavourite.Favourite)
 			{
 				int oldIndex = FindByProjectId(projectId);
 
@@ -170,7 +169,7 @@ namespace CyroRo.Apps.Views
 
 			// still favorite
 
-			if (project.Favourite == ProjectFavourite.Yes)
+			if (project.Favourite == ProjectFavourite.Favourite)
 			{
 				int oldIndex = FindByProjectId(projectId);
 

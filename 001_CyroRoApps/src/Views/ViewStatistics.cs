@@ -116,31 +116,31 @@ namespace CyroRo.Apps.Views
             internal DVStatistics02 GetAggregate(FilterByHidden filterByHidden, FilterByInvoiced filterByInvoiced)
             {
                 var result = new DVStatistics02();
-                if (filterByHidden != FilterByHidden.Hidden)
+                if (filterByHidden != FilterByHidden.Visible)
                 {
                     // Unspecified takes only the null invoiced buckets, while Any takes all three
                     // invoiced states.
-                    if (filterByInvoiced == FilterByInvoiced.Unspecified || filterByInvoiced == FilterByInvoiced.Any) result.Sum(hidden_nnn);
+                    if (filterByInvoiced == FilterByInvoiced.NonInvoicable || filterByInvoiced == FilterByInvoiced.NoFiltering) result.Sum(hidden_nnn);
+                }
+                if (filterByHidden != FilterByHidden.Visible)
+                {
+                    if (filterByInvoiced == FilterByInvoiced.NoFiltering || filterByInvoiced == FilterByInvoiced.Invoiced || filterByInvoiced == FilterByInvoiced.Invoiceable) result.Sum(hidden_inv);
+                }
+                if (filterByHidden != FilterByHidden.Visible)
+                {
+                    if (filterByInvoiced == FilterByInvoiced.NoFiltering || filterByInvoiced == FilterByInvoiced.NotInvoiced || filterByInvoiced == FilterByInvoiced.Invoiceable) result.Sum(hidden_ninv);
                 }
                 if (filterByHidden != FilterByHidden.Hidden)
                 {
-                    if (filterByInvoiced == FilterByInvoiced.Any || filterByInvoiced == FilterByInvoiced.NotBlocked || filterByInvoiced == FilterByInvoiced.Marked) result.Sum(hidden_inv);
+                    if (filterByInvoiced == FilterByInvoiced.NonInvoicable || filterByInvoiced == FilterByInvoiced.NoFiltering) result.Sum(nhidden_nnn);
                 }
                 if (filterByHidden != FilterByHidden.Hidden)
                 {
-                    if (filterByInvoiced == FilterByInvoiced.Any || filterByInvoiced == FilterByInvoiced.Blocked || filterByInvoiced == FilterByInvoiced.Marked) result.Sum(hidden_ninv);
+                    if (filterByInvoiced == FilterByInvoiced.NoFiltering || filterByInvoiced == FilterByInvoiced.Invoiced || filterByInvoiced == FilterByInvoiced.Invoiceable) result.Sum(nhidden_inv);
                 }
-                if (filterByHidden != FilterByHidden.Visible)
+                if (filterByHidden != FilterByHidden.Hidden)
                 {
-                    if (filterByInvoiced == FilterByInvoiced.Unspecified || filterByInvoiced == FilterByInvoiced.Any) result.Sum(nhidden_nnn);
-                }
-                if (filterByHidden != FilterByHidden.Visible)
-                {
-                    if (filterByInvoiced == FilterByInvoiced.Any || filterByInvoiced == FilterByInvoiced.NotBlocked || filterByInvoiced == FilterByInvoiced.Marked) result.Sum(nhidden_inv);
-                }
-                if (filterByHidden != FilterByHidden.Visible)
-                {
-                    if (filterByInvoiced == FilterByInvoiced.Any || filterByInvoiced == FilterByInvoiced.Blocked || filterByInvoiced == FilterByInvoiced.Marked) result.Sum(nhidden_ninv);
+                    if (filterByInvoiced == FilterByInvoiced.NoFiltering || filterByInvoiced == FilterByInvoiced.NotInvoiced || filterByInvoiced == FilterByInvoiced.Invoiceable) result.Sum(nhidden_ninv);
                 }
                 return result;
             }
@@ -154,7 +154,7 @@ namespace CyroRo.Apps.Views
         private DbDateWn dateToEff;
         private DvStatistics statistics;
 
-        internal ViewStatistics() : base(invokeRequery: false)
+        internal ViewStatistics() : base(false)
         {
             statistics = new DvStatistics();
             AttachSettingsEvents();
@@ -315,7 +315,7 @@ namespace CyroRo.Apps.Views
             // invoiced state; filtering happens later in GetAggregate.
             if (taskId.IsNull)
             {
-                ClientCtx.QueryHelpers.EnumerateAllWiCls(dateFrom, dateTo, FilterByHidden.Any, FilterByInvoiced.Any, QueryStatisticsWi);
+                ClientCtx.QueryHelpers.EnumerateAllWiCls(dateFrom, dateTo, FilterByHidden.NoFiltering, FilterByInvoiced.NoFiltering, QueryStatisticsWi);
             }
             else
             {
@@ -325,7 +325,7 @@ namespace CyroRo.Apps.Views
                 var taskFamily = ClientCtx.VTasks.GetTaskFamily(taskId, getTaskFamilytips);
                 foreach (var iTask in taskFamily)
                 {
-                    ClientCtx.SLogic.WorkItem.EnumerateAll(iTask, dateFrom, dateTo, FilterByInvoiced.Any, QueryStatisticsWi);
+                    ClientCtx.SLogic.WorkItem.EnumerateAll(iTask, dateFrom, dateTo, FilterByInvoiced.NoFiltering, QueryStatisticsWi);
                 }
             }
         }

@@ -1,6 +1,3 @@
-using Belsavo.Srv.Interface;
-using CyroRo.Apps.Dto;
-using CyroRo.Server.Context;
 using CyroRo.Server.Notifications;
 using Soldetix.Auriga.Bs.Tools.Extenders;
 using Soldetix.Auriga.Db.Types;
@@ -31,7 +28,7 @@ namespace CyroRo.Apps.Views
         }
       
 
-        public ViewTaskbar() : base(invokeRequery: true, subscribePPEvents: true) { }
+        public ViewTaskbar() : base(true, true) { }
        
         protected override void DestroyData()
         {

@@ -272,50 +272,50 @@ namespace CyroRo.Apps.Views
         }
 
         /// <summary>
-        /// OnlyRegular accepts every item regardless of visibility; otherwise the item's task
-        /// hidden flag must equal whether OnlyHidden is selected.
+        /// NoFiltering accepts every item regardless of visibility; otherwise the item's task
+        /// hidden flag must equal whether Hidden is selected.
         /// </summary>
         private bool MatchesFilterHidden(IDtoTask iDtoTask)
         {
             return
-                (fltByHidden == Belsavo.Apps.Defs.UI.FilterByHidden.OnlyRegular) ||
-                ((fltByHidden == Belsavo.Apps.Defs.UI.FilterByHidden.OnlyHidden) ==
+                (fltByHidden == Belsavo.Apps.Defs.UI.FilterByHidden.NoFiltering) ||
+                ((fltByHidden == Belsavo.Apps.Defs.UI.FilterByHidden.Hidden) ==
                     ClientCtx.VTasks.GetTaskHidden(iDtoTask.ProjectId));
         }
 
         /// <summary>
-        /// OnlyInvoiceable accepts any non-null Invoiced value and OnlyNonInvInvoiceable accepts
-        /// null; OnlyInvoiced and OnlyNonInvoiced need the exact true or false value. Any other
+        /// Invoiceable accepts any non-null Invoiced value and NonInvoicable accepts
+        /// null; Invoiced and NotInvoiced need the exact true or false value. Any other
         /// filter value rejects every item.
         /// </summary>
         private bool MatchesFilterInvoiced(IDtoTask iDtoTask)
         {
-            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.IgnoreFilter)
+            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.NoFiltering)
             {
                 return true;
             }
-            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.OnlyInvoiceable)
+            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.Invoiceable)
             {
                 if (iDtoTask.Invoiced.IsNotNull)
                 {
                     return true;
                 }
             }
-            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.OnlyNonInvInvoiceable)
+            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.NonInvoicable)
             {
                 if (iDtoTask.Invoiced.IsNull)
                 {
                     return true;
                 }
             }
-            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.OnlyInvoiced)
+            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.Invoiced)
             {
                 if (iDtoTask.Invoiced == DbBoolWn.True)
                 {
                     return true;
                 }
             }
-            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.OnlyNonInvoiced)
+            if (fltByInvoiced == Belsavo.Apps.Defs.UI.FilterByInvoiced.NotInvoiced)
             {
                 if (iDtoTask.Invoiced == DbBoolWn.False)
                 {
@@ -453,7 +453,7 @@ namespace CyroRo.Apps.Views
         /// </summary>
         protected override void OnOpeTaskChanged(OpeTaskChanged iOpeTaskChanged)
         {
-            if ((iOpeTaskChanged.ChangedFields & TaskFrameChangeFlags.Visibility) != 0)
+            if ((iOpeTaskChanged.ChangedFields & TaskChangedFields.IsHidden) != 0)
             {
                 // Replacing with internal collection containing new DTOs
                 ReInitialize();
@@ -462,7 +462,7 @@ namespace CyroRo.Apps.Views
                 return;
             }
 
-            if ((iOpeTaskChanged.ChangedFields & TaskFrameChangeFlags.Nickname) != 0)
+            if ((iOpeTaskChanged.ChangedFields & TaskChangedFields.Nickname) != 0)
             {
                 bool changed = false;
                 foreach (DvNamedWorkItem nwi in workItems)
