@@ -308,5 +308,23 @@ namespace CyroRo.Apps {
                 return ResourceManager.GetString("ViewBase_NotInitialized", resourceCulture);
             }
         }
+        
+        internal static string BackStage_ContentsNoSingleControl {
+            get {
+                return ResourceManager.GetString("BackStage_ContentsNoSingleControl", resourceCulture);
+            }
+        }
+        
+        internal static string BackStage_ContentsNotContentsBase {
+            get {
+                return ResourceManager.GetString("BackStage_ContentsNotContentsBase", resourceCulture);
+            }
+        }
+        
+        internal static string DbConversionNotRequired {
+            get {
+                return ResourceManager.GetString("DbConversionNotRequired", resourceCulture);
+            }
+        }
     }
 }
