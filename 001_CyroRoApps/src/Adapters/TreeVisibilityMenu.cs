@@ -19,9 +19,9 @@ namespace CyroRo.Apps.Adapters
         {
             buttons = new[]
             {
-                MakeButton(TaskTreeVisibility.Regular, Properties.Resources.tv_01_regular, "Regular tasks"),
-                MakeButton(TaskTreeVisibility.FirstHidden, Properties.Resources.tv_02_firsthidden, "Regular tasks and the first hidden ones"),
-                MakeButton(TaskTreeVisibility.All, Properties.Resources.tv_03_all, "All tasks"),
+                MakeButton(TaskTreeVisibility.Regular, Properties.Resources.tv_01_regular, "Regular", "Regular tasks"),
+                MakeButton(TaskTreeVisibility.FirstHidden, Properties.Resources.tv_02_firsthidden, "Hidden", "Regular tasks and the first hidden ones"),
+                MakeButton(TaskTreeVisibility.All, Properties.Resources.tv_03_all, "All", "All tasks"),
             };
 
             toolStrip = new ToolStrip
@@ -32,7 +32,7 @@ namespace CyroRo.Apps.Adapters
             };
             toolStrip.Items.AddRange(buttons);
             Controls.Add(toolStrip);
-            Size = new System.Drawing.Size(80, 25);
+            Size = new System.Drawing.Size(200, 25);
 
             UpdateButtons();
         }
@@ -51,11 +51,10 @@ namespace CyroRo.Apps.Adapters
             }
         }
 
-        private ToolStripButton MakeButton(TaskTreeVisibility visibility, System.Drawing.Image image, string toolTip)
+        private ToolStripButton MakeButton(TaskTreeVisibility visibility, System.Drawing.Image image, string text, string toolTip)
         {
-            var button = new ToolStripButton(null, image, (sender, e) => TreeVisibility = visibility)
+            var button = new ToolStripButton(text, image, (sender, e) => TreeVisibility = visibility)
             {
-                DisplayStyle = ToolStripItemDisplayStyle.Image,
                 ToolTipText = toolTip,
                 Tag = visibility,
             };
