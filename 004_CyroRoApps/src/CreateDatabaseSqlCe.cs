@@ -10,7 +10,6 @@ using Soldetix.Auriga.Db.Core;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Core.Extensions;
 
-using Belsavo.Srv.DbManager;
 
 namespace CyroRo.Apps
 {

@@ -9,7 +9,6 @@ namespace CyroRo.Apps
     using Soldetix.Auriga.Db.Inter;
     using Soldetix.Builder.Framework.Forms;
     using Soldetix.Builder.ServicesUI.WinTools;
-    using Belsavo.Apps.Client;
     using Belsavo.Help;
     using CyroRo.Server.DbManager;
 

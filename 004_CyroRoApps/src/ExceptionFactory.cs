@@ -7,7 +7,7 @@ namespace CyroRo.Apps {
 	/// Builds exceptions with localized messages so callers throw consistent texts from the
 	/// resource file.
 	/// </summary>
-	internal static class ExceptionFactory {
+	internal static partial class ExceptionFactory {
 
 		#region BackStage exceptions
 

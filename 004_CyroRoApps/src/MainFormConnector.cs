@@ -22,7 +22,6 @@ using Soldetix.Auriga.Db.Types;
 using Soldetix.Builder.Framework;
 using Soldetix.Builder.Framework.DvExpress;
 using Soldetix.Builder.Framework.Forms;
-using Soldetix.Builder.Framework.RestartManager;
 using Soldetix.Builder.ServicesUI.WinTools;
 using Soldetix.Auriga.Bs.Tools.Extenders;
 using Belsavo.Apps.Defs;
@@ -55,7 +54,7 @@ namespace CyroRo.Apps
 			CoreEvents.InfoCenter.InfoChanged += this.InfoCenter_InfoChanged;
 			CoreEvents.Settings.AutomaticUpdates += this.Settings_AutomaticUpdates;
 			CoreEvents.Settings.DbPresentation += this.Settings_DbPresentation;
-			CoreEvents.Settings.TaskbarPresenceConfigured += this.Settings_TaskbarPresenceConfigured;
+			CoreEvents.Settings.TaskbarPresenceConfigured += Settings_TaskbarPresenceConfigured;
 			CoreEvents.Updates.IconChanged += this.Updates_IconChanged;
 			CoreEvents.Updates.RestartChanged += this.Updates_RestartChanged;
 		}
@@ -121,7 +120,7 @@ namespace CyroRo.Apps
 				}
 				catch (Exception exception)
 				{
-					if (exception.IsBusiness(ExceptionBusinessCodes.DatabaseExclusivelyOpen))
+					if (exception.IsBusiness(ExceptionBusinessCodes.Sharing))
 					{
 						InfoCenterAdder.Register_FailedRestoreDb_Sharing(databaseLocation, isDatabaseWasSpecified);
 					}
@@ -220,7 +219,7 @@ namespace CyroRo.Apps
 		internal void CmdRestart()
 		{
 			// Wychodzenie z przed zamknięcia okna aplikacji ::TN::0:5bce14acf8df::
-			this.PrepareToCloseApplication(DbCloseReasonEx.RestartRequest);
+			this.PrepareToCloseApplication(DbCloseReasonEx.ApplicationRestart);
 
 			// Aktualizowanie aplikacji ::TN::0:5bce14acdefc::
 			string path = null;
@@ -265,7 +264,7 @@ namespace CyroRo.Apps
 
 			// The dialog runs before the current database is closed, so cancelling it leaves the
 			// open database alone.
-			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.Standard))
+			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.DatabaseClose))
 			{
 				return;
 			}
@@ -302,7 +301,7 @@ namespace CyroRo.Apps
 		{
 			// Ustalanie danych wejściowych ::TN::0:5bce14ad03c2::
 			if (string.IsNullOrEmpty(sqlDatabaseLocation) && !DialogBoxCenter.StandardDialog(new OpenSdfFile(), out sqlDatabaseLocation)) return;
-			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.Standard)) return;
+			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.DatabaseClose)) return;
 
 			// Otwieranie wskazanej bazy danych ::TN::0:5bce14ad03c2::
 			if (OpExecutor.ExecuteAny(() => { OpenBusinessLayerCore(sqlDatabaseLocation, null); }, TextResx.FailedOpenDatabase) &&
@@ -330,8 +329,8 @@ namespace CyroRo.Apps
 				// Missing password, exclusive lock and access denied are passing conditions, so
 				// the path stays in the recent list; any other failure drops it and saves, and the
 				// exception is still rethrown.
-				if (!exception.IsBusiness(ExceptionBusinessCodes.MissingPassword) &&
-					!exception.IsBusiness(ExceptionBusinessCodes.DatabaseExclusivelyOpen) &&
+				if (!exception.IsBusiness(ExceptionBusinessCodes.Password) &&
+					!exception.IsBusiness(ExceptionBusinessCodes.Sharing) &&
 					!exception.IsBusiness(ExceptionBusinessCodes.AccessDenied))
 				{
 					ConfigProxy.Database.RecentDbsClassic.RemovePath(databaseLocation);
@@ -385,7 +384,7 @@ namespace CyroRo.Apps
 				// The password prompt appears only when no password was supplied and the engine
 				// reports it missing; a wrong non-null password or any other error propagates
 				// unchanged.
-				if (databasePassword != null || !exception.IsBusiness(ExceptionBusinessCodes.MissingPassword)) throw;
+				if (databasePassword != null || !exception.IsBusiness(ExceptionBusinessCodes.Password)) throw;
 			}
 			using (var frm = new QueryDbPassword())
 			{
@@ -400,7 +399,7 @@ namespace CyroRo.Apps
 		internal void CmdCloseDatabase()
 		{
 			// Zamykanie połączenia z bazą danych ::TN::0:5bce14ad121b::
-			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.Standard))
+			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.DatabaseClose))
 				return;
 			// Unless the last database is always remembered, an explicit close clears it so the
 			// next start opens no database.
@@ -470,7 +469,7 @@ namespace CyroRo.Apps
 			// The password can only be changed on a closed file opened exclusively, so the link is
 			// closed first; its location is captured before closing because DbLocation is
 			// unavailable afterwards.
-			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.Standard)) return;
+			if (!this.CloseBusinessLayerCore(DbCloseReasonEx.DatabaseClose)) return;
 
 			// Wykonywanie operacji zmiany hasła ::TN::0:5bce14ad14a3::
 			if (!OpExecutor.ExecuteAny(() => { ExecuteChangeDbPassword(oldPassword, newPassword, databaseLocation); }, TextResx.CommandChangePwdFailed))
@@ -489,9 +488,9 @@ namespace CyroRo.Apps
 			}
 			catch (AurigaException exception)
 			{
-				// A missing-access error from the driver here means the old password was wrong, so
-				// it is reported as an invalid password.
-				if (exception.Is(ExceptionsDbCommon.AccessDeniedMissing))
+				// The driver's invalid-password error here means the old password was wrong, so it
+				// is reported as the business invalid-password error.
+				if (exception.Is(ExceptionsDbCommon.InvalidPassword))
 					throw ExceptionBusiness.MsSqlCompactInvalidPassword();
 				throw;
 			}
@@ -514,7 +513,7 @@ namespace CyroRo.Apps
 		{
 			// The channel is fixed at Release, so the switch adds nothing and only the debug
 			// marker can decorate the title.
-			var channelId = ApkChannelId.Release;
+			var channelId = ApkChannelId.Rtm;
 			var titles = new List<string>();
 			switch (channelId)
 			{
@@ -526,7 +525,7 @@ namespace CyroRo.Apps
 					titles.Add(TextResx.AppCompilationAlpha);
 					break;
 
-				case ApkChannelId.Identity:
+				case ApkChannelId.Intern:
 					titles.Add(TextResx.AppCompilationIntern);
 					break;
 
@@ -612,7 +611,7 @@ namespace CyroRo.Apps
 					this.mfConnector.StatusBarUpdates.Glyph = Resources.UpdateStatusDownloaded;
 					break;
 
-				case UpdateCenterIcon.Ready:
+				case UpdateCenterIcon.Available:
 					this.mfConnector.StatusBarUpdates.Glyph = Resources.UpdateStatusReady;
 					break;
 
@@ -666,7 +665,7 @@ namespace CyroRo.Apps
 		{
 			// A restart is needed only while the running taskbar presence differs from the
 			// configured one.
-			CoreCtx.Restart.UpdateReason(RestartManagerReason.TaskbarPresence, CoreCtx.TaskbarPresenceRunning != ConfigProxy.Policies.TaskbarPresenceConfigured);
+			CoreCtx.Restart.UpdateReason(RestartManagerReason.Settings, CoreCtx.TaskbarPresenceRunning != ConfigProxy.Policies.TaskbarPresenceConfigured);
 		}
 		private void RestoreWinChildren()
 		{
@@ -706,7 +705,7 @@ namespace CyroRo.Apps
 			PrepareConfigurationForSave();
 
 			// Przygotowywanie aplikacji do aktualizacji ::TN::0:5bce14ad475c::
-			if (dbCloseReason == DbCloseReasonEx.RestartRequest)
+			if (dbCloseReason == DbCloseReasonEx.ApplicationRestart)
 			{
 				// Restart preparation happens before the database closes, while the application
 				// state is still intact.
@@ -810,7 +809,7 @@ namespace CyroRo.Apps
 		}
 		private static string getVersionStr()
 		{
-			return string.Format(MapleMdiFormResx.StatusDbVersionString, ApkDbVersion.GetVersion().ToStringAuto());
+			return string.Format(MapleMdiFormResx.StatusDbVersionString, ApkDbVersion.GetVersion().ToStringAuto(), ServiceHub.Ptr.Get<IEntryAssemblyInfo>(false).Version.ToStringAuto());
 		}
 		#endregion
 	}

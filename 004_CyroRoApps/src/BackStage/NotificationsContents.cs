@@ -20,7 +20,7 @@ namespace CyroRo.Apps.BackStage
         {
             InitializeComponent();
             listNotifications.RowHeight = 36;
-            listNotifications.SetColumnWidths(24, 24, -100);
+            listNotifications.SetColumnWidths(new[] { 24, 24, -100 });
             btnShowException.Properties.PopupControl = popupExceptionInfo;
         }
 
@@ -83,8 +83,8 @@ namespace CyroRo.Apps.BackStage
         static string InfoToXmlString(InfoCenterItem info)
         {
             var xml = new AdvancedTextEditLayout();
-            xml.RowUpper.AppendText(FormattingCenter.Date.Format(info.Date));
-            xml.RowLower.AppendText(info.ShortInfo);
+            xml.RowUpper.AppendText("{0}", FormattingCenter.Date.Format(info.Date));
+            xml.RowLower.AppendText("{0}", info.ShortInfo);
             return xml.ToString();
         }
 

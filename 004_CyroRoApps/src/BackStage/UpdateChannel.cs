@@ -1,5 +1,4 @@
 using Belsavo.Apps.Defs;
-using Soldetix.Auriga.Bs.Core.Converters;
 using Soldetix.Auriga.Bs.Core.Extensions;
 using Soldetix.Builder.Framework;
 using System;
@@ -49,9 +48,9 @@ namespace CyroRo.Apps.BackStage
         {
             switch (value)
             {
-                case ApkChannelId.Stable: return txtInfoRelease.ResText;
+                case ApkChannelId.Rtm: return txtInfoRelease.ResText;
                 case ApkChannelId.Beta: return txtInfoBeta.ResText;
-                case ApkChannelId.Alfa: return txtInfoAlfa.ResText;
+                case ApkChannelId.Alpha: return txtInfoAlfa.ResText;
                 // Test and any other channel id share the test text.
                 default: return txtInfoTest.ResText;
             }

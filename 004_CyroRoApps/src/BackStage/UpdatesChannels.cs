@@ -34,18 +34,18 @@ namespace CyroRo.Apps.BackStage
 
 			if (ApkCompilation.IsDebug)
 			{
-				AddChannel(ApkChannelId.Local); // development channel
+				AddChannel(ApkChannelId.Intern); // development channel
 			}
-			AddChannel(ApkChannelId.Unstable); // unstable channel
+			AddChannel(ApkChannelId.Alpha); // unstable channel
 			AddChannel(ApkChannelId.Beta); // test channel
-			AddChannel(ApkChannelId.Production); // production  channel
+			AddChannel(ApkChannelId.Rtm); // production  channel
 		}
 
 		private void AddChannel([NotNull] ApkChannelId channelId)
 		{
 			// Production is never shown here, so the Production call in the constructor adds
 			// nothing; a duplicate id would make the dictionary Add throw.
-			if (ApkChannelId.Production == channelId)
+			if (ApkChannelId.Rtm == channelId)
 				return;
 
 			UpdateChannel ch = new UpdateChannel

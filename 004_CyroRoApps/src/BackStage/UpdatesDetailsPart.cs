@@ -1,11 +1,9 @@
 using Belsavo.Apps;
-using Belsavo.Apps.Client;
 using Belsavo.Apps.Defs;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Specific;
 using CyroRo.Apps.Properties;
 using Soldetix.Auriga.App.WinForms;
-using Soldetix.Auriga.Bs.Core.Types;
 using Soldetix.Auriga.Bs.Tools;
 using Soldetix.Auriga.Bs.Tools.Extenders;
 using Soldetix.Auriga.Bs.Tools.Extensions;
@@ -118,10 +116,9 @@ namespace CyroRo.Apps.BackStage
           return txStatusInstalling.ResText;
         case UpdateCenterStatus.Checking:
           return txStatusChecking.ResText;
-        case UpdateCenterStatus.Idle:
+        case UpdateCenterStatus.Waiting:
           {
-            var guaranteeConfig = ConfigProxy.Updates;
-            if( !guaranteeConfig.AutomationEnabled )
+            if( !ConfigProxy.Updates.AutomationEnabled )
               return txStatusWaitingManual.ResText;
 
             return String.Format( txStatusWaitingAuto.ResText, FormattingCenter.Date.Format( uCenter.NextScheduledCheck ) );
@@ -136,25 +133,24 @@ namespace CyroRo.Apps.BackStage
     /// </summary>
     private String updatePolicy2Str()
     {
-      var configUpdate = ConfigProxy.Updates;
-      if( !configUpdate.AutomationEnabled )
+      if( !ConfigProxy.Updates.AutomationEnabled )
         return txManually.ResText;
 
       var sb = new StringBuilder();
 
-      if( configUpdate.CheckAtLaunch )
+      if( ConfigProxy.Updates.CheckAtLaunch )
         sb.Append( txAtLaunch.ResText );
 
-      if( configUpdate.CheckEveryEnabled )
+      if( ConfigProxy.Updates.CheckEveryEnabled )
       {
-        if( configUpdate.CheckAtLaunch )
+        if( ConfigProxy.Updates.CheckAtLaunch )
           sb.Append( CommaSep );
         sb.Append( txEvery.ResText );
-        sb.Append( getChechFrequencyStr( configUpdate.CheckEveryFrequency ) );
+        sb.Append( getChechFrequencyStr( ConfigProxy.Updates.CheckEveryFrequency ) );
       }
 
       // This tests sb.Length because either earlier part may be missing.
-      if( configUpdate.AutomaticInstall )
+      if( ConfigProxy.Updates.AutomaticInstall )
       {
         if( sb.Length > 0 )
           sb.Append( CommaSep );
@@ -191,8 +187,8 @@ namespace CyroRo.Apps.BackStage
       tooltipError.SetToolTip( lblLastOperationExc, opStatus.Exc.GetMultilineDesc() );
 
       // Both actions are offered only while Idle, so a second operation cannot start from here.
-      btnCheckOnly.Enabled = uCenter.Status == UpdateCenterStatus.Idle;
-      btnCheckInstall.Enabled = uCenter.Status == UpdateCenterStatus.Idle;
+      btnCheckOnly.Enabled = uCenter.Status == UpdateCenterStatus.Waiting;
+      btnCheckInstall.Enabled = uCenter.Status == UpdateCenterStatus.Waiting;
 
       switch( uCenter.Status )
       {
@@ -217,11 +213,11 @@ namespace CyroRo.Apps.BackStage
       {
         case PolicyUpdateFrequency.Weekly:
           return txWeekly.ResText;
-        case PolicyUpdateFrequency.Day:
+        case PolicyUpdateFrequency.Daily:
           return txDaily.ResText;
-        case PolicyUpdateFrequency.Hours_48:
+        case PolicyUpdateFrequency.TwoDaily:
           return tx2Daily.ResText;
-        case PolicyUpdateFrequency.Hours_1:
+        case PolicyUpdateFrequency.Hourly:
           return txHourly.ResText;
       }
       return String.Empty;

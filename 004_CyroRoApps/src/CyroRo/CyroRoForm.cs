@@ -215,36 +215,36 @@ namespace CyroRo
 
             if (ReferenceEquals(ribbonControl.SelectedPage, ribbonPageProjects))
             {
-                menuContext.Update(MenuCommandId.ProjectAdd, barBtnProjectNew);
-                menuContext.Update(MenuCommandId.ProjectEdit, barBtnProjectModify);
-                menuContext.Update(MenuCommandId.ProjectRename, barBtnProjectRename);
-                menuContext.Update(MenuCommandId.ProjectReparent, barBtnTaskReparent);
-                menuContext.Update(MenuCommandId.ProjectDelete, barBtnTaskDelete);
-                menuContext.Update(MenuCommandId.ProjectSortByName, barBtnTaskSort);
-                menuContext.Update(MenuCommandId.FlagContainer, barBtnTaskContainer);
-                menuContext.Update(MenuCommandId.FlagHidden, barBtnTaskHidden);
-                menuContext.Update(MenuCommandId.FlagPinnedToOne, barBtnTaskPinned);
-                menuContext.Update(MenuCommandId.FlagPinnedToCurrentUser, barBtnTaskFavourite);
-                menuContext.Update(MenuCommandId.ResumeTask, barBtnTaskStart);
-                menuContext.Update(MenuCommandId.ResumeTaskCont, barBtnTaskStartCont);
+                menuContext.Update(MenuCommandId.NewTask, barBtnProjectNew);
+                menuContext.Update(MenuCommandId.ModifyTaskRibbon, barBtnProjectModify);
+                menuContext.Update(MenuCommandId.RenameTask, barBtnProjectRename);
+                menuContext.Update(MenuCommandId.ReparentTask, barBtnTaskReparent);
+                menuContext.Update(MenuCommandId.DeleteTask, barBtnTaskDelete);
+                menuContext.Update(MenuCommandId.SortTask, barBtnTaskSort);
+                menuContext.Update(MenuCommandId.ContainerTask, barBtnTaskContainer);
+                menuContext.Update(MenuCommandId.HiddenTask, barBtnTaskHidden);
+                menuContext.Update(MenuCommandId.PinnedTask, barBtnTaskPinned);
+                menuContext.Update(MenuCommandId.FavouriteTask, barBtnTaskFavourite);
+                menuContext.Update(MenuCommandId.StartTask, barBtnTaskStart);
+                menuContext.Update(MenuCommandId.StartTaskCont, barBtnTaskStartCont);
                 menuContext.Update(MenuCommandId.StopTask, barBtnTaskStop);
-                menuContext.Update(MenuCommandId.StopTaskReview, barBtnTaskStopReview);
-                menuContext.Update(MenuCommandId.CopyProjectStructure, barBtnTaskStructCopy);
-                menuContext.Update(MenuCommandId.PasteProjectStructure, barBtnTaskStructPaste);
+                menuContext.Update(MenuCommandId.StopReviewTask, barBtnTaskStopReview);
+                menuContext.Update(MenuCommandId.CopyStructure, barBtnTaskStructCopy);
+                menuContext.Update(MenuCommandId.PasteStructure, barBtnTaskStructPaste);
             }
 
             if (ReferenceEquals(ribbonControl.SelectedPage, ribbonPageTasks))
             {
-                menuContext.Update(MenuCommandId.AddWorkItem, barBtnWiNewToday);
-                menuContext.Update(MenuCommandId.AddWorkItemCont, barBtnWiNewCont);
-                menuContext.Update(MenuCommandId.AddWorkItemOnDate, barBtnWiNewOnDate);
-                menuContext.Update(MenuCommandId.EditWorkItem, barBtnWiModify);
+                menuContext.Update(MenuCommandId.NewWorkItem, barBtnWiNewToday);
+                menuContext.Update(MenuCommandId.NewWorkItemCont, barBtnWiNewCont);
+                menuContext.Update(MenuCommandId.NewWorkItemDate, barBtnWiNewOnDate);
+                menuContext.Update(MenuCommandId.ModifyWorkItemRibbon, barBtnWiModify);
                 menuContext.Update(MenuCommandId.DeleteWorkItems, barBtnWiDelete);
-                menuContext.Update(MenuCommandId.CopyWorkItemToClipboard, barBtnWiClipboard);
+                menuContext.Update(MenuCommandId.CopyWorkItemsToClipboard, barBtnWiClipboard);
                 menuContext.Update(MenuCommandId.DuplicateWorkItem, barBtnWiDuplicate);
                 menuContext.Update(MenuCommandId.DuplicateWorkItemToday, barBtnWiDuplicateToday);
-                menuContext.Update(MenuCommandId.StartSameWorkItem, barBtnWiStartSameTask);
-                menuContext.Update(MenuCommandId.StartSameWorkItemCont, barBtnWiStartSameTaskCont);
+                menuContext.Update(MenuCommandId.StartSameTask, barBtnWiStartSameTask);
+                menuContext.Update(MenuCommandId.StartSameTaskCont, barBtnWiStartSameTaskCont);
                 menuContext.Update(MenuCommandId.RestartWorkItem, barBtnWiRestart);
             }
         }
@@ -364,8 +364,8 @@ namespace CyroRo
                 DbCloseReasonEx dbCloseReason =
                     e.CloseReason == CloseReason.WindowsShutDown ||
                     e.CloseReason == CloseReason.TaskManagerClosing
-                        ? DbCloseReasonEx.OperatingSystemShutdown
-                        : DbCloseReasonEx.UserDecisionGuiOrCmdline;
+                        ? DbCloseReasonEx.SystemShutdown
+                        : DbCloseReasonEx.ApplicationQuit;
 
                 // The connector can veto the close, for example to finish database work. Returning
                 // false keeps the form open.
@@ -1079,12 +1079,12 @@ namespace CyroRo
 
             switch ((e.Document.Form as MapleForm)?.FormType)
             {
-                case MapleFormType.TaskController:
-                case MapleFormType.TaskAgenda:
+                case MapleFormType.ProjectsCls:
+                case MapleFormType.ProjectsExp:
                     ribbonControl.SelectedPage = ribbonPageProjects;
                     break;
-                case MapleFormType.ActivityRecord:
-                case MapleFormType.ActivityRecs:
+                case MapleFormType.TasksCls:
+                case MapleFormType.TasksExp:
                     ribbonControl.SelectedPage = ribbonPageTasks;
                     break;
             }

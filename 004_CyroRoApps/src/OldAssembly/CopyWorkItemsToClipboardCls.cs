@@ -9,10 +9,8 @@ using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 
 using Belsavo.Help;
-using Belsavo.Srv.Interface;
 
 using CyroRo.Apps.Config;
-using CyroRo.Apps.Defs;
 
 namespace CyroRo.Apps.OldAssembly
 {
@@ -54,51 +52,51 @@ namespace CyroRo.Apps.OldAssembly
 		{
 			WorkItemCopyToClipboard wicb = ConfigProxy.Operations.ClipboardCls;
 			// A stored mask of zero means nothing has been saved yet, so every column plus
-			// SelectedTasks and Header is used instead.
+			// SelectedOnly and IncludeHeader is used instead.
 			if ( (int) wicb == 0 ) // not yet set -> default values
-				wicb = WorkItemCopyToClipboard.SelectedTasks |
-					WorkItemCopyToClipboard.Header |
-					WorkItemCopyToClipboard.TaskPath |
-					WorkItemCopyToClipboard.Started |
-					WorkItemCopyToClipboard.Finished |
-					WorkItemCopyToClipboard.ExactDuration |
-					WorkItemCopyToClipboard.DurationQuant |
-					WorkItemCopyToClipboard.Rate |
-					WorkItemCopyToClipboard.ValueExact |
-					WorkItemCopyToClipboard.ValueQuant |
-					WorkItemCopyToClipboard.Invoiced |
-					WorkItemCopyToClipboard.Evidence |
-					WorkItemCopyToClipboard.Description |
-					WorkItemCopyToClipboard.TaskNickname;
+				wicb = WorkItemCopyToClipboard.SelectedOnly |
+					WorkItemCopyToClipboard.IncludeHeader |
+					WorkItemCopyToClipboard.ColumnTaskPath |
+					WorkItemCopyToClipboard.ColumnStarted |
+					WorkItemCopyToClipboard.ColumnFinished |
+					WorkItemCopyToClipboard.ColumnDurationExact |
+					WorkItemCopyToClipboard.ColumnDurationQnt |
+					WorkItemCopyToClipboard.ColumnRate |
+					WorkItemCopyToClipboard.ColumnValueExact |
+					WorkItemCopyToClipboard.ColumnValueQnt |
+					WorkItemCopyToClipboard.ColumnInvoiced |
+					WorkItemCopyToClipboard.ColumnEvidence |
+					WorkItemCopyToClipboard.ColumnDescription |
+					WorkItemCopyToClipboard.ColumnTaskNickname;
 
 			// Column boxes start enabled whatever the stored mask says.
 			gbColumns.Enabled = true;
-			if ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Header ) ) != 0 )
+			if ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.IncludeHeader ) ) != 0 )
 				radioHeader.Checked = true;
 			else
 				radioNoHeader.Checked = true;
 
-			// Selected is chosen only when SelectedTasks is set and AllTasks is not; a mask with
+			// Selected is chosen only when SelectedOnly is set and AllItems is not; a mask with
 			// both bits or neither bit falls back to All.
-			if ( ( (int) wicb & ( (int) ( WorkItemCopyToClipboard.SelectedTasks | WorkItemCopyToClipboard.AllTasks ) ) ) == (int) WorkItemCopyToClipboard.SelectedTasks )
+			if ( ( (int) wicb & ( (int) ( WorkItemCopyToClipboard.SelectedOnly | WorkItemCopyToClipboard.AllItems ) ) ) == (int) WorkItemCopyToClipboard.SelectedOnly )
 				radioSelected.Checked = true;
 			else
 				radioAll.Checked = true;
 
 			// Each column box mirrors exactly one bit of the mask, so a bit missing here is
 			// dropped from the dialog and not reproduced by getCopyToClipboard.
-			chkDescription.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Description ) ) != 0 );
-			chkDurationExact.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ExactDuration ) ) != 0 );
-			chkDurationQnt.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.DurationQuant ) ) != 0 );
-			chkFinished.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Finished ) ) != 0 );
-			chkInvoiced.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Invoiced ) ) != 0 );
-			chkRate.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Rate ) ) != 0 );
-			chkStarted.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.Started ) ) != 0 );
-			chkTaskPath.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.TaskPath ) ) != 0 );
-			chkTaskNickname.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.TaskNickname ) ) != 0 );
-			chkValueExact.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ValueExact ) ) != 0 );
-			chkValueQnt.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ValueQuant ) ) != 0 );
-			chkEvidence.Checked = ( ( ( int) wicb & ( (int) WorkItemCopyToClipboard.Evidence ) ) != 0 );
+			chkDescription.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnDescription ) ) != 0 );
+			chkDurationExact.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnDurationExact ) ) != 0 );
+			chkDurationQnt.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnDurationQnt ) ) != 0 );
+			chkFinished.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnFinished ) ) != 0 );
+			chkInvoiced.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnInvoiced ) ) != 0 );
+			chkRate.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnRate ) ) != 0 );
+			chkStarted.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnStarted ) ) != 0 );
+			chkTaskPath.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnTaskPath ) ) != 0 );
+			chkTaskNickname.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnTaskNickname ) ) != 0 );
+			chkValueExact.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnValueExact ) ) != 0 );
+			chkValueQnt.Checked = ( ( (int) wicb & ( (int) WorkItemCopyToClipboard.ColumnValueQnt ) ) != 0 );
+			chkEvidence.Checked = ( ( ( int) wicb & ( (int) WorkItemCopyToClipboard.ColumnEvidence ) ) != 0 );
 		}
 
 		/**************************************************************/
@@ -124,22 +122,22 @@ namespace CyroRo.Apps.OldAssembly
 			// Exactly one range bit is always set, so the result is never zero even with no header
 			// and no columns.
 			WorkItemCopyToClipboard wicb = ( radioSelected.Checked ) ?
-				WorkItemCopyToClipboard.SelectedTasks : WorkItemCopyToClipboard.AllTasks;
+				WorkItemCopyToClipboard.SelectedOnly : WorkItemCopyToClipboard.AllItems;
 			// No header leaves the Header bit clear; radioNoHeader has no bit of its own.
-			if ( radioHeader.Checked ) wicb |= WorkItemCopyToClipboard.Header;
+			if ( radioHeader.Checked ) wicb |= WorkItemCopyToClipboard.IncludeHeader;
 
-			if ( chkDescription.Checked ) wicb |= WorkItemCopyToClipboard.Description;
-			if ( chkDurationExact.Checked ) wicb |= WorkItemCopyToClipboard.ExactDuration;
-			if ( chkDurationQnt.Checked ) wicb |= WorkItemCopyToClipboard.DurationQuant;
-			if ( chkFinished.Checked ) wicb |= WorkItemCopyToClipboard.Finished;
-			if ( chkStarted.Checked ) wicb |= WorkItemCopyToClipboard.Started;
-			if ( chkTaskPath.Checked ) wicb |= WorkItemCopyToClipboard.TaskPath;
-			if ( chkTaskNickname.Checked ) wicb |= WorkItemCopyToClipboard.TaskNickname;
-			if ( chkValueExact.Checked ) wicb |= WorkItemCopyToClipboard.ValueExact;
-			if ( chkValueQnt.Checked ) wicb |= WorkItemCopyToClipboard.ValueQuant;
-			if ( chkInvoiced.Checked ) wicb |= WorkItemCopyToClipboard.Invoiced;
-			if ( chkRate.Checked ) wicb |= WorkItemCopyToClipboard.Rate;
-			if ( chkEvidence.Checked ) wicb |= WorkItemCopyToClipboard.Evidence;
+			if ( chkDescription.Checked ) wicb |= WorkItemCopyToClipboard.ColumnDescription;
+			if ( chkDurationExact.Checked ) wicb |= WorkItemCopyToClipboard.ColumnDurationExact;
+			if ( chkDurationQnt.Checked ) wicb |= WorkItemCopyToClipboard.ColumnDurationQnt;
+			if ( chkFinished.Checked ) wicb |= WorkItemCopyToClipboard.ColumnFinished;
+			if ( chkStarted.Checked ) wicb |= WorkItemCopyToClipboard.ColumnStarted;
+			if ( chkTaskPath.Checked ) wicb |= WorkItemCopyToClipboard.ColumnTaskPath;
+			if ( chkTaskNickname.Checked ) wicb |= WorkItemCopyToClipboard.ColumnTaskNickname;
+			if ( chkValueExact.Checked ) wicb |= WorkItemCopyToClipboard.ColumnValueExact;
+			if ( chkValueQnt.Checked ) wicb |= WorkItemCopyToClipboard.ColumnValueQnt;
+			if ( chkInvoiced.Checked ) wicb |= WorkItemCopyToClipboard.ColumnInvoiced;
+			if ( chkRate.Checked ) wicb |= WorkItemCopyToClipboard.ColumnRate;
+			if ( chkEvidence.Checked ) wicb |= WorkItemCopyToClipboard.ColumnEvidence;
 			return wicb;
 		}
 

@@ -1,9 +1,5 @@
-using Belsavo.Apps.Core;
-using Belsavo.Apps.WinForms;
 using DevExpress.XtraBars;
-using Soldetix.Auriga.App.WinForms.Controls;
 using CyroRo.Apps.Adapters;
-using CyroRo.Apps.AssistCtrl;
 using System.Windows.Forms;
 
 namespace CyroRo.Apps.OldAssembly

@@ -15,7 +15,7 @@ namespace CyroRo.Apps.OldAssembly
 		{
 			// Uses a fixed business code rather than an inner exception, since this failure is a
 			// mismatch and not a caught error.
-			return BusinessException.Make( ExceptionBusinessCodes.MsSqlCompactInvalidPassword,
+			return BusinessException.Make( ExceptionBusinessCodes.Password,
 				ExceptionBusinessResx.MsSqlCompactInvalidPassword );
 		}
 

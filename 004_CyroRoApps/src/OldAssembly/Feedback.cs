@@ -7,6 +7,7 @@ using DevExpress.XtraEditors.Controls;
 using Soldetix.Builder.Framework.DvExpress;
 using Soldetix.Builder.Framework.Forms;
 using Soldetix.Builder.ServicesUI;
+using Soldetix.Builder.ServicesUI.WinTools;
 
 namespace CyroRo.Apps.OldAssembly
 {
@@ -74,7 +75,7 @@ namespace CyroRo.Apps.OldAssembly
 			feedback.CalcChecksum();
 			var exch = new WebServiceProxy();
 			var result = exch.PostJson(FeedbackEndpoint, feedback);
-			WinTools.DialogBoxUI.TextInfo(TextResx.FeedbackOk);
+			DialogBoxUI.TextInfo(TextResx.FeedbackOk);
 		}
 
 		protected override BelsavoHelpId HelpContextId()

@@ -995,25 +995,25 @@ namespace CyroRo.Apps.OldAssembly
             {
                 WorkItemSelectionProvider = this.adapterWorkItems
             };
-            ctx.Update(MenuCommandId.ActivityAdd, this.newWorkItemToolStripMenuItem);
-            ctx.Update(MenuCommandId.ActivityAddLastDay, this.newWorkItemToolStripMenuItemDateCtx);
-            ctx.Update(MenuCommandId.ActivityAddSeveral, this.newWorkItemToolStripMenuItemContCtx);
-            ctx.Update(MenuCommandId.ActivityModify, this.modifyWorkItemToolStripMenuItem);
-            ctx.Update(MenuCommandId.ActivityModifySeveral, this.modifyWorkItemsToolStripMenuItem);
-            ctx.Update(MenuCommandId.ActivityDelete, this.deleteWorkItemToolStripMenuItem);
-            ctx.Update(MenuCommandId.ActivityDeleteSeveral, this.deleteWorkItemsToolStripMenuItem);
-            ctx.Update(MenuCommandId.ActivityDuplicateYesterday, this.duplicateWorkItemToolStripMenuItem1);
-            ctx.Update(MenuCommandId.ActivityDuplicateToday, this.duplicateWorkItemTodayToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.ActivityStartReplicate, this.startSameTaskToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.ActivityStartContinueReplicate, this.startSameTaskContToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.ActivityRestart, this.restartWorkItemToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.WorkItemCopyToClipboard, this.copyToClipboardToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.ActivityUpdateTask, this.modifyTaskToolStripMenuItemCtx);
-            ctx.Update(MenuCommandId.ActivityDuplicateSeparator, this.sepDuplicate);
-            ctx.Update(MenuCommandId.ActivityUpdateTaskSeparator, this.separatorModifyTask);
-            ctx.Update(MenuCommandId.ActivityStartSeparator, this.sepStart);
-            ctx.Update(MenuCommandId.ActivityFilterTimePrevious, this.menuCtxStripGotoPrevious);
-            ctx.Update(MenuCommandId.ActivityFilterTimeNext, this.menuCtxStripGotoNext);
+            ctx.Update(MenuCommandId.NewWorkItem, this.newWorkItemToolStripMenuItem);
+            ctx.Update(MenuCommandId.NewWorkItemDate, this.newWorkItemToolStripMenuItemDateCtx);
+            ctx.Update(MenuCommandId.NewWorkItemCont, this.newWorkItemToolStripMenuItemContCtx);
+            ctx.Update(MenuCommandId.ModifyWorkItem, this.modifyWorkItemToolStripMenuItem);
+            ctx.Update(MenuCommandId.ModifyWorkItems, this.modifyWorkItemsToolStripMenuItem);
+            ctx.Update(MenuCommandId.DeleteWorkItem, this.deleteWorkItemToolStripMenuItem);
+            ctx.Update(MenuCommandId.DeleteWorkItems, this.deleteWorkItemsToolStripMenuItem);
+            ctx.Update(MenuCommandId.DuplicateWorkItem, this.duplicateWorkItemToolStripMenuItem1);
+            ctx.Update(MenuCommandId.DuplicateWorkItemToday, this.duplicateWorkItemTodayToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.StartSameTask, this.startSameTaskToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.StartSameTaskCont, this.startSameTaskContToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.RestartWorkItem, this.restartWorkItemToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.CopyWorkItemsToClipboard, this.copyToClipboardToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.ModifyTaskFromWorkItem, this.modifyTaskToolStripMenuItemCtx);
+            ctx.Update(MenuCommandId.GroupWiDuplicate, this.sepDuplicate);
+            ctx.Update(MenuCommandId.GroupWiModifyTask, this.separatorModifyTask);
+            ctx.Update(MenuCommandId.GroupWiStart, this.sepStart);
+            ctx.Update(MenuCommandId.GotoPeriodPrev, this.menuCtxStripGotoPrevious);
+            ctx.Update(MenuCommandId.GotoPeriodNext, this.menuCtxStripGotoNext);
         }
 
         private void copyToClipboardToolStripMenuItemCtx_Click_1(object sender, EventArgs e)

@@ -786,13 +786,13 @@ namespace CyroRo.Apps.OldAssembly
         {
             switch (Apps.Config.ConfigProxy.Policies.TaskRateFollowProject)
             {
-                case Apps.Config.Specific.PolicyTaskToFollowProject.AlwaysRemember:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.Never:
                     return false;
 
-                case Apps.Config.Specific.PolicyTaskToFollowProject.FollowOnlyIfNotModified:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.NotModified:
                     return (tbRate.Text == FormattingCenter.Currency.ToString(_automaticTaskRate));
 
-                case Apps.Config.Specific.PolicyTaskToFollowProject.AlwaysFollow:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.Always:
                     return true;
 
                 default:
@@ -804,15 +804,15 @@ namespace CyroRo.Apps.OldAssembly
         {
             switch (Apps.Config.ConfigProxy.Policies.TaskInvoicedFollowProject)
             {
-                case Apps.Config.Specific.PolicyTaskToFollowProject.AlwaysRemember:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.Never:
                     return false;
 
-                case Apps.Config.Specific.PolicyTaskToFollowProject.FollowOnlyIfNotModified:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.NotModified:
                     // Treated as untouched when the selected index still maps to the last
                     // automatically applied invoiced value.
                     return (cmbInvoiced.SelectedIndex == Apps.Adapters.ComboFilterHiddenInvoiced.BoolTriToInv(_automaticTaskInvoiced));
 
-                case Apps.Config.Specific.PolicyTaskToFollowProject.AlwaysFollow:
+                case Apps.Config.Specific.PolicyTaskToFollowProject.Always:
                     return true;
 
                 default:

@@ -14,7 +14,6 @@ using CyroRo.Apps.Adapters;
 using CyroRo.Server;
 using Soldetix.Builder.Framework.DvExpress;
 using Soldetix.Auriga.Bs.Core.Extensions;
-using FormattingCenter = Soldetix.Auriga.App.WinForms.Tools.FormattingCenter;
 
 namespace CyroRo.Apps.OldAssembly
 {
@@ -296,7 +295,7 @@ namespace CyroRo.Apps.OldAssembly
             // checked box with no project chosen.
             if (chkChangeTaskName.Checked && newTaskId.IsNotNull)
             {
-                flags |= ModifyWorkItemsFlags.TaskName;
+                flags |= ModifyWorkItemsFlags.Task;
                 /*@[Saving] #btnOk_Click Checked - ModifyFlags|=TaskName@*/
             }
             if (chkChangeDesc.Checked)
@@ -317,12 +316,12 @@ namespace CyroRo.Apps.OldAssembly
 
             if (radioTask.Checked)
             {
-                flags |= ModifyWorkItemsFlags.RateFromTask;
+                flags |= ModifyWorkItemsFlags.RateDefault;
                 /*@[Saving] #btnOk_Click Checked - ModifyFlags|=RateFromTask@*/
             }
             else if (radioSet.Checked)
             {
-                flags |= ModifyWorkItemsFlags.NewRate;
+                flags |= ModifyWorkItemsFlags.RateSpecific;
                 /*@[Saving] #btnOk_Click Checked - ModifyFlags|=NewRate@*/
             }
 

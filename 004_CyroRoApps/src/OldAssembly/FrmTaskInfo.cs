@@ -64,7 +64,7 @@ namespace CyroRo.Apps.OldAssembly {
 		}
 
 		private bool CanChangeHidden() {
-            return ClientCtx.VTasks.GetTaskVisibilityStatus(taskInEdition.Id) != TaskVisibilityStatus.ByParentVisibility;
+            return ClientCtx.VTasks.GetTaskVisibilityStatus(taskInEdition.Id) != TaskVisibilityStatus.DeepHidden;
         }
 
 		public static void EditOneTask( Server.IDtoProject taskData ) {
@@ -96,7 +96,7 @@ namespace CyroRo.Apps.OldAssembly {
 			bool hideOwn = chkHidden.Checked;
             CyroRo.Server.PolicyChangeProjectRate policy = getRatePolicy();
 
-            CyroRo.Server.ProjectFavourite favValue = CyroRo.Server.ProjectFavourite.None;
+            CyroRo.Server.ProjectFavourite favValue = CyroRo.Server.ProjectFavourite.Regular;
 
             if (chkPinned.Checked)
                 favValue = CyroRo.Server.ProjectFavourite.Pinned;
@@ -125,15 +125,15 @@ namespace CyroRo.Apps.OldAssembly {
 
         CyroRo.Server.PolicyChangeProjectRate getRatePolicy() {
             if (rbAllItems.Checked) {
-                return CyroRo.Server.PolicyChangeProjectRate.UpdateEventBaseItems;
+                return CyroRo.Server.PolicyChangeProjectRate.AllItems;
             }
 
             if (rbNonInvoiced.Checked) {
-                return CyroRo.Server.PolicyChangeProjectRate.UpdateNonInvoicedItems;
+                return CyroRo.Server.PolicyChangeProjectRate.InvoicedOnly;
             }
 
             // Reached when neither of the other two radio buttons is checked.
-            return CyroRo.Server.PolicyChangeProjectRate.JustSetNewRate;
+            return CyroRo.Server.PolicyChangeProjectRate.ProjectOnly;
         }
 
 		private void btnDelete_Click( object sender, System.EventArgs e ) {

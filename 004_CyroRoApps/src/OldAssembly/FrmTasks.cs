@@ -353,7 +353,7 @@ namespace CyroRo.Apps.OldAssembly
 			this.treeVisibilityMenu.BackColor = System.Drawing.Color.Transparent;
 			this.treeVisibilityMenu.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.treeVisibilityMenu.Name = "treeVisibilityMenu";
-			this.treeVisibilityMenu.TreeVisibility = TaskTreeVisibility.ShowFavourite;
+			this.treeVisibilityMenu.TreeVisibility = TaskTreeVisibility.FirstHidden;
 			this.panelBody.Controls.Add(this.panelTree);
 			this.panelBody.Controls.Add(this.infoPanel);
 			resources.ApplyResources(this.panelBody, "panelBody");
@@ -605,19 +605,19 @@ namespace CyroRo.Apps.OldAssembly
 				dtRangeTo.Checked = false;
 				cmbFilterHidden.SelectedIndex = 0;
 				cmbFilterInvoiced.SelectedIndex = 0;
-				treeVisibilityMenu.TreeVisibility = CorrectTreeVisibility(TaskTreeVisibility.ShowAll);
+				treeVisibilityMenu.TreeVisibility = CorrectTreeVisibility(TaskTreeVisibility.All);
 			}
 		}
 
 		/// <summary>
-		/// Only ShowAll, ShowActive and ShowFavourite are accepted from stored settings; any other
-		/// value, such as an out-of-range stored integer, falls back to ShowAll.
+		/// Only All, Regular and FirstHidden are accepted from stored settings; any other value,
+		/// such as an out-of-range stored integer, falls back to All.
 		/// </summary>
 		private TaskTreeVisibility CorrectTreeVisibility(TaskTreeVisibility visibility)
 		{
-			if (visibility != TaskTreeVisibility.ShowAll && visibility != TaskTreeVisibility.ShowActive && visibility != TaskTreeVisibility.ShowFavourite)
+			if (visibility != TaskTreeVisibility.All && visibility != TaskTreeVisibility.Regular && visibility != TaskTreeVisibility.FirstHidden)
 			{
-				visibility = TaskTreeVisibility.ShowAll;
+				visibility = TaskTreeVisibility.All;
 			}
 			return visibility;
 		}
@@ -630,25 +630,25 @@ namespace CyroRo.Apps.OldAssembly
 			{
 				TaskSelectionProvider = adapterTaskTreeView
 			};
-			menu.Update(MenuCommandId.OpenTask, ctxModifyTask);
-			menu.Update(MenuCommandId.AddTask, ctxNewTask);
+			menu.Update(MenuCommandId.ModifyTask, ctxModifyTask);
+			menu.Update(MenuCommandId.NewTask, ctxNewTask);
 			menu.Update(MenuCommandId.RenameTask, renameTaskToolStripMenuItemCtx);
-			menu.Update(MenuCommandId.StartNowTask, ctxStartTask);
-			menu.Update(MenuCommandId.StartContinueTask, ctxStartTaskCont);
+			menu.Update(MenuCommandId.StartTask, ctxStartTask);
+			menu.Update(MenuCommandId.StartTaskCont, ctxStartTaskCont);
 			menu.Update(MenuCommandId.DeleteTask, ctxDeleteTask);
-			menu.Update(MenuCommandId.ChangeSubTaskVisibility, ctxContainerToolStripMenuItem);
-			menu.Update(MenuCommandId.ChangePriorityActive, ctxActive);
-			menu.Update(MenuCommandId.ChangePriorityFavourite, ctxFavourite);
-			menu.Update(MenuCommandId.AddWorkItem, ctxNewWorkItem);
-			menu.Update(MenuCommandId.StopNowTask, ctxStopTask);
+			menu.Update(MenuCommandId.ContainerTask, ctxContainerToolStripMenuItem);
+			menu.Update(MenuCommandId.PinnedTask, ctxActive);
+			menu.Update(MenuCommandId.FavouriteTask, ctxFavourite);
+			menu.Update(MenuCommandId.NewWorkItemFromTask, ctxNewWorkItem);
+			menu.Update(MenuCommandId.StopTask, ctxStopTask);
 			menu.Update(MenuCommandId.StopReviewTask, ctxStopReviewTask);
-			menu.Update(MenuCommandId.SortSubTasks, sortMenuItemCtx);
-			menu.Update(MenuCommandId.ChangePriorityHidden, hiddenToolStripMenuItemCtx);
+			menu.Update(MenuCommandId.SortTask, sortMenuItemCtx);
+			menu.Update(MenuCommandId.HiddenTask, hiddenToolStripMenuItemCtx);
 			menu.Update(MenuCommandId.ReparentTask, reparentTaskToolStripMenuItemCtx);
-			menu.Update(MenuCommandId.CopyTaskStructure, toolStripMenuItemCopyStructureCtx);
-			menu.Update(MenuCommandId.PasteTaskStructure, toolStripMenuItemPasteStructureCtx);
-			menu.Update(MenuCommandId.ExpandTasks, commandExpandAllCtx);
-			menu.Update(MenuCommandId.CollapseTasks, commandCollapseAllCtx);
+			menu.Update(MenuCommandId.CopyStructure, toolStripMenuItemCopyStructureCtx);
+			menu.Update(MenuCommandId.PasteStructure, toolStripMenuItemPasteStructureCtx);
+			menu.Update(MenuCommandId.ExpandAllTasks, commandExpandAllCtx);
+			menu.Update(MenuCommandId.CollapseAllTasks, commandCollapseAllCtx);
 		}
 
 		public override BelsavoHelpId HelpContextId() => BelsavoHelpId.Distribution;

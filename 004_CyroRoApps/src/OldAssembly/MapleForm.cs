@@ -1,11 +1,8 @@
 using System;
 using System.ComponentModel;
 
-using Belsavo.Apps.Shared.AssemblyInstance;
 using DevExpress.XtraEditors;
 using Belsavo.Help;
-using Belsavo.Srv.Interface.Tables;
-using Belsavo.Srv.Interface.TableRecords;
 using Soldetix.Auriga.Db.Types;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;

@@ -4,10 +4,6 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 
-using Belsavo.Apps.Shared.AssemblyInstance;
-using Belsavo.Srv.DbManager;
-using Belsavo.Srv.Interface.Tables;
-using Belsavo.Srv.Interface.TableRecords;
 using CyroRo.Apps.Adapters;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Specific;
@@ -124,7 +120,7 @@ namespace CyroRo.Apps.OldAssembly
 		private void SetupDefaultCommandMenu(bool assumeNoDatabase = false) {
 			if (defaultCommandFont == null)
 				defaultCommandFont = new Font(miOpenCyroRo.Font, FontStyle.Bold);
-			if (DeterminePolicyIconDoubleClick(assumeNoDatabase) == PolicyIconDoubleClick.OpenMaple) {
+			if (DeterminePolicyIconDoubleClick(assumeNoDatabase) == PolicyIconDoubleClick.OpenMainWindow) {
 				miOpenCyroRo.Font = defaultCommandFont;
 				miOpenTaskController.Font = miExitCyroRo.Font;
 			} else {
@@ -139,12 +135,12 @@ namespace CyroRo.Apps.OldAssembly
 			// With no open database only the app window can be opened, so the configured action
 			// and the Ctrl reversal are ignored.
 			if (assumeNoDatabase || !ClientCtx.SLink.IsOpen)
-				return PolicyIconDoubleClick.OpenMaple;
+				return PolicyIconDoubleClick.OpenMainWindow;
 			var v = ConfigProxy.General.NotificationArea.DoubleClickAction;
 			if (reverse)
-				v = (v == PolicyIconDoubleClick.OpenMaple
-					? PolicyIconDoubleClick.OpenIDE
-					: PolicyIconDoubleClick.OpenMaple);
+				v = (v == PolicyIconDoubleClick.OpenMainWindow
+					? PolicyIconDoubleClick.OpenTaskController
+					: PolicyIconDoubleClick.OpenMainWindow);
 			return v;
 		}
 		private Font defaultCommandFont;
@@ -157,7 +153,7 @@ namespace CyroRo.Apps.OldAssembly
 		private void Settings_MaintainMenuStartContinuously() {
 			startContMenuSetting = ConfigProxy.General.NotificationArea.MaintainStartContinuously;
 			if (startContMenuSetting) {
-				AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.Rebuild;
+				AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.FullRefresh;
 				return;
 			}
 			if (startContMenuPresent) 
@@ -287,7 +283,7 @@ namespace CyroRo.Apps.OldAssembly
 		void INotificationIconCallbackHandler.DoubleClick() {
 			// Holding Ctrl while double-clicking runs the other of the two open actions.
 			if (DeterminePolicyIconDoubleClick(false, LibUser32.GetKeyStatePressed(VIRTUALKEY.VK_CONTROL))
-				== PolicyIconDoubleClick.OpenMaple)
+				== PolicyIconDoubleClick.OpenMainWindow)
 				OnOpenWindow();
 			else
 				OnOpenTaskController();
@@ -351,14 +347,14 @@ namespace CyroRo.Apps.OldAssembly
 					trayContextMenu.Items[StartContMenuItemIndex].Enabled = true;
 				// Rebuild replaces both start submenus; Partial only refreshes their check marks
 				// and the stop items.
-				if (AdapterSysTray.UpdateStatus == AdapterSysTray.MenuUpdateStatus.Rebuild) {
+				if (AdapterSysTray.UpdateStatus == AdapterSysTray.MenuUpdateStatus.FullRefresh) {
 					RebuildQuickTaskMenu(false); // Start
 					RebuildQuickTaskMenu(true);  // Start Cont
 					CheckActiveQuickTask();
-					AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.AllUpdated;
-				} else if (AdapterSysTray.UpdateStatus == AdapterSysTray.MenuUpdateStatus.Partial) {
+					AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.InTact;
+				} else if (AdapterSysTray.UpdateStatus == AdapterSysTray.MenuUpdateStatus.ActiveTask) {
 					CheckActiveQuickTask();
-					AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.AllUpdated;
+					AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.InTact;
 				}
 			}
 		}
@@ -547,14 +543,14 @@ namespace CyroRo.Apps.OldAssembly
 		private void businessLayer_BusinessOpened() {
 			ActivateBusinessItems();
 			SetupDefaultCommandMenu();
-			AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.Rebuild;
+			AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.FullRefresh;
 			TrayIconUpdateOnBusinessChange();
 		}
 
 		private void businessLayer_BusinessClosing() {
 			FreeBusinessObjects();
 			SetupDefaultCommandMenu(assumeNoDatabase: true);
-			AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.Rebuild;
+			AdapterSysTray.UpdateStatus = AdapterSysTray.MenuUpdateStatus.FullRefresh;
 			TrayIconUpdateOnBusinessChange();
 		}
 

@@ -45,9 +45,9 @@ namespace CyroRo.Apps.OldAssembly
         private PolicyPasteStructure getPolicy()
         {
             if (radioSourceCopy.Checked)
-                return PolicyPasteStructure.SourceCopy;
-            return radioDuplicatesRename.Checked ? PolicyPasteStructure.DuplicateRename
-                    : PolicyPasteStructure.DuplicateSkip;
+                return PolicyPasteStructure.Root;
+            return radioDuplicatesRename.Checked ? PolicyPasteStructure.SubRename
+                    : PolicyPasteStructure.SubSkip;
         }
 
         private void InitParams(PasteStructureParams prms)
@@ -63,12 +63,12 @@ namespace CyroRo.Apps.OldAssembly
 
             // One Policy value sets both radio groups: SourceCopy also turns on duplicate rename,
             // and DuplicateSkip also turns on source skip.
-            if (prms.Policy == PolicyPasteStructure.SourceCopy)
+            if (prms.Policy == PolicyPasteStructure.Root)
                 radioSourceCopy.Checked = true;
             else
                 radioSourceSkip.Checked = true;
 
-            if (prms.Policy == PolicyPasteStructure.DuplicateSkip)
+            if (prms.Policy == PolicyPasteStructure.SubSkip)
                 radioDuplicatesSkip.Checked = true;
             else
                 radioDuplicatesRename.Checked = true;
@@ -113,9 +113,9 @@ namespace CyroRo.Apps.OldAssembly
             // Uses a non-short-circuit & so both validators run and both fields show their errors
             // at once.
             return UiValidator.PasteStructTaskName(errorProvider, tbSourceRename, 
-                policy == PolicyPasteStructure.SourceCopy)
+                policy == PolicyPasteStructure.Root)
                 & UiValidator.PasteStructSuffix(errorProvider, tbDuplicateSuffix, 
-                    policy == PolicyPasteStructure.DuplicateRename);
+                    policy == PolicyPasteStructure.SubRename);
         }
     }
 }

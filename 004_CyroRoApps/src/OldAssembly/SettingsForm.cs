@@ -348,13 +348,13 @@ namespace CyroRo.Apps.OldAssembly
             // config itself.
             switch (Config.ConfigProxy.Policies.QuantumFormula)
             {
-                case Config.Specific.PolicyQuantumFormula.Started:
+                case Config.Specific.PolicyQuantumFormula.Ceil:
                     radioCalcStarted.Checked = true;
                     break;
                 case Config.Specific.PolicyQuantumFormula.Round:
                     radioCalcRound.Checked = true;
                     break;
-                case Config.Specific.PolicyQuantumFormula.Whole:
+                case Config.Specific.PolicyQuantumFormula.Floor:
                     radioCalcWhole.Checked = true;
                     break;
                 default:
@@ -365,8 +365,8 @@ namespace CyroRo.Apps.OldAssembly
             tbShortest.Text = Config.ConfigProxy.Policies.ShortJobThreshold.ToString();
             // The three-state ShortJob maps to two checkboxes. Leave means unchecked, Ask means
             // both checked, and Delete means only chkShortestTask is checked.
-            chkShortestTask.Checked = Config.ConfigProxy.Policies.ShortJob != Config.Specific.PolicyShortJob.Leave;
-            chkDbShortestAskBeforeDelete.Checked = Config.ConfigProxy.Policies.ShortJob == Config.Specific.PolicyShortJob.Ask;
+            chkShortestTask.Checked = Config.ConfigProxy.Policies.ShortJob != Config.Specific.PolicyShortJob.RegisterAll;
+            chkDbShortestAskBeforeDelete.Checked = Config.ConfigProxy.Policies.ShortJob == Config.Specific.PolicyShortJob.AskBeforeAbandon;
 
             // Taskbar integration
             Config.Specific.PolicyTaskbarPresence taskbarPresenceConfigured = Config.ConfigProxy.Policies.TaskbarPresenceConfigured;
@@ -374,13 +374,13 @@ namespace CyroRo.Apps.OldAssembly
             // GetTaskbarPresencePolicyFromButtons would then report Regular.
             switch (taskbarPresenceConfigured)
             {
-                case Config.Specific.PolicyTaskbarPresence.Regular:
+                case Config.Specific.PolicyTaskbarPresence.Taskbar:
                     tbPresenceRegular.Checked = true;
                     break;
-                case Config.Specific.PolicyTaskbarPresence.WithNotificationArea:
+                case Config.Specific.PolicyTaskbarPresence.TaskBarAndSysTray:
                     tbPresenceWithNArea.Checked = true;
                     break;
-                case Config.Specific.PolicyTaskbarPresence.OnlyNotificationArea:
+                case Config.Specific.PolicyTaskbarPresence.SysTrayOnly:
                     tbPresenceOnlyNArea.Checked = true;
                     break;
             }
@@ -416,7 +416,7 @@ namespace CyroRo.Apps.OldAssembly
             // Task and standard projects
             switch (Config.ConfigProxy.Policies.TaskRateFollowProject)
             {
-                case Config.Specific.PolicyTaskToFollowProject.FirstTime:
+                case Config.Specific.PolicyTaskToFollowProject.NotModified:
                     radioRateFollowUntouched.Checked = true;
                     break;
                 case Config.Specific.PolicyTaskToFollowProject.Always:
@@ -429,7 +429,7 @@ namespace CyroRo.Apps.OldAssembly
             }
             switch (Config.ConfigProxy.Policies.TaskInvoicedFollowProject)
             {
-                case Config.Specific.PolicyTaskToFollowProject.FirstTime:
+                case Config.Specific.PolicyTaskToFollowProject.NotModified:
                     radioInvoicedFollowUntouched.Checked = true;
                     break;
                 case Config.Specific.PolicyTaskToFollowProject.Always:
@@ -443,12 +443,12 @@ namespace CyroRo.Apps.OldAssembly
             // Rate and Invoiced each use a task box and a project box that the CheckedChanged
             // handlers keep mutually exclusive. Having neither checked means Nothing. Description
             // and Evidence have only the task box.
-            sspRateFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitRate == Config.Specific.PolicyCopyPropertiesFrom.Task;
-            sspRateFromProject.Checked = Config.ConfigProxy.Policies.StartSameProjectInitRate == Config.Specific.PolicyCopyPropertiesFrom.Project;
-            sspInvoicedFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitInvoiced == Config.Specific.PolicyCopyPropertiesFrom.Task;
-            sspInvoicedFromProject.Checked = Config.ConfigProxy.Policies.StartSameProjectInitInvoiced == Config.Specific.PolicyCopyPropertiesFrom.Project;
-            sspDescriptionFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitDescription == Config.Specific.PolicyCopyPropertiesFrom.Task;
-            sspEvidenceFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitEvidence == Config.Specific.PolicyCopyPropertiesFrom.Task;
+            sspRateFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitRate == Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
+            sspRateFromProject.Checked = Config.ConfigProxy.Policies.StartSameProjectInitRate == Config.Specific.PolicyCopyPropertiesFrom.FromRespectiveProject;
+            sspInvoicedFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitInvoiced == Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
+            sspInvoicedFromProject.Checked = Config.ConfigProxy.Policies.StartSameProjectInitInvoiced == Config.Specific.PolicyCopyPropertiesFrom.FromRespectiveProject;
+            sspDescriptionFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitDescription == Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
+            sspEvidenceFromTask.Checked = Config.ConfigProxy.Policies.StartSameProjectInitEvidence == Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
 
             // Specials adjusts
             AdjustPolicyPresenceRestartIcon();
@@ -582,12 +582,12 @@ namespace CyroRo.Apps.OldAssembly
                 if (chkShortestTask.Checked)
                 {
                     Config.ConfigProxy.Policies.ShortJob = chkDbShortestAskBeforeDelete.Checked
-                                              ? Config.Specific.PolicyShortJob.Ask
-                                              : Config.Specific.PolicyShortJob.Delete;
+                                              ? Config.Specific.PolicyShortJob.AskBeforeAbandon
+                                              : Config.Specific.PolicyShortJob.SilentAbandon;
                 }
                 else
                 {
-                    Config.ConfigProxy.Policies.ShortJob = Config.Specific.PolicyShortJob.Leave; // unchecked
+                    Config.ConfigProxy.Policies.ShortJob = Config.Specific.PolicyShortJob.RegisterAll; // unchecked
                 }
 
                 // Each running-task combo index is cast directly to PolicyRunningTask. The
@@ -629,7 +629,7 @@ namespace CyroRo.Apps.OldAssembly
                 }
                 else if (radioRateFollowUntouched.Checked)
                 {
-                    Config.ConfigProxy.Policies.TaskRateFollowProject = Config.Specific.PolicyTaskToFollowProject.FirstTime;
+                    Config.ConfigProxy.Policies.TaskRateFollowProject = Config.Specific.PolicyTaskToFollowProject.NotModified;
                 }
                 else
                 {
@@ -642,7 +642,7 @@ namespace CyroRo.Apps.OldAssembly
                 }
                 else if (radioInvoicedFollowUntouched.Checked)
                 {
-                    Config.ConfigProxy.Policies.TaskInvoicedFollowProject = Config.Specific.PolicyTaskToFollowProject.FirstTime;
+                    Config.ConfigProxy.Policies.TaskInvoicedFollowProject = Config.Specific.PolicyTaskToFollowProject.NotModified;
                 }
                 else
                 {
@@ -653,37 +653,37 @@ namespace CyroRo.Apps.OldAssembly
                 // checked.
                 if (sspInvoicedFromProject.Checked)
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.Project;
+                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.FromRespectiveProject;
                 }
                 else if (sspInvoicedFromTask.Checked)
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.Task;
+                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
                 }
                 else
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.Nothing;
+                    Config.ConfigProxy.Policies.StartSameProjectInitInvoiced = Config.Specific.PolicyCopyPropertiesFrom.DoNotCopy;
                 }
 
                 if (sspRateFromProject.Checked)
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.Project;
+                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.FromRespectiveProject;
                 }
                 else if (sspRateFromTask.Checked)
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.Task;
+                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask;
                 }
                 else
                 {
-                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.Nothing;
+                    Config.ConfigProxy.Policies.StartSameProjectInitRate = Config.Specific.PolicyCopyPropertiesFrom.DoNotCopy;
                 }
 
                 Config.ConfigProxy.Policies.StartSameProjectInitDescription = sspDescriptionFromTask.Checked
-                                                                                   ? Config.Specific.PolicyCopyPropertiesFrom.Task
-                                                                                   : Config.Specific.PolicyCopyPropertiesFrom.Nothing;
+                                                                                   ? Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask
+                                                                                   : Config.Specific.PolicyCopyPropertiesFrom.DoNotCopy;
 
                 Config.ConfigProxy.Policies.StartSameProjectInitEvidence = sspEvidenceFromTask.Checked
-                                                                               ? Config.Specific.PolicyCopyPropertiesFrom.Task
-                                                                               : Config.Specific.PolicyCopyPropertiesFrom.Nothing;
+                                                                               ? Config.Specific.PolicyCopyPropertiesFrom.FromReferenceTask
+                                                                               : Config.Specific.PolicyCopyPropertiesFrom.DoNotCopy;
 
                 // Gui settings
                 Config.ConfigProxy.Window.Gui.TaskControlAdjacentMinutes = ushort.Parse(edtGapAdjacentTasks.Text);
@@ -702,13 +702,13 @@ namespace CyroRo.Apps.OldAssembly
         {
             if (tbPresenceOnlyNArea.Checked)
             {
-                return Config.Specific.PolicyTaskbarPresence.OnlyNotificationArea;
+                return Config.Specific.PolicyTaskbarPresence.SysTrayOnly;
             }
             if (tbPresenceWithNArea.Checked)
             {
-                return Config.Specific.PolicyTaskbarPresence.WithNotificationArea;
+                return Config.Specific.PolicyTaskbarPresence.TaskBarAndSysTray;
             }
-            return Config.Specific.PolicyTaskbarPresence.Regular;
+            return Config.Specific.PolicyTaskbarPresence.Taskbar;
         }
 
         private Config.Specific.PolicyTimeQuantum GetTimeQuantum()
@@ -726,11 +726,11 @@ namespace CyroRo.Apps.OldAssembly
         {
             if (radioCalcStarted.Checked)
             {
-                return Config.Specific.PolicyQuantumFormula.Started;
+                return Config.Specific.PolicyQuantumFormula.Ceil;
             }
             if (radioCalcWhole.Checked)
             {
-                return Config.Specific.PolicyQuantumFormula.Whole;
+                return Config.Specific.PolicyQuantumFormula.Floor;
             }
             return Config.Specific.PolicyQuantumFormula.Round;
         }

@@ -31,25 +31,25 @@ public class SortTask : DialogBoxEx {
 
     /// <summary>
     /// Combines one value from each group with bitwise OR, e.g. reverse name, containers first,
-    /// recursive gives ByNameReverse | ContainerFirst | Recursive.
+    /// recursive gives ByNameRev | ContainersFirst | RecursiveYes.
     /// </summary>
     private ProjectSortOrder getSortOrder() {
         // ByName is the fallback if no order button is checked.
         var ssOrder = ProjectSortOrder.ByName;
-        // NoSorting stands for "no flag" in the OR below, so "as regular projects" adds nothing.
-        var ssContainer = ProjectSortOrder.NoSorting;
-        var ssRecurse = chkRecurse.Checked ? ProjectSortOrder.Recursive : ProjectSortOrder.NoSorting;
+        // ContainersNone stands for "no flag" in the OR below, so "as regular projects" adds nothing.
+        var ssContainer = ProjectSortOrder.ContainersNone;
+        var ssRecurse = chkRecurse.Checked ? ProjectSortOrder.RecursiveYes : ProjectSortOrder.RecursiveNone;
         if (rdbAlphabetically.Checked) {
             ssOrder = ProjectSortOrder.ByName;
         } else if (rdbAlphabeticallyRev.Checked) {
-            ssOrder = ProjectSortOrder.ByNameReverse;
+            ssOrder = ProjectSortOrder.ByNameRev;
         } else if (rdbChronologically.Checked) {
-            ssOrder = ProjectSortOrder.ByCreationTime;
-        } else if (rdbChronologicallyRev.Checked) ssOrder = ProjectSortOrder.ByCreationTimeReverse;
+            ssOrder = ProjectSortOrder.ByTime;
+        } else if (rdbChronologicallyRev.Checked) ssOrder = ProjectSortOrder.ByTimeRev;
 
         if (contFirst.Checked) {
-            ssContainer = ProjectSortOrder.ContainerFirst;
-        } else if (contLast.Checked) ssContainer = ProjectSortOrder.ContainerLast;
+            ssContainer = ProjectSortOrder.ContainersFirst;
+        } else if (contLast.Checked) ssContainer = ProjectSortOrder.ContainersLast;
 
         // Relies on the three groups occupying separate bits of ProjectSortOrder; overlapping
         // values would merge choices.
@@ -57,14 +57,14 @@ public class SortTask : DialogBoxEx {
     }
 
     /// <summary>
-    /// Shows the dialog modally over the main form; Cancel or close returns NoSorting, which
+    /// Shows the dialog modally over the main form; Cancel or close returns MaskNone, which
     /// callers must treat as "do nothing".
     /// </summary>
     internal static ProjectSortOrder GetSortFlag() {
         using (var frm = new SortTask()) {
             DialogResult dr = frm.ShowDialog(ServiceHub.Ptr.Get<IFormManager>().Form);
             // Read the controls before the using block disposes the form.
-            return dr == DialogResult.OK ? frm.getSortOrder() : ProjectSortOrder.NoSorting;
+            return dr == DialogResult.OK ? frm.getSortOrder() : ProjectSortOrder.MaskNone;
         }
     }
     #endregion

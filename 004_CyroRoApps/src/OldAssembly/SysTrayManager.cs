@@ -7,16 +7,12 @@ using Belsavo.Help;
 using CyroRo.Apps.Adapters;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Specific;
-using CyroRo.Apps.Controller.Actions;
-using CyroRo.Apps.Controls;
-using CyroRo.Apps.Localization;
 using CyroRo.Server;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Tools;
 using Soldetix.Auriga.Bs.Win32.Enum;
-using Soldetix.Builder.Framework.Delegates;
 using Soldetix.Builder.Framework.Forms;
 
 #endregion
@@ -126,13 +122,13 @@ public class SysTrayManager : DisposableOfManaged {
         if (windowOpen) {
             // ShowOnlyCloseInSystray hides the taskbar button whether the window is open or
             // minimized.
-            showInTaskbar = !( tbPresence == PolicyTaskbarPresence.ShowOnlyCloseInSystray );
+            showInTaskbar = !( tbPresence == PolicyTaskbarPresence.SysTrayOnly );
             showInAltTab = true;
             // Opening never restores to Minimized; a minimized last state becomes Normal.
             desiredFormState = ( lastFormState != FormWindowState.Minimized ) ? lastFormState : FormWindowState.Normal;
         } else {
-            showInTaskbar = !( tbPresence == PolicyTaskbarPresence.ShowOnlyCloseInSystray );
-            showInAltTab = !( tbPresence == PolicyTaskbarPresence.ShowOnlyCloseInSystray );
+            showInTaskbar = !( tbPresence == PolicyTaskbarPresence.SysTrayOnly );
+            showInAltTab = !( tbPresence == PolicyTaskbarPresence.SysTrayOnly );
             // When minimizing, the current state is kept so nothing is restored.
             desiredFormState = controlledForm.Form.WindowState;
         }
@@ -150,7 +146,7 @@ public class SysTrayManager : DisposableOfManaged {
 
     private void ReconfigureSysTray() {
         // Tray icon shows for ShowOnlyCloseInSystray and ShowAllTime; other policies hide it.
-        notificationArea.ShowIcon( tbPresence == PolicyTaskbarPresence.ShowOnlyCloseInSystray || tbPresence == PolicyTaskbarPresence.ShowAllTime );
+        notificationArea.ShowIcon( tbPresence == PolicyTaskbarPresence.SysTrayOnly || tbPresence == PolicyTaskbarPresence.TaskBarAndSysTray );
     }
 
     private void controlledForm_Resize( object sender, EventArgs e ) {

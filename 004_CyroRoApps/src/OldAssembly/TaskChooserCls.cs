@@ -11,6 +11,7 @@ using CyroRo.Server;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.App.WinForms.WinTools;
+using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Tools;
 using Soldetix.Auriga.Bs.Win32.Enum;
 using Soldetix.Auriga.Db.Types;
@@ -154,7 +155,7 @@ public class TaskChooserCls : DialogBoxEx {
     /// </summary>
     private bool isEnableOk() {
         if( this.mode == WorkingMode.SelectTask ) {
-            if( this.adSimple.TaskSelectionType == TaskSelectionType.Task ) {
+            if( this.adSimple.TaskSelectionType == TaskSelectionType.RegularTask ) {
                 return !this.adSimple.SelectedTask.IsContainer.ValueNative;
             }
 
@@ -162,7 +163,7 @@ public class TaskChooserCls : DialogBoxEx {
         }
 
         // mode == WorkingMode.SelectParent
-        return ( this.adSimple.TaskSelectionType == TaskSelectionType.Root && this.taskLocked.IsNotNull ) || ( this.adSimple.TaskSelectionType == TaskSelectionType.Task && this.adSimple.SelectedTask.Id != this.taskLocked );
+        return ( this.adSimple.TaskSelectionType == TaskSelectionType.RootTask && this.taskLocked.IsNotNull ) || ( this.adSimple.TaskSelectionType == TaskSelectionType.RegularTask && this.adSimple.SelectedTask.Id != this.taskLocked );
     }
 
     /// <summary>
@@ -171,7 +172,7 @@ public class TaskChooserCls : DialogBoxEx {
     /// </summary>
     private void btnOk_Click( object sender, EventArgs e ) {
         if( this.isEnableOk() ) {
-            if( this.adSimple.TaskSelectionType == TaskSelectionType.Task ) {
+            if( this.adSimple.TaskSelectionType == TaskSelectionType.RegularTask ) {
                 this.ChosenTaskReg = this.adSimple.SelectedTask;
                 this.ChosenTaskRoot = false;
             } else {
@@ -263,7 +264,7 @@ public class TaskChooserCls : DialogBoxEx {
         this.treeVisibilityMenu.BackColor = System.Drawing.Color.Transparent;
         this.treeVisibilityMenu.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         this.treeVisibilityMenu.Name = "treeVisibilityMenu";
-        this.treeVisibilityMenu.TreeVisibility = CyroRo.Server.TaskTreeVisibility.WorkingTreeWithArchive;
+        this.treeVisibilityMenu.TreeVisibility = TaskTreeVisibility.FirstHidden;
         // 
         // $this
         // 
@@ -296,8 +297,8 @@ public class TaskChooserCls : DialogBoxEx {
             TaskSelectionProvider = tvTasks
         };
 
-        menuContext.Update(MenuCommandId.ExpandAll, commandExpandAllCtx);
-        menuContext.Update(MenuCommandId.CollapseAll, commandCollapseAllCtx);
+        menuContext.Update(MenuCommandId.ExpandAllTasks, commandExpandAllCtx);
+        menuContext.Update(MenuCommandId.CollapseAllTasks, commandCollapseAllCtx);
     }
     #endregion
 

@@ -2,7 +2,6 @@
 
 using System.ComponentModel;
 using System.Text;
-using CyroRo.Apps.Localization;
 using CyroRo.Server;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Tools.Extenders;

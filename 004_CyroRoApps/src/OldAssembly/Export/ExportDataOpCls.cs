@@ -3,10 +3,8 @@ using System.IO;
 using System.Windows.Forms;
 using System.Resources;
 
-using Belsavo.Apps.Client;
 using CyroRo.Apps.Config.Export;
 using Soldetix.Auriga.Db.Types;
-using Belsavo.Client;
 using System;
 using CyroRo.Server;
 using CyroRo.Apps.Config;
@@ -36,7 +34,7 @@ namespace CyroRo.Apps.OldAssembly.Export {
 			streamWriter    = null;
 			// The comma-values format uses a comma between fields. Every other format uses a
 			// semicolon.
-			mSeparator = (this.exportSettings.ExportedOutputFmt == StxExportedOutputFormatting.CvCommaValue) ? ',' : ';';
+			mSeparator = (this.exportSettings.ExportedOutputFmt == StxExportedOutputFormatting.SeparatorComma) ? ',' : ';';
 
 			dateEffFrom = this.exportSettings.TimePeriodFromEx.ValueNative.Date;
 			// The end is exclusive: one day is added to the last chosen date, so 3 Mar to 5 Mar
@@ -82,7 +80,7 @@ namespace CyroRo.Apps.OldAssembly.Export {
 			}
 			foreach ( DbIntWn taskId in ClientCtx.VTasks.EnumerateTaskIds() )
 			{
-				if ( exportSettings.ExportedTasks == StxExportedTasks.CsSelectedOne || ( (exportSettings.TaskSelection != null) && (System.Array.IndexOf(exportSettings.TaskSelection,taskId) != -1) ) )
+				if ( exportSettings.ExportedTasks == StxExportedTasks.All || ( (exportSettings.TaskSelection != null) && (System.Array.IndexOf(exportSettings.TaskSelection,taskId) != -1) ) )
 				{
 					string taskPath = ClientCtx.VTasks.GetTaskPath(taskId);
 					string nickname = ClientCtx.VTasks.GetTaskNickname(taskId);
@@ -120,7 +118,7 @@ namespace CyroRo.Apps.OldAssembly.Export {
 		}
 
 		void ExecuteExport( DbIntWn taskId, string taskPath, string nickname )
-		{	if ( exportSettings.ExportedWorkItems == StxExportedWorkItems.CwsOnlySummary )
+		{	if ( exportSettings.ExportedWorkItems == StxExportedWorkItems.Summary )
 			{
 				ExportColumnsCls maxColumns = MaxColumns(true);
 				// The chosen columns must be a subset of what a summary row can hold. Any extra
@@ -276,10 +274,10 @@ namespace CyroRo.Apps.OldAssembly.Export {
 		{
 			// The hours and minutes options write the fractional total, for example 90 minutes
 			// becomes 1.5 or 90. These numbers use the current culture's number format.
-			if ( exportSettings.ExportedDurationFmt == StxExportedDurationFormatting.CdfHoursAndMinutes )
+			if ( exportSettings.ExportedDurationFmt == StxExportedDurationFormatting.Hours )
 			{	AppendEx(ts.TotalHours.ToString());
 			}
-			else if ( exportSettings.ExportedDurationFmt == StxExportedDurationFormatting.CdfMinutes )
+			else if ( exportSettings.ExportedDurationFmt == StxExportedDurationFormatting.Minutes )
 			{	AppendEx(ts.TotalMinutes.ToString());
 			}
 			else

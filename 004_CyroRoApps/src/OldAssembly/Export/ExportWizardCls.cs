@@ -7,31 +7,24 @@ using System.Text;
 using System.Windows.Forms;
 
 using Soldetix.Auriga.App.WinForms;
-using Soldetix.Auriga.App.WinForms.AppClasses;
 
 using DevExpress.XtraEditors;
 
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Export;
-using CyroRo.Apps.OldAssembly.Export.Exporters;
 using Belsavo.Help;
 using Soldetix.Auriga.Bs.Core;
-using Belsavo.Srv.Interface.Objects;
 using CyroRo.Apps.Adapters;
-using Belsavo.Apps.Client;
 using Belsavo.Apps.Defs.UI;
 using Soldetix.Auriga.Db.Types;
 using Soldetix.Builder.Framework;
 using Soldetix.Builder.Framework.Components;
 using Soldetix.Builder.Framework.DvExpress;
 using Soldetix.Builder.Framework.Forms;
-using Soldetix.Builder.Framework.IntfBase;
-using Soldetix.Builder.Framework.Switches;
 using Soldetix.Builder.ServicesUI.WinTools;
 
 namespace CyroRo.Apps.OldAssembly.Export
 {
-    using OpExecutor = Soldetix.Auriga.App.WinForms.AppClasses.OpExecutor;
 
     public class ExportWizardCls : DialogBox
     {
@@ -657,10 +650,10 @@ namespace CyroRo.Apps.OldAssembly.Export
             // Export tasks
             switch (exportProps.ExportedTasks)
             {
-                case StxExportedTasks.AllTasks:
+                case StxExportedTasks.All:
                     rgb2All.Checked = true;
                     break;
-                case StxExportedTasks.SelectedTasks:
+                case StxExportedTasks.Selected:
                     rgb2Selected.Checked = true;
                     break;
             }
@@ -668,10 +661,10 @@ namespace CyroRo.Apps.OldAssembly.Export
             // Work items
             switch (exportProps.ExportedWorkItems)
             {
-                case StxExportedWorkItems.SummaryPerTask:
+                case StxExportedWorkItems.Summary:
                     rbg3Summary.Checked = true;
                     break;
-                case StxExportedWorkItems.IndividualActivityItems:
+                case StxExportedWorkItems.Individual:
                     rbg3Individual.Checked = true;
                     break;
             }
@@ -715,10 +708,10 @@ namespace CyroRo.Apps.OldAssembly.Export
             // Output formatting
             switch (exportProps.ExportedOutputFmt)
             {
-                case StxExportedOutputFormatting.CommaSeparated:
+                case StxExportedOutputFormatting.SeparatorComma:
                     rbg4Comma.Checked = true;
                     break;
-                case StxExportedOutputFormatting.SemicolonSeparated:
+                case StxExportedOutputFormatting.SeparatorSemicolon:
                     rbg4Semicolon.Checked = true;
                     break;
             }
@@ -811,12 +804,12 @@ namespace CyroRo.Apps.OldAssembly.Export
 
         private void rbg3Summary_CheckedChanged(object sender, EventArgs e)
         {
-            WorkItemsSettingChanged(StxExportedWorkItems.SummaryPerTask);
+            WorkItemsSettingChanged(StxExportedWorkItems.Summary);
         }
 
         private void rbg3Individual_CheckedChanged(object sender, EventArgs e)
         {
-            WorkItemsSettingChanged(StxExportedWorkItems.IndividualActivityItems);
+            WorkItemsSettingChanged(StxExportedWorkItems.Individual);
         }
 
         /// <summary>
@@ -829,7 +822,7 @@ namespace CyroRo.Apps.OldAssembly.Export
         private void WorkItemsSettingChanged(StxExportedWorkItems stxWorkItems)
         {
             // Update availability of checkboxes 'Comments', 'Rate', 'Invoiced' and 'Evidence'
-            if (stxWorkItems != StxExportedWorkItems.IndividualActivityItems)
+            if (stxWorkItems != StxExportedWorkItems.Individual)
             {
                 chk3ExportComments.Checked = false;
                 chk3ExportComments.Enabled = false;
@@ -849,7 +842,7 @@ namespace CyroRo.Apps.OldAssembly.Export
             }
 
             // Update availability of checkbox 'Sessions'
-            if (stxWorkItems == StxExportedWorkItems.SummaryPerTask)
+            if (stxWorkItems == StxExportedWorkItems.Summary)
                 chk3ExportSessions.Enabled = true;
             else
             {
@@ -1048,7 +1041,7 @@ namespace CyroRo.Apps.OldAssembly.Export
             provider.ExportedTasks = this.GetTaskSelection();
             // Only the SelectedTasks mode keeps a task list, and it is cloned so later edits in
             // the dialog don't alter the saved settings.
-            if (provider.ExportedTasks == StxExportedTasks.SelectedTasks)
+            if (provider.ExportedTasks == StxExportedTasks.Selected)
                 provider.TaskSelection = (DbIntWn[])taskCheckMapping.Clone();
 
             provider.ExportedWorkItems = this.GetWorkItemsSelection();
@@ -1088,8 +1081,8 @@ namespace CyroRo.Apps.OldAssembly.Export
         private StxExportedTasks GetTaskSelection()
         {
             if (rgb2All.Checked)
-                return StxExportedTasks.AllTasks;
-            return StxExportedTasks.SelectedTasks;
+                return StxExportedTasks.All;
+            return StxExportedTasks.Selected;
         }
 
         /// <summary>
@@ -1099,9 +1092,9 @@ namespace CyroRo.Apps.OldAssembly.Export
         private StxExportedWorkItems GetWorkItemsSelection()
         {
             if (rbg3Summary.Checked)
-                return StxExportedWorkItems.SummaryPerTask;
+                return StxExportedWorkItems.Summary;
             if (rbg3Individual.Checked)
-                return StxExportedWorkItems.IndividualActivityItems;
+                return StxExportedWorkItems.Individual;
 
             throw new InvalidOperationException("Cannot determine status of tasks selection");
         }
@@ -1121,9 +1114,9 @@ namespace CyroRo.Apps.OldAssembly.Export
         private StxExportedOutputFormatting GetOutputFormattingSelection()
         {
             if (rbg4Comma.Checked)
-                return StxExportedOutputFormatting.CommaSeparated;
+                return StxExportedOutputFormatting.SeparatorComma;
             if (rbg4Semicolon.Checked)
-                return StxExportedOutputFormatting.SemicolonSeparated;
+                return StxExportedOutputFormatting.SeparatorSemicolon;
 
             throw new InvalidOperationException("Cannot determine status of output formatting");
         }
@@ -1143,11 +1136,11 @@ namespace CyroRo.Apps.OldAssembly.Export
             // Export columns based on detail level
             switch (exportProps.ExportedWorkItems)
             {
-                case StxExportedWorkItems.SummaryPerTask:
+                case StxExportedWorkItems.Summary:
                     if (exportProps.ExportNumberOfSessions)
                         exportColumns |= ExportColumnsCls.SessionCount;
                     break;
-                case StxExportedWorkItems.IndividualActivityItems:
+                case StxExportedWorkItems.Individual:
                     exportColumns |= ExportColumnsCls.ActivityStart | ExportColumnsCls.ActivityEnd;
                     if (exportProps.ExportDescription)
                         exportColumns |= ExportColumnsCls.ActivityDescription;
