@@ -239,7 +239,7 @@ namespace CyroRo
                 menuContext.Update(MenuCommandId.NewWorkItemCont, barBtnWiNewCont);
                 menuContext.Update(MenuCommandId.NewWorkItemDate, barBtnWiNewOnDate);
                 menuContext.Update(MenuCommandId.ModifyWorkItemRibbon, barBtnWiModify);
-                menuContext.Update(MenuCommandId.DeleteWorkItems, barBtnWiDelete);
+                menuContext.Update(MenuCommandId.DeleteWorkItemRibbon, barBtnWiDelete);
                 menuContext.Update(MenuCommandId.CopyWorkItemsToClipboard, barBtnWiClipboard);
                 menuContext.Update(MenuCommandId.DuplicateWorkItem, barBtnWiDuplicate);
                 menuContext.Update(MenuCommandId.DuplicateWorkItemToday, barBtnWiDuplicateToday);
