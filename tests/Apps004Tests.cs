@@ -1,0 +1,235 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Belsavo.Apps.Defs.UI;
+using CyroRo.Apps;
+using CyroRo.Apps.Config;
+using CyroRo.Apps.Config.Export;
+using CyroRo.Apps.Config.Specific;
+using CyroRo.Apps.Adapters;
+using CyroRo.Apps.OldAssembly;
+using CyroRo.Apps.OldAssembly.Export;
+using CyroRo.Server;
+using DevExpress.XtraEditors;
+using Soldetix.Auriga.App.Services;
+using Soldetix.Auriga.App.WinForms;
+using Soldetix.Builder.Framework.Controls;
+using UnitInitializer = Soldetix.Auriga.App.Services.UnitInitializer;
+using Soldetix.Auriga.Db.Types;
+using Xunit;
+
+namespace ObvaVia.Tests
+{
+  /// <summary>
+  /// 004's jobs on a database made by the data layer and opened through ClientCtx's server link,
+  /// with CoreCtx holding the settings, as the program joins them.
+  /// </summary>
+  [Collection("WinForms")]
+  public class Apps004Tests : IDisposable
+  {
+    private readonly IServiceManager manager;
+    private readonly string location;
+    private readonly DbIntWn alpha, beta;
+
+    static Apps004Tests()
+    {
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
+    }
+
+    public Apps004Tests()
+    {
+      // Work (container) / Alpha (rate 10, "al"), Work / Beta (rate 20), Home; work items of
+      // 1.5 hours at 9:00 in March 2024.
+      location = DataLayer.Create();
+      using (ILogicLayerHost host = DataLayer.Open(location))
+      {
+        ILogicLayer logic = host.Logic;
+        DbIntWn work = DataLayer.AddTask(logic, DbIntWn.Null, "Work", container: true);
+        alpha = DataLayer.AddTask(logic, work, "Alpha", "al", 10m);
+        beta = DataLayer.AddTask(logic, work, "Beta", rate: 20m);
+        DbIntWn home = DataLayer.AddTask(logic, DbIntWn.Null, "Home");
+        DataLayer.AddWorkItem(logic, alpha, 4, "a \"1\"", 10m, true, "E1");
+        DataLayer.AddWorkItem(logic, alpha, 5, "a2", 10m);
+        DataLayer.AddWorkItem(logic, alpha, 20, "a3", 10m);
+        DataLayer.AddWorkItem(logic, beta, 5, "b1", 20m, false);
+        DataLayer.AddWorkItem(logic, home, 4, "h1");
+      }
+
+      Soldetix.Auriga.Bs.Tools.AppInfo.Ptr.Init("ObvaVia", new string[0]);
+      var monitor = UnitFactory.GetMonitor();
+      var register = UnitFactory.GetServiceRegister(monitor);
+      register.Register<IEntryAssemblyInfo>(new EntryAssembly());
+      register.Register<IOnIdle>(UnitFactory.GetOnIdle());
+      Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
+      manager = UnitFactory.GetServiceManager(register, monitor);
+      UnitInitializer.UninitializeStatics();
+      UnitInitializer.InitializeStatics(manager);
+      CoreCtx.Initialize();
+      ConfigProxy.General.Regional.DateTimeFormatter = "en-US";
+      ConfigProxy.General.Regional.CurrencyFormatter = "en-US";
+      ClientCtx.Initialize();
+      ClientCtx.SLink.OpenLink(location, null);
+    }
+
+    public void Dispose()
+    {
+      ClientCtx.SLink.CloseLink();
+      ClientCtx.Dispose();
+      CoreCtx.Uninitialize();
+      UnitInitializer.UninitializeStatics();
+      manager.Dispose();
+      Directory.Delete(LocationManager.UserAppFolder, true);
+      File.Delete(location);
+    }
+
+    /// <summary>
+    /// Runs the export processor as the wizard's Finish does, on the settings it saved.
+    /// </summary>
+    private static string[] Export(CvExportCls settings, ExportColumnsCls columns)
+    {
+      ConfigProxy.Export.LastCls = settings;
+      string file = DataLayer.NewFile(".csv");
+      Type type = typeof(ExportColumnsCls).Assembly.GetType("CyroRo.Apps.OldAssembly.Export.ExportDataOpCls");
+      object op = Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { null, file, columns }, null);
+      try
+      {
+        type.GetMethod("Execute").Invoke(op, null);
+        return File.ReadAllLines(file);
+      }
+      finally
+      {
+        File.Delete(file);
+      }
+    }
+
+    [Fact]
+    public void ExportWritesTheRowsOfThePeriodForTheChosenTasks()
+    {
+      var settings = new CvExportCls
+      {
+        ExportedTasks = StxExportedTasks.Selected,
+        TaskSelection = new[] { alpha, beta },
+        ExportedWorkItems = StxExportedWorkItems.Individual,
+        TimePeriodFromEx = new DateTime(2024, 3, 4),
+        TimePeriodToEx = new DateTime(2024, 3, 5),
+        ExportedDurationFmt = StxExportedDurationFormatting.Hours,
+        ExportedOutputFmt = StxExportedOutputFormatting.SeparatorComma,
+        FilterByInvoiced = FilterByInvoiced.NoFiltering,
+        ExportHeaderRow = true,
+      };
+      ExportColumnsCls individual = ExportColumnsCls.TaskName | ExportColumnsCls.ProjectNickname | ExportColumnsCls.ActivityStart | ExportColumnsCls.ActivityEnd
+        | ExportColumnsCls.ActivityDuration | ExportColumnsCls.ActivityValue | ExportColumnsCls.ActivityInvoiced | ExportColumnsCls.ActivityDescription;
+      Assert.Equal(new[]
+      {
+        "\"Task name\",\"Project nickname\",\"Activity start\",\"Activity end\",\"Activity duration\",\"Activity value\",\"Activity invoiced\",\"Activity description\"",
+        "\"Work / Alpha\",\"al\",\"3/4/2024 9:00:00 AM\",\"3/4/2024 10:30:00 AM\",\"1.5\",\"15.00\",\"Invoiced yes\",\"a \"\"1\"\"\"",
+        "\"Work / Alpha\",\"al\",\"3/5/2024 9:00:00 AM\",\"3/5/2024 10:30:00 AM\",\"1.5\",\"15.00\",\"Invoiced null\",\"a2\"",
+        "\"Work / Beta\",\"\",\"3/5/2024 9:00:00 AM\",\"3/5/2024 10:30:00 AM\",\"1.5\",\"30.00\",\"Invoiced no\",\"b1\"",
+      }, Export(settings, individual));
+
+      // All tasks, one summary row for each task with work in the period, minutes, semicolons.
+      settings.ExportedTasks = StxExportedTasks.All;
+      settings.TaskSelection = null;
+      settings.ExportedWorkItems = StxExportedWorkItems.Summary;
+      settings.ExportedDurationFmt = StxExportedDurationFormatting.Minutes;
+      settings.ExportedOutputFmt = StxExportedOutputFormatting.SeparatorSemicolon;
+      settings.ExportHeaderRow = false;
+      Assert.Equal(new[]
+      {
+        "\"Work / Alpha\";2;\"180\";\"30.00\"",
+        "\"Work / Beta\";1;\"90\";\"30.00\"",
+        "\"Home\";1;\"90\";\"0.00\"",
+      }, Export(settings, ExportColumnsCls.TaskName | ExportColumnsCls.SessionCount | ExportColumnsCls.ActivityDuration | ExportColumnsCls.ActivityValue));
+
+      // A column that a summary row cannot hold stops the export and leaves no file.
+      Assert.IsType<InvalidOperationException>(Assert.Throws<TargetInvocationException>(() => Export(settings, ExportColumnsCls.TaskName | ExportColumnsCls.ActivityRate)).InnerException);
+    }
+
+    [Fact]
+    public void WorkItemsAreCopiedWithTheColumnsAndRangeChosenInTheDialog()
+    {
+      FormRegistrator.Initialize();
+      // The work-items window's adapter over its list and filter controls, set up as the window
+      // does (the window itself reports to the program's main form): no period, no date bounds.
+      using (var main = new Form())
+      {
+        var list = new ListViewExplorer();
+        var period = new ComboBox();
+        period.Items.AddRange(Enum.GetNames(typeof(PolicyAnalysisPeriod)));
+        period.SelectedIndex = 0;
+        var hidden = new ComboBoxEdit();
+        var invoiced = new ComboBoxEdit();
+        ComboFilterHiddenInvoiced.SetupHidden(hidden);
+        ComboFilterHiddenInvoiced.SetupInvoiced(invoiced);
+        hidden.SelectedIndex = invoiced.SelectedIndex = 0;
+        var from = new DateTimePicker { ShowCheckBox = true };
+        var to = new DateTimePicker { ShowCheckBox = true };
+        main.Controls.AddRange(new Control[] { list, period, hidden, invoiced, from, to });
+        ServiceHub.Ptr.Get<IFormManager>().Form = main;
+        main.Show();
+        from.Checked = to.Checked = false;
+        using (var adapter = new AdapterWorkItemsList(list))
+        {
+          adapter.SetupFilterControls(period, new Button(), new Button(), new Button(), from, to, new CheckBox(), hidden, invoiced, new TextBox(), new TextBox(), new TextBox());
+          adapter.SetupColumns();
+          adapter.InitializeView();
+
+          Action<Form> choose = null;
+          Action copy = () => BuilderServices.WithModal<object>(() =>
+          {
+            StandardOperations.WorkItem.CopyWorkItemsToClipboard(adapter);
+            return null;
+          }, dialog =>
+          {
+            choose(dialog);
+            ((IButtonControl)dialog.AcceptButton).PerformClick();
+          });
+
+          // All items, with the header, of the task path, start, rate and invoiced columns.
+          choose = dialog =>
+          {
+            ((RadioButton)dialog.Controls.Find("radioAll", true).Single()).Checked = true;
+            ((RadioButton)dialog.Controls.Find("radioHeader", true).Single()).Checked = true;
+            foreach (CheckEdit check in dialog.Controls.Find("gbColumns", true).Single().Controls.OfType<CheckEdit>())
+            {
+              check.Checked = new[] { "chkTaskPath", "chkStarted", "chkRate", "chkInvoiced" }.Contains(check.Name);
+            }
+          };
+          copy();
+          var mask = WorkItemCopyToClipboard.AllItems | WorkItemCopyToClipboard.IncludeHeader | WorkItemCopyToClipboard.ColumnTaskPath
+            | WorkItemCopyToClipboard.ColumnStarted | WorkItemCopyToClipboard.ColumnRate | WorkItemCopyToClipboard.ColumnInvoiced;
+          Assert.Equal(mask, ConfigProxy.Operations.ClipboardCls);
+          string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+          Assert.Equal("task path\tstarted\tr\tinvoiced", lines[0]);
+          Assert.Equal(new[]
+          {
+            "Home\t3/4/2024 9:00:00 AM\t\tNull",
+            "Work / Alpha\t3/20/2024 9:00:00 AM\t10.00\tNull",
+            "Work / Alpha\t3/4/2024 9:00:00 AM\t10.00\tYep",
+            "Work / Alpha\t3/5/2024 9:00:00 AM\t10.00\tNull",
+            "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo",
+          }, lines.Skip(1).OrderBy(l => l, StringComparer.Ordinal));
+
+          // The dialog opens on the saved choice; only the range changes, to the selected item.
+          list.SelectedItems.Clear();
+          list.Items.Cast<ListViewItem>().Single(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(cell => cell.Text == "b1")).Selected = true;
+          choose = dialog => ((RadioButton)dialog.Controls.Find("radioSelected", true).Single()).Checked = true;
+          copy();
+          Assert.Equal((mask & ~WorkItemCopyToClipboard.AllItems) | WorkItemCopyToClipboard.SelectedOnly, ConfigProxy.Operations.ClipboardCls);
+          Assert.Equal("task path\tstarted\tr\tinvoiced" + Environment.NewLine + "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo" + Environment.NewLine, Clipboard.GetText());
+        }
+      }
+    }
+
+    private sealed class EntryAssembly : IEntryAssemblyInfo
+    {
+      public string ExePath => "obvavia.exe";
+      public string ExeName => "obvavia.exe";
+      public string ExeFolder => ".";
+      public string Identity => "obvavia";
+      public Version Version => new Version(3, 6, 10, 0);
+    }
+  }
+}
