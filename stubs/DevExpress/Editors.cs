@@ -62,7 +62,13 @@ namespace DevExpress.XtraEditors
 
     public class TextEdit : TextBox
     {
-        public TextEdit() { Properties = CreateProperties(); Properties.Owner = this; }
+        public TextEdit()
+        {
+            Properties = CreateProperties();
+            Properties.Owner = this;
+            // Editors take a transparent background, as the pages that host them have.
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
 
         public virtual string EditorTypeName { get { return "TextEdit"; } }
 
