@@ -1,6 +1,3 @@
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace CyroRo.Apps.BackStage
 {
     /// <summary>
@@ -10,8 +7,7 @@ namespace CyroRo.Apps.BackStage
     {
         public About()
         {
-            backStageTitle.Text = "About";
-            contentsPanel.Controls.Add(new AboutContents { BackColor = Color.Transparent, Dock = DockStyle.Fill, Name = "aboutContents1" });
+            SetContents("About", new AboutContents());
         }
     }
 }

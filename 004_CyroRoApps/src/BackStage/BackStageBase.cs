@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using Belsavo.Help;
 using Soldetix.Builder.Framework.Controls;
@@ -17,6 +18,17 @@ namespace CyroRo.Apps.BackStage
         public BackStageBase()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Places the page's contents under its title; pages without a designer call this once.
+        /// </summary>
+        protected void SetContents(string title, ContentsBase contents)
+        {
+            backStageTitle.Text = title;
+            contents.BackColor = Color.Transparent;
+            contents.Dock = DockStyle.Fill;
+            contentsPanel.Controls.Add(contents);
         }
 
         /// <summary>

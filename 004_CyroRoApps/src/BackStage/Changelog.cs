@@ -1,6 +1,3 @@
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace CyroRo.Apps.BackStage
 {
     /// <summary>
@@ -10,8 +7,7 @@ namespace CyroRo.Apps.BackStage
     {
         public Changelog()
         {
-            backStageTitle.Text = "Changelog";
-            contentsPanel.Controls.Add(new ChangelogContents { BackColor = Color.Transparent, Dock = DockStyle.Fill, Name = "changelogContents1" });
+            SetContents("Change log", new ChangelogContents());
         }
     }
 }

@@ -1,6 +1,3 @@
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace CyroRo.Apps.BackStage
 {
     /// <summary>
@@ -10,8 +7,7 @@ namespace CyroRo.Apps.BackStage
     {
         public Diagnostics()
         {
-            backStageTitle.Text = "Diagnostics";
-            contentsPanel.Controls.Add(new DiagnosticsContents { BackColor = Color.Transparent, Dock = DockStyle.Fill, Name = "diagnosticsContents1" });
+            SetContents("Diagnostics", new DiagnosticsContents());
         }
     }
 }

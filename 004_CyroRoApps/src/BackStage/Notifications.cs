@@ -1,6 +1,3 @@
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace CyroRo.Apps.BackStage
 {
     /// <summary>
@@ -10,8 +7,7 @@ namespace CyroRo.Apps.BackStage
     {
         public Notifications()
         {
-            backStageTitle.Text = "Notifications";
-            contentsPanel.Controls.Add(new NotificationsContents { BackColor = Color.Transparent, Dock = DockStyle.Fill, Name = "notificationsContents1" });
+            SetContents("Notifications", new NotificationsContents());
         }
     }
 }
