@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Forms;
 using Soldetix.Auriga.Bs.Win32.Enum;
 using Soldetix.Auriga.Bs.Win32.Struct;
 
@@ -61,9 +62,22 @@ namespace Soldetix.Auriga.Bs.Win32.Library
     [return: MarshalAs(UnmanagedType.Bool)]
     public static extern bool IsWindowVisible(IntPtr hWnd);
 
-    [DllImport(User32)]
+    /// <summary>
+    /// Windows' WinForms follows a window that is shown or hidden here (WM_SHOWWINDOW), Mono's
+    /// does not: under Mono a WinForms window is shown or hidden through its Visible.
+    /// </summary>
+    public static bool ShowWindow(IntPtr hWnd, SHOWWINDOW_STYLE cmdShow)
+    {
+      if (Type.GetType("Mono.Runtime") == null || !(Control.FromHandle(hWnd) is Control control))
+        return ShowWindowNative(hWnd, cmdShow);
+      bool wasVisible = control.Visible;
+      control.Visible = cmdShow != SHOWWINDOW_STYLE.SW_HIDE;
+      return wasVisible;
+    }
+
+    [DllImport(User32, EntryPoint = "ShowWindow")]
     [return: MarshalAs(UnmanagedType.Bool)]
-    public static extern bool ShowWindow(IntPtr hWnd, SHOWWINDOW_STYLE cmdShow);
+    private static extern bool ShowWindowNative(IntPtr hWnd, SHOWWINDOW_STYLE cmdShow);
 
     [DllImport(User32, EntryPoint = "RegisterWindowMessageW", CharSet = CharSet.Unicode)]
     public static extern int RegisterWindowMessage(string name);
