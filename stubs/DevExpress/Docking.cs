@@ -106,12 +106,14 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 
     /// <summary>
     /// A row of tabs, one per MDI child window, above the maximized children: a click on a tab
-    /// activates its window.
+    /// activates its window. The row is the form's main menu strip, which takes the maximized
+    /// child's window buttons (otherwise Mono puts them in a menu bar of their own, which it adds
+    /// without laying the form out again).
     /// </summary>
     public class TabbedView : BaseView
     {
         private Form parent;
-        private ToolStrip tabs;
+        private MenuStrip tabs;
 
         public TabbedView(IContainer container) { container.Add(this); }
 
@@ -124,8 +126,9 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         {
             if (tabs != null) return;
             parent = mdiParent;
-            tabs = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
+            tabs = new MenuStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
             parent.Controls.Add(tabs);
+            parent.MainMenuStrip = tabs;
             // Docked after the form's other top bars, so the tabs sit right above the documents.
             tabs.BringToFront();
             parent.MdiChildActivate += (s, e) => SyncTabs();
@@ -137,7 +140,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             {
                 AddTab(child);
             }
-            foreach (ToolStripButton tab in tabs.Items)
+            foreach (ToolStripButton tab in tabs.Items.OfType<ToolStripButton>())
             {
                 tab.Checked = tab.Tag == parent.ActiveMdiChild;
             }
@@ -154,7 +157,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             child.TextChanged += (s, e) => tab.Text = child.Text;
             child.FormClosed += (s, e) => tab.Dispose();
             tabs.Items.Add(tab);
-            child.WindowState = FormWindowState.Maximized;
+            // Once the window is shown: Mono does not lay out a child maximized while it shows.
+            parent.BeginInvoke((Action)(() => { if (!child.IsDisposed) child.WindowState = FormWindowState.Maximized; }));
         }
     }
 }

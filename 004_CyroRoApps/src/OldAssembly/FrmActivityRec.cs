@@ -180,7 +180,8 @@ namespace CyroRo.Apps.OldAssembly
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            // Under Mono a closed MDI child is disposed twice (by its MdiClient and by Close).
+            if (disposing && !IsDisposed)
             {
                 // The singleton is cleared here as well as in CloseWnd, so closing the window by
                 // any path lets Create build a new one. It also makes IsOpenForSave turn false.

@@ -448,7 +448,8 @@ namespace CyroRo.Apps.OldAssembly
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing)
+			// Under Mono a closed MDI child is disposed twice (by its MdiClient and by Close).
+			if (disposing && !IsDisposed)
 			{
 				// Every handler added in the constructor is removed here; the CoreEvents.Settings
 				// events are static and would otherwise keep this form alive and call into it

@@ -31,10 +31,14 @@ namespace CyroRo.Apps.Config.Specific
             TreeMap = new TreeViewStatus<DbIntWn>();
         }
 
+        /// <summary>
+        /// The window's record as it closes, the program's quit included: it was open.
+        /// </summary>
         public CvWindowTasks(DbDateWn fromDate, DbDateWn toDate, FilterByHidden filterByHidden, FilterByInvoiced filterByInvoiced, int treeVisibility)
             : this()
         {
             IsValid = true;
+            IsOpen = true;
             FromDate = fromDate;
             ToDate = toDate;
             FilterByHidden = filterByHidden;
