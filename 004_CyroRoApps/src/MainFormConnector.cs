@@ -381,10 +381,10 @@ namespace CyroRo.Apps
 			}
 			catch (Exception exception)
 			{
-				// The password prompt appears only when no password was supplied and the engine
-				// reports it missing; a wrong non-null password or any other error propagates
-				// unchanged.
-				if (databasePassword != null || !exception.IsBusiness(ExceptionBusinessCodes.Password)) throw;
+				// The password prompt appears only when no password was supplied (the start passes
+				// an empty one) and the engine reports it missing; a wrong password or any other
+				// error propagates unchanged.
+				if (databasePassword.IsRegular() || !exception.IsBusiness(ExceptionBusinessCodes.Password)) throw;
 			}
 			using (var frm = new QueryDbPassword())
 			{

@@ -112,7 +112,7 @@ namespace DevExpress.XtraBars
 
         internal virtual void UpdateView(ToolStripItem view)
         {
-            view.Text = caption ?? Name;
+            view.Text = caption;
             view.Image = glyph ?? ImageCollection.Get(Ribbon?.Images, ImageIndex);
             view.Enabled = enabled;
             view.Available = visibility == BarItemVisibility.Always;

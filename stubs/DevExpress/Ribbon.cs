@@ -232,7 +232,7 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class RibbonStatusBar : StatusStrip
     {
-        public RibbonStatusBar() { ItemLinks.Changed = Rebuild; }
+        public RibbonStatusBar() { ShowItemToolTips = true; ItemLinks.Changed = Rebuild; }
 
         protected virtual RibbonStatusBarViewInfo CreateViewInfo() { return new RibbonStatusBarViewInfo(this); }
 

@@ -85,6 +85,10 @@ public class SysTrayManager : DisposableOfManaged {
         notificationArea.OpenTaskController += notificationArea_OpenTaskController;
         notificationArea.QuitApplication += notificationArea_QuitApplication;
 
+        // Read before the form shows: Mono raises LocationChanged as a form first shows, which
+        // saves the placement (State Normal) over the one to restore.
+        FormWindowState restoredState = ConfigProxy.Window.Main.State;
+
         // configure controlled form and sys-tray
         Reconfigure(true);
 
@@ -92,8 +96,8 @@ public class SysTrayManager : DisposableOfManaged {
         if (restoreMainWindow && ConfigProxy.Window.Main.IsValid) {
             // A non-Normal saved state is applied after Reconfigure, since Reconfigure would
             // otherwise reset WindowState to desiredFormState.
-            if (ConfigProxy.Window.Main.State != FormWindowState.Normal) {
-                controlledForm.Form.WindowState = ConfigProxy.Window.Main.State;
+            if (restoredState != FormWindowState.Normal) {
+                controlledForm.Form.WindowState = restoredState;
             } else {
                 // Location and size are set again because Reconfigure can move or resize the form
                 // while toggling taskbar presence.
