@@ -167,6 +167,12 @@ namespace CyroRo.Apps
 			ClientEvents.ServerLinkClosed -= ClientEvents_ServerLinkClosed;
 			CoreEvents.Settings.NumberOfRecentDatabases -= SettingsStat_MaxRecentDatabasesChanged;
 			CoreEvents.Settings.CompilationInfoInTitle -= Settings_CompilationInfoInTitle;
+			CoreEvents.InfoCenter.InfoChanged -= this.InfoCenter_InfoChanged;
+			CoreEvents.Settings.AutomaticUpdates -= this.Settings_AutomaticUpdates;
+			CoreEvents.Settings.DbPresentation -= this.Settings_DbPresentation;
+			CoreEvents.Settings.TaskbarPresenceConfigured -= Settings_TaskbarPresenceConfigured;
+			CoreEvents.Updates.IconChanged -= this.Updates_IconChanged;
+			CoreEvents.Updates.RestartChanged -= this.Updates_RestartChanged;
 		}
 
 		#region Właściwości ::TN::0:5bce14acf992::
