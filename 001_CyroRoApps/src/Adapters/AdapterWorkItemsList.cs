@@ -1353,6 +1353,8 @@ namespace CyroRo.Apps.Adapters
 			sortedList.RemoveAt(index);
 			UpdateHighlights();
 			workItemsListView.Items.RemoveAt(index);
+			// Windows deselects a removed row with ItemSelectionChanged, Mono does not.
+			RequestUpdateSelectedItems();
 			// Effective dates are refreshed first so the subtracted amount uses the same clipping
 			// as when it was added. Otherwise the totals would drift.
 			CalculateEffectiveDates();
