@@ -247,7 +247,10 @@ namespace ObvaVia.Tests
         logic.Project.PasteStructure(DataLayer.N(), sub, copy, PolicyPasteStructure.SubRename, " (2)");
         Assert.Equal(new[] { "b", "c", "a", "z", "z (2)" }, DataLayer.Names(logic, copy));
         Assert.ThrowsAny<Exception>(() => logic.Project.PasteStructure(DataLayer.N(), sub, copy, PolicyPasteStructure.SubSkip, " (2)"));
-        Assert.IsType<BusinessException>(Record.Exception(() => logic.Project.PasteStructure(DataLayer.N(), sub, copy, PolicyPasteStructure.SubSkip, null)));
+        // Skipping leaves out the subtasks whose names are taken, with their subtasks, and pastes the others.
+        DataLayer.AddTask(logic, root, "d");
+        logic.Project.PasteStructure(DataLayer.N(), root, copy, PolicyPasteStructure.SubSkip, null);
+        Assert.Equal(new[] { "b", "c", "a", "z", "z (2)", "d" }, DataLayer.Names(logic, copy));
       }
     }
   }

@@ -1166,7 +1166,7 @@ namespace CyroRo.Server {
 
 			foreach(ITreeNode<Recs.RecordProject> srcNode in sourceNodesRoot.GetChildren()) {
 				string nodeName = srcNode.Item.TSK_NAME.ValueNative;
-				if(firstLevel && policy == PolicyPasteStructure.SubRename) {
+				if(firstLevel && policy != PolicyPasteStructure.Root) {
 					nodeName = PasteTaskStructure_GetName(nodeName, presentNodes, duplicateSuffix);
 					// A clashing name with no suffix is skipped together with its whole subtree.
 					if(nodeName == null)

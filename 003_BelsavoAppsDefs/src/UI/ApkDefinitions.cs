@@ -52,7 +52,7 @@ namespace Belsavo.Apps.Defs.UI {
 		Root,      //< The copied structure will be added as root element to its target location.
 		SubRename, //< Copy only subelements. Rename them on collisions.
 		/// <summary>
-		/// Unlike SubRename, names that collide are kept as they are, so duplicates can occur.
+		/// Unlike SubRename, subelements whose names collide are skipped with their subtrees.
 		/// </summary>
 		SubSkip,   //< Copy only subelements, don't care on name collisions.
 	}
