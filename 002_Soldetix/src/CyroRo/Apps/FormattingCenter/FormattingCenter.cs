@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Soldetix.Auriga.Bs.Core.Extensions;
@@ -176,6 +178,8 @@ namespace CyroRo.Apps.FormattingCenter
 
     public static class Adapter
     {
+        private static readonly ConditionalWeakTable<DateTimePicker, StrongBox<bool>> monoCheckBoxes = new ConditionalWeakTable<DateTimePicker, StrongBox<bool>>();
+
         /// <summary>
         /// Shows the pickers' dates in the short date pattern of the culture chosen for dates.
         /// </summary>
@@ -186,7 +190,27 @@ namespace CyroRo.Apps.FormattingCenter
             {
                 picker.Format = DateTimePickerFormat.Custom;
                 picker.CustomFormat = pattern;
+                if (picker.ShowCheckBox && Type.GetType("Mono.Runtime") != null)
+                    monoCheckBoxes.GetValue(picker, WatchCheckBox);
             }
+        }
+
+        /// <summary>
+        /// Windows raises a picker's ValueChanged when its check box is toggled; Mono only redraws
+        /// the date, so the toggle is caught there and raised as Windows raises it.
+        /// </summary>
+        private static StrongBox<bool> WatchCheckBox(DateTimePicker picker)
+        {
+            var isChecked = new StrongBox<bool>(picker.Checked);
+            MethodInfo onValueChanged = typeof(DateTimePicker).GetMethod("OnValueChanged", BindingFlags.Instance | BindingFlags.NonPublic);
+            picker.Invalidated += (sender, e) =>
+            {
+                if (picker.Checked == isChecked.Value)
+                    return;
+                isChecked.Value = picker.Checked;
+                onValueChanged.Invoke(picker, new object[] { EventArgs.Empty });
+            };
+            return isChecked;
         }
     }
 }
