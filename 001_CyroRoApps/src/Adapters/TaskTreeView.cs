@@ -165,6 +165,11 @@ namespace CyroRo.Apps.Adapters
             rootNode.Expand();
 
             RestoreSavedStatus(saveStatus);
+
+            // Mono leaves the selection on a node cleared away with its parent (Windows moves it
+            // on), so a selected task no longer shown hands the selection to the rebuilt node.
+            if (SelectedNode != null && SelectedNode.TreeView == null)
+                SelectedNode = node;
         }
 
         internal void PopulateTree(TaskTreeVisibility visibility)
