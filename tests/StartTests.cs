@@ -8,6 +8,7 @@ using Belsavo.Apps.Logic;
 using Belsavo.Help;
 using CyroRo;
 using CyroRo.Apps;
+using CyroRo.Apps.OldAssembly;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.Bs.Core;
@@ -49,15 +50,39 @@ namespace ObvaVia.Tests
       AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(folder, name.Name + ".exe"));
     }
 
-    private static object Hook(ObvaViaApk apk, string name, params object[] arguments)
-    {
-      return typeof(ObvaViaApk).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(apk, arguments);
-    }
-
     [Fact]
     public void TheStartOpensTheMainFormOnTheDatabaseOfTheCommandLine()
     {
-      string location = DataLayer.Create();
+      using (var program = new StartedProgram(DataLayer.Create()))
+      {
+        Assert.IsType<CyroRoForm>(program.Form);
+        Assert.True(program.Form.Visible);
+        Assert.True(ClientCtx.SLink.IsOpen);
+        Assert.Equal(program.Location, ClientCtx.SLink.DbLocation);
+        Assert.Equal(program.Location, program.Manager.Get<IApkParams>().GetDatabaseName());
+        Assert.NotNull(program.Manager.Get<IHelpProvider>(true));
+        Assert.NotNull(program.Manager.Get<IApkHelpConfigurator>(true));
+        Assert.NotNull(program.Manager.Get<IBelsavoHelpController>(true));
+      }
+    }
+  }
+
+  /// <summary>
+  /// The program started by ObvaViaApk's hooks on the services WinFormsApp.Run registers first, up
+  /// to its main form shown on the database named on the command line. Disposing it ends the run and
+  /// deletes the settings and the database.
+  /// </summary>
+  internal sealed class StartedProgram : IDisposable
+  {
+    private readonly ObvaViaApk apk = new ObvaViaApk(AppInfo.Ptr);
+
+    internal string Location { get; }
+    internal IServiceManager Manager { get; }
+    internal Form Form { get; }
+
+    internal StartedProgram(string location)
+    {
+      Location = location;
       string[] arguments = { "/db:" + location };
       AppInfo.Ptr.Init("ObvaVia", arguments);
       var monitor = UnitFactory.GetMonitor();
@@ -66,35 +91,37 @@ namespace ObvaVia.Tests
       register.Register<IAppParameters>(UnitFactory.GetAppParameters(arguments));
       Soldetix.Auriga.App.Services.UnitInitializer.Initialize(register);
       Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
-      var apk = new ObvaViaApk(AppInfo.Ptr);
-      Hook(apk, "InitializeOnServices", register);
-      IServiceManager manager = UnitFactory.GetServiceManager(register, monitor);
-      Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(manager);
+      Hook("InitializeOnServices", register);
+      Manager = UnitFactory.GetServiceManager(register, monitor);
+      Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(Manager);
       try
       {
-        Assert.True((bool)Hook(apk, "InitializeBeforeForm", manager));
-        var form = (Form)Hook(apk, "InitializeForm");
-        manager.Get<IFormManager>().Form = form;
-        ((IStartup)form).StartUp();
-
-        Assert.IsType<CyroRoForm>(form);
-        Assert.True(form.Visible);
-        Assert.True(ClientCtx.SLink.IsOpen);
-        Assert.Equal(location, ClientCtx.SLink.DbLocation);
-        Assert.Equal(location, manager.Get<IApkParams>().GetDatabaseName());
-        Assert.NotNull(manager.Get<IHelpProvider>(true));
-        Assert.NotNull(manager.Get<IApkHelpConfigurator>(true));
-        Assert.NotNull(manager.Get<IBelsavoHelpController>(true));
-        form.Dispose();
+        Assert.True((bool)Hook("InitializeBeforeForm", Manager));
+        Form = (Form)Hook("InitializeForm");
+        Manager.Get<IFormManager>().Form = Form;
+        ((IStartup)Form).StartUp();
       }
-      finally
+      catch
       {
-        apk.Dispose();
-        manager.Dispose();
-        if (Directory.Exists(LocationManager.UserAppFolder))
-          Directory.Delete(LocationManager.UserAppFolder, true);
-        File.Delete(location);
+        Dispose();
+        throw;
       }
+    }
+
+    private object Hook(string name, params object[] arguments)
+    {
+      return typeof(ObvaViaApk).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(apk, arguments);
+    }
+
+    public void Dispose()
+    {
+      JobPad.CloseWnd();
+      Form?.Dispose();
+      apk.Dispose();
+      Manager.Dispose();
+      if (Directory.Exists(LocationManager.UserAppFolder))
+        Directory.Delete(LocationManager.UserAppFolder, true);
+      File.Delete(Location);
     }
   }
 }
