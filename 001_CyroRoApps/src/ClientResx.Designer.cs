@@ -117,7 +117,7 @@ namespace CyroRo.Apps {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to "root task name".
+        ///   Looks up a localized string similar to All tasks.
         /// </summary>
         internal static string RootTaskName {
             get {
