@@ -423,8 +423,7 @@ namespace ObvaVia.Tests
       INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (1, 'Office') \
       INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (2, 'Office')";
 
-    [Fact]
-    public void ConvertsAnOldDatabaseToTheCurrentVersion()
+    internal static string CreateVersion150()
     {
       string location = DataLayer.NewFile();
       DataLayer.Driver.CreateDatabase(new DbaSpecification(location, DbaOpenMode.Unspecified, null));
@@ -436,6 +435,13 @@ namespace ObvaVia.Tests
           command.RunBatchQuery();
         }
       }
+      return location;
+    }
+
+    [Fact]
+    public void ConvertsAnOldDatabaseToTheCurrentVersion()
+    {
+      string location = CreateVersion150();
       var refused = Assert.IsType<InvalidDbVersionException>(Record.Exception(() => DataLayer.Open(location)));
 
       // Clicks the wizard's default button until it closes, as a user would.
