@@ -69,11 +69,11 @@ namespace ObvaVia.Tests
     }
 
     /// <summary>
-    /// The ribbon's button of this caption, on the page shown.
+    /// The ribbon's button of this caption, on the page shown; null if it is hidden.
     /// </summary>
     internal ToolStripItem Button(string caption)
     {
-      return Strips(Form).SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == caption && i.Available);
+      return Strips(Form).SelectMany(s => s.Items.Cast<ToolStripItem>()).FirstOrDefault(i => i.Text == caption && i.Available);
     }
 
     private static IEnumerable<ToolStrip> Strips(Control parent)
@@ -264,6 +264,8 @@ namespace ObvaVia.Tests
         recent.DropDownItems[1].PerformClick();
         Assert.Equal(databases[1], ClientCtx.SLink.DbLocation);
         Assert.Equal(new[] { "*1. " + databases[1], "2. " + databases[2] }, listed());
+        ConfigProxy.Database.DbMaxRecentDatabases = 0;
+        Assert.Null(window.Button("Recent"));
       }
       databases.ToList().ForEach(File.Delete);
     }
