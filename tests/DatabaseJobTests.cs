@@ -24,8 +24,9 @@ using Xunit;
 namespace ObvaVia.Tests
 {
   /// <summary>
-  /// The program started as StartTests starts it, up to its main window, whose ribbon buttons are
-  /// clicked and whose dialogs are answered in turn, as a user would.
+  /// The program's start as WinFormsApp.Run joins it, up to the main window: ObvaViaApk's hooks
+  /// on the services that Run registers first. The main window's ribbon buttons are clicked and
+  /// its dialogs answered in turn, as a user would.
   /// </summary>
   internal sealed class MainWindow : IDisposable
   {
@@ -52,7 +53,7 @@ namespace ObvaVia.Tests
       Hook("InitializeOnServices", register);
       manager = UnitFactory.GetServiceManager(register, monitor);
       Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(manager);
-      Hook("InitializeBeforeForm", manager);
+      Assert.True((bool)Hook("InitializeBeforeForm", manager));
       Form = (Form)Hook("InitializeForm");
       manager.Get<IFormManager>().Form = Form;
       ((IStartup)Form).StartUp();

@@ -2,16 +2,11 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
-using System.Windows.Forms;
 using Belsavo.Apps.Defs;
-using Belsavo.Apps.Logic;
 using Belsavo.Help;
 using CyroRo;
 using CyroRo.Apps;
 using Soldetix.Auriga.App.Services;
-using Soldetix.Auriga.App.WinForms;
-using Soldetix.Auriga.Bs.Core;
-using Soldetix.Auriga.Bs.Tools;
 using Xunit;
 
 namespace ObvaVia.Tests
@@ -49,52 +44,22 @@ namespace ObvaVia.Tests
       AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(folder, name.Name + ".exe"));
     }
 
-    private static object Hook(ObvaViaApk apk, string name, params object[] arguments)
-    {
-      return typeof(ObvaViaApk).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(apk, arguments);
-    }
-
     [Fact]
     public void TheStartOpensTheMainFormOnTheDatabaseOfTheCommandLine()
     {
       string location = DataLayer.Create();
-      string[] arguments = { "/db:" + location };
-      AppInfo.Ptr.Init("ObvaVia", arguments);
-      var monitor = UnitFactory.GetMonitor();
-      var register = UnitFactory.GetServiceRegister(monitor);
-      register.Register<IMonitor>(monitor);
-      register.Register<IAppParameters>(UnitFactory.GetAppParameters(arguments));
-      Soldetix.Auriga.App.Services.UnitInitializer.Initialize(register);
-      Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
-      var apk = new ObvaViaApk(AppInfo.Ptr);
-      Hook(apk, "InitializeOnServices", register);
-      IServiceManager manager = UnitFactory.GetServiceManager(register, monitor);
-      Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(manager);
-      try
+      using (var window = new MainWindow("/db:" + location))
       {
-        Assert.True((bool)Hook(apk, "InitializeBeforeForm", manager));
-        var form = (Form)Hook(apk, "InitializeForm");
-        manager.Get<IFormManager>().Form = form;
-        ((IStartup)form).StartUp();
-
-        Assert.IsType<CyroRoForm>(form);
-        Assert.True(form.Visible);
+        Assert.IsType<CyroRoForm>(window.Form);
+        Assert.True(window.Form.Visible);
         Assert.True(ClientCtx.SLink.IsOpen);
         Assert.Equal(location, ClientCtx.SLink.DbLocation);
-        Assert.Equal(location, manager.Get<IApkParams>().GetDatabaseName());
-        Assert.NotNull(manager.Get<IHelpProvider>(true));
-        Assert.NotNull(manager.Get<IApkHelpConfigurator>(true));
-        Assert.NotNull(manager.Get<IBelsavoHelpController>(true));
-        form.Dispose();
+        Assert.Equal(location, ServiceHub.Ptr.Get<IApkParams>().GetDatabaseName());
+        Assert.NotNull(ServiceHub.Ptr.Get<IHelpProvider>(true));
+        Assert.NotNull(ServiceHub.Ptr.Get<IApkHelpConfigurator>(true));
+        Assert.NotNull(ServiceHub.Ptr.Get<IBelsavoHelpController>(true));
       }
-      finally
-      {
-        apk.Dispose();
-        manager.Dispose();
-        if (Directory.Exists(LocationManager.UserAppFolder))
-          Directory.Delete(LocationManager.UserAppFolder, true);
-        File.Delete(location);
-      }
+      File.Delete(location);
     }
   }
 }
