@@ -2,12 +2,17 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Windows.Forms;
 using Belsavo.Apps.Defs;
+using Belsavo.Apps.Logic;
 using Belsavo.Help;
 using CyroRo;
 using CyroRo.Apps;
 using CyroRo.Apps.OldAssembly;
 using Soldetix.Auriga.App.Services;
+using Soldetix.Auriga.App.WinForms;
+using Soldetix.Auriga.Bs.Core;
+using Soldetix.Auriga.Bs.Tools;
 using Xunit;
 
 namespace ObvaVia.Tests
@@ -101,7 +106,6 @@ namespace ObvaVia.Tests
         Dispose();
         throw;
       }
-      File.Delete(location);
     }
 
     private object Hook(string name, params object[] arguments)
