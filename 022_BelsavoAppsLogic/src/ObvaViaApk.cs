@@ -13,8 +13,9 @@ using Soldetix.Builder.ServicesUI.WinTools;
 namespace Belsavo.Apps.Logic
 {
     /// <summary>
-    /// The program: the database driver, the help and the command line as services, the
-    /// application core and the client before the main form, and their cleanup at exit.
+    /// The program: the database driver, the help, the command line and the change log as
+    /// services, the application core and the client before the main form, and their cleanup at
+    /// exit.
     /// </summary>
     public sealed class ObvaViaApk : WinFormsApp
     {
@@ -36,6 +37,7 @@ namespace Belsavo.Apps.Logic
         {
             Belsavo.Help.UI.UnitInitializer.InitializeProgramHelp(register);
             register.Register<IApkParams, ApkParams>();
+            register.Register<IApkChangeLog, ApkChangeLog>();
         }
 
         /// <summary>

@@ -1,25 +1,23 @@
-using System.Diagnostics;
-
 namespace CyroRo.Apps
 {
     /// <summary>
-    /// Process.Start with a web address opens it through the shell in the default browser.
+    /// A web address opened through the shell shows in the default browser.
     /// </summary>
     public static class InternetCenter
     {
         public static void GoSoldetix()
         {
-            Process.Start("https://www.soldetix.example");
+            ShellStarter.Open("https://www.soldetix.example");
         }
 
         public static void GoBelsavo()
         {
-            Process.Start("https://www.soldetix.example/obvavia");
+            ShellStarter.Open("https://www.soldetix.example/obvavia");
         }
 
         public static void GoTwitter()
         {
-            Process.Start("https://twitter.com/soldetixsoftware");
+            ShellStarter.Open("https://twitter.com/soldetixsoftware");
         }
 
         /// <summary>

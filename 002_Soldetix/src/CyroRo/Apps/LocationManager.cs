@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 
 using CyroRo.Apps;
@@ -116,8 +115,8 @@ namespace CyroRo.Apps
                 return;
             }
 
-            // Starting a folder path opens it in the Windows shell.
-            Process.Start(UserAppFolder);
+            // Opening a folder path shows it in the shell.
+            ShellStarter.Open(UserAppFolder);
         }
     }
 }
