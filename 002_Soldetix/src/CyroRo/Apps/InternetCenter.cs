@@ -1,3 +1,5 @@
+using System;
+
 namespace CyroRo.Apps
 {
     /// <summary>
@@ -25,7 +27,18 @@ namespace CyroRo.Apps
         /// </summary>
         public static string BlobAzureAddress(string container)
         {
-            return @"https://examplefiles.blob.core.windows.net/" + container + "?restype=container&comp=list";
+            return ServiceAddress(@"https://examplefiles.blob.core.windows.net/" + container + "?restype=container&comp=list");
+        }
+
+        /// <summary>
+        /// The address of one of the program's web services (the update storage, the feedback), or,
+        /// where the environment variable OBVAVIA_SERVER names a server (e.g. http://127.0.0.1:8080/),
+        /// the same path and query on that server.
+        /// </summary>
+        public static string ServiceAddress(string address)
+        {
+            string server = Environment.GetEnvironmentVariable("OBVAVIA_SERVER");
+            return string.IsNullOrEmpty(server) ? address : new Uri(new Uri(server), new Uri(address).PathAndQuery).ToString();
         }
     }
 }

@@ -69,7 +69,7 @@ namespace CyroRo.Apps {
 
         private Dictionary<ApkChannelId, string> _shortcuts = new Dictionary<ApkChannelId, string>();
 
-        private const string InstallDirectory = @"Programs\ObvaVia";
+        private static readonly string InstallDirectory = IOPath.Combine("Programs", "ObvaVia");
 
         public void UpdateShortcuts() {
             var directory = IOPath.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), InstallDirectory);
