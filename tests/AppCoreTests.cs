@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading;
 using Belsavo.Apps.Defs.UI;
@@ -30,7 +29,6 @@ namespace ObvaVia.Tests
     {
       // The per-user settings folder (LocalApplicationData) of the test run is a temporary one.
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
-      WebRequest.RegisterPrefix(new Uri(InternetCenter.BlobAzureAddress("")).GetLeftPart(UriPartial.Authority), new FakeBlobStorage());
     }
 
     public AppCoreTests()
@@ -255,18 +253,37 @@ namespace ObvaVia.Tests
     [Fact]
     public void UpdateCheckComparesTheNewestReleaseWithTheRunningVersion()
     {
-      CoreCtx.LoadSettings(null);
-      FakeBlobStorage.Blobs = new[] { "obvavia-setup-3.6.9.exe", "obvavia-setup-beta-3.9.0.exe", "readme.txt" };
-      CheckForUpdates();
-      Assert.Equal(new Version(3, 6, 9), CoreCtx.Updates.VersionSeen);
-      Assert.Equal(UpdateCenterIcon.Automatic, CoreCtx.Updates.StatusIcon);
-      Assert.True(ConfigProxy.Updates.LastUpdateCheck.IsNotNull);
+      // The update storage is the stand-in server, on a folder whose release container holds the files of Blobs.
+      string root = DataLayer.NewFile("");
+      using (var server = new WebServices.Server(root))
+      {
+        Environment.SetEnvironmentVariable("OBVAVIA_SERVER", server.Address);
+        Action<string[]> blobs = names =>
+        {
+          Directory.CreateDirectory(Path.Combine(root, "release"));
+          Array.ForEach(names, name => File.WriteAllText(Path.Combine(root, "release", name), name));
+        };
+        try
+        {
+          CoreCtx.LoadSettings(null);
+          blobs(new[] { "obvavia-setup-3.6.9.exe", "obvavia-setup-beta-3.9.0.exe", "readme.txt" });
+          CheckForUpdates();
+          Assert.Equal(new Version(3, 6, 9), CoreCtx.Updates.VersionSeen);
+          Assert.Equal(UpdateCenterIcon.Automatic, CoreCtx.Updates.StatusIcon);
+          Assert.True(ConfigProxy.Updates.LastUpdateCheck.IsNotNull);
 
-      FakeBlobStorage.Blobs = new[] { "obvavia-setup-3.6.9.exe", "obvavia-setup-3.7.1.exe", "obvavia-setup-3.7.0.exe" };
-      CheckForUpdates();
-      Assert.Equal(new Version(3, 7, 1), CoreCtx.Updates.VersionSeen);
-      Assert.Equal(UpdateCenterIcon.Available, CoreCtx.Updates.StatusIcon);
-      Assert.Equal(UpdateCenterStatus.Waiting, CoreCtx.Updates.Status);
+          blobs(new[] { "obvavia-setup-3.7.1.exe", "obvavia-setup-3.7.0.exe" });
+          CheckForUpdates();
+          Assert.Equal(new Version(3, 7, 1), CoreCtx.Updates.VersionSeen);
+          Assert.Equal(UpdateCenterIcon.Available, CoreCtx.Updates.StatusIcon);
+          Assert.Equal(UpdateCenterStatus.Waiting, CoreCtx.Updates.Status);
+        }
+        finally
+        {
+          Environment.SetEnvironmentVariable("OBVAVIA_SERVER", null);
+          Directory.Delete(root, true);
+        }
+      }
     }
 
     private static void CheckForUpdates()
@@ -296,53 +313,6 @@ namespace ObvaVia.Tests
       public string ExeFolder => ".";
       public string Identity => "obvavia";
       public Version Version => new Version(3, 6, 10, 0);
-    }
-
-    /// <summary>
-    /// Answers the update job's container listing with the blob names of Blobs, without a network.
-    /// </summary>
-    private sealed class FakeBlobStorage : IWebRequestCreate
-    {
-      internal static string[] Blobs = new string[0];
-
-      public WebRequest Create(Uri uri) => new Request(uri);
-
-      private sealed class Request : WebRequest
-      {
-        private readonly Uri uri;
-        internal Request(Uri uri) { this.uri = uri; }
-        public override Uri RequestUri => uri;
-        public override string Method { get; set; }
-        public override WebHeaderCollection Headers { get; set; } = new WebHeaderCollection();
-        public override ICredentials Credentials { get; set; }
-        public override bool UseDefaultCredentials { get; set; }
-        public override IWebProxy Proxy { get; set; }
-        public override int Timeout { get; set; }
-        public override long ContentLength { get; set; }
-        public override string ContentType { get; set; }
-        public override WebResponse GetResponse() => new Response(uri, Blobs);
-      }
-
-      private sealed class Response : WebResponse
-      {
-        private readonly Uri uri;
-        private readonly byte[] body;
-
-        internal Response(Uri uri, string[] blobs)
-        {
-          this.uri = uri;
-          body = Encoding.UTF8.GetBytes("<EnumerationResults><Blobs>" + string.Concat(blobs.Select(name =>
-            "<Blob><Name>" + name + "</Name><Url>http://localhost/" + name + "</Url><Properties>" +
-            "<Content-Length>1</Content-Length><Content-MD5>AAAAAAAAAAAAAAAAAAAAAA==</Content-MD5></Properties></Blob>")) +
-            "</Blobs></EnumerationResults>");
-        }
-
-        public override Uri ResponseUri => uri;
-        public override long ContentLength { get => body.Length; set { } }
-        public override string ContentType { get => "application/xml"; set { } }
-        public override WebHeaderCollection Headers => new WebHeaderCollection();
-        public override Stream GetResponseStream() => new MemoryStream(body);
-      }
     }
   }
 }
