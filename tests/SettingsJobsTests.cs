@@ -97,6 +97,56 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
+    public void TheSettingsDialogShowsABadValueAndSavesTheGoodOnes()
+    {
+      int quantumChanges = 0;
+      Action onQuantum = () => quantumChanges++;
+      CoreEvents.Settings.TimeQuantumDefinition += onQuantum;
+      string errorShown = null;
+      try
+      {
+        // As the ribbon's Settings button does (MainFormConnector.CmdShowSettingsUniversal).
+        using (var settings = new SettingsForm())
+        using (var timer = new Timer { Interval = 100 })
+        {
+          typeof(SettingsForm).GetMethod("LoadSettings", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null);
+          Control recent = settings.Controls.Find("tbMaxRecentDatabases", true).Single();
+          Assert.Equal("4", recent.Text);
+          int step = 0;
+          timer.Tick += delegate
+          {
+            if (!settings.Visible) return;
+            if (step == 1)
+            {
+              var errors = (ErrorProvider)typeof(SettingsForm).GetField("settingsError", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
+              errorShown = errors.GetError(settings.Controls.Find("lblMaxRecentDatabases", true).Single());
+            }
+            if (step == 0 || step == 1)
+            {
+              recent.Text = step == 0 ? "12" : "5";
+              ((ComboBox)settings.Controls.Find("cmbTimeQuantum", true).Single()).SelectedIndex = 7;
+              settings.BeginInvoke((Action)settings.AcceptButton.PerformClick);
+            }
+            if (++step > 20) settings.Close();
+          };
+          timer.Start();
+          Assert.Equal(DialogResult.OK, settings.ShowDialog());
+          typeof(SettingsForm).GetMethod("SaveSettings", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null);
+          ConfigProxy.Methods.SaveUserConfiguration();
+        }
+      }
+      finally
+      {
+        CoreEvents.Settings.TimeQuantumDefinition -= onQuantum;
+      }
+      Assert.Contains("1", errorShown);
+      Assert.Equal(5, ConfigProxy.Database.DbMaxRecentDatabases);
+      Assert.Equal(CyroRo.Apps.Config.Specific.PolicyTimeQuantum.Q2m, ConfigProxy.Policies.TimeQuantum);
+      Assert.Equal(1, quantumChanges);
+      Assert.Contains("<databasedbmaxrecentdatabases><![CDATA[5]]>", File.ReadAllText(LocationManager.FileSettingsUser));
+    }
+
+    [Fact]
     public void TheSettingsFolderOpensInTheShell()
     {
       // xdg-open, which opens a folder outside Windows, here writes down what it was given.
