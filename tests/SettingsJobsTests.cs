@@ -68,7 +68,7 @@ namespace ObvaVia.Tests
       Directory.Delete(LocationManager.UserAppFolder, true);
       Directory.Delete(root, true);
       if (Directory.Exists(Programs))
-        Directory.Delete(Programs, true);
+        Directory.Delete(Path.GetDirectoryName(Programs), true);
     }
 
     private static string Programs => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "ObvaVia");
