@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Belsavo.Apps.Logic;
 using CyroRo;
@@ -24,44 +23,17 @@ using Xunit;
 namespace ObvaVia.Tests
 {
   /// <summary>
-  /// The program's start as WinFormsApp.Run joins it, up to the main window: ObvaViaApk's hooks
-  /// on the services that Run registers first. The main window's ribbon buttons are clicked and
-  /// its dialogs answered in turn, as a user would.
+  /// The program started up to its main window, whose ribbon buttons are clicked and its dialogs
+  /// answered in turn, as a user would.
   /// </summary>
   internal sealed class MainWindow : IDisposable
   {
-    private readonly ObvaViaApk apk;
-    private readonly IServiceManager manager;
-    internal readonly Form Form;
-
-    static MainWindow()
-    {
-      // The settings folder and the entry assembly that StartTests supplies.
-      RuntimeHelpers.RunClassConstructor(typeof(StartTests).TypeHandle);
-    }
+    private readonly StartedProgram program;
+    internal Form Form => program.Form;
 
     internal MainWindow(params string[] arguments)
     {
-      AppInfo.Ptr.Init("ObvaVia", arguments);
-      var monitor = UnitFactory.GetMonitor();
-      var register = UnitFactory.GetServiceRegister(monitor);
-      register.Register<IMonitor>(monitor);
-      register.Register<IAppParameters>(UnitFactory.GetAppParameters(arguments));
-      Soldetix.Auriga.App.Services.UnitInitializer.Initialize(register);
-      Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
-      apk = new ObvaViaApk(AppInfo.Ptr);
-      Hook("InitializeOnServices", register);
-      manager = UnitFactory.GetServiceManager(register, monitor);
-      Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(manager);
-      Assert.True((bool)Hook("InitializeBeforeForm", manager));
-      Form = (Form)Hook("InitializeForm");
-      manager.Get<IFormManager>().Form = Form;
-      ((IStartup)Form).StartUp();
-    }
-
-    private object Hook(string name, params object[] arguments)
-    {
-      return typeof(ObvaViaApk).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(apk, arguments);
+      program = new StartedProgram(arguments);
     }
 
     internal T Field<T>(string name)
@@ -124,13 +96,7 @@ namespace ObvaVia.Tests
       Assert.Equal(answers.Length, answered.Count);
     }
 
-    public void Dispose()
-    {
-      Form.Dispose();
-      apk.Dispose();
-      manager.Dispose();
-      if (Directory.Exists(LocationManager.UserAppFolder)) Directory.Delete(LocationManager.UserAppFolder, true);
-    }
+    public void Dispose() => program.Dispose();
 
     internal static T Find<T>(Form dialog, string name) where T : Control
     {

@@ -25,7 +25,37 @@ namespace ObvaVia.Tests
   [Collection("WinForms")]
   public class StartTests
   {
-    static StartTests()
+    [Fact]
+    public void TheStartOpensTheMainFormOnTheDatabaseOfTheCommandLine()
+    {
+      string location = DataLayer.Create();
+      using (var program = new StartedProgram("/db:" + location))
+      {
+        Assert.IsType<CyroRoForm>(program.Form);
+        Assert.True(program.Form.Visible);
+        Assert.True(ClientCtx.SLink.IsOpen);
+        Assert.Equal(location, ClientCtx.SLink.DbLocation);
+        Assert.Equal(location, program.Manager.Get<IApkParams>().GetDatabaseName());
+        Assert.NotNull(program.Manager.Get<IHelpProvider>(true));
+        Assert.NotNull(program.Manager.Get<IApkHelpConfigurator>(true));
+        Assert.NotNull(program.Manager.Get<IBelsavoHelpController>(true));
+      }
+      File.Delete(location);
+    }
+  }
+
+  /// <summary>
+  /// The program started by ObvaViaApk's hooks on the services WinFormsApp.Run registers first, up
+  /// to its main form, on the given command line. Disposing it ends the run and deletes the settings.
+  /// </summary>
+  internal sealed class StartedProgram : IDisposable
+  {
+    private readonly ObvaViaApk apk = new ObvaViaApk(AppInfo.Ptr);
+
+    internal IServiceManager Manager { get; }
+    internal Form Form { get; }
+
+    static StartedProgram()
     {
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
       SupplyEntryAssembly();
@@ -50,40 +80,8 @@ namespace ObvaVia.Tests
       AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(folder, name.Name + ".exe"));
     }
 
-    [Fact]
-    public void TheStartOpensTheMainFormOnTheDatabaseOfTheCommandLine()
+    internal StartedProgram(params string[] arguments)
     {
-      using (var program = new StartedProgram(DataLayer.Create()))
-      {
-        Assert.IsType<CyroRoForm>(program.Form);
-        Assert.True(program.Form.Visible);
-        Assert.True(ClientCtx.SLink.IsOpen);
-        Assert.Equal(program.Location, ClientCtx.SLink.DbLocation);
-        Assert.Equal(program.Location, program.Manager.Get<IApkParams>().GetDatabaseName());
-        Assert.NotNull(program.Manager.Get<IHelpProvider>(true));
-        Assert.NotNull(program.Manager.Get<IApkHelpConfigurator>(true));
-        Assert.NotNull(program.Manager.Get<IBelsavoHelpController>(true));
-      }
-    }
-  }
-
-  /// <summary>
-  /// The program started by ObvaViaApk's hooks on the services WinFormsApp.Run registers first, up
-  /// to its main form shown on the database named on the command line. Disposing it ends the run and
-  /// deletes the settings and the database.
-  /// </summary>
-  internal sealed class StartedProgram : IDisposable
-  {
-    private readonly ObvaViaApk apk = new ObvaViaApk(AppInfo.Ptr);
-
-    internal string Location { get; }
-    internal IServiceManager Manager { get; }
-    internal Form Form { get; }
-
-    internal StartedProgram(string location)
-    {
-      Location = location;
-      string[] arguments = { "/db:" + location };
       AppInfo.Ptr.Init("ObvaVia", arguments);
       var monitor = UnitFactory.GetMonitor();
       var register = UnitFactory.GetServiceRegister(monitor);
@@ -121,7 +119,6 @@ namespace ObvaVia.Tests
       Manager.Dispose();
       if (Directory.Exists(LocationManager.UserAppFolder))
         Directory.Delete(LocationManager.UserAppFolder, true);
-      File.Delete(Location);
     }
   }
 }

@@ -1,8 +1,8 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CyroRo;
 using CyroRo.Apps;
@@ -28,17 +28,12 @@ namespace ObvaVia.Tests
   public class TaskJobsTests : IDisposable
   {
     private readonly StartedProgram program;
+    private readonly string location;
     private readonly DbIntWn work, alpha, beta, home;
-
-    static TaskJobsTests()
-    {
-      // StartTests sets the settings folder and supplies the entry assembly.
-      RuntimeHelpers.RunClassConstructor(typeof(StartTests).TypeHandle);
-    }
 
     public TaskJobsTests()
     {
-      string location = DataLayer.Create();
+      location = DataLayer.Create();
       using (ILogicLayerHost host = DataLayer.Open(location))
       {
         work = DataLayer.AddTask(host.Logic, DbIntWn.Null, "Work", container: true);
@@ -50,10 +45,14 @@ namespace ObvaVia.Tests
         DataLayer.AddWorkItem(host.Logic, alpha, 4, "a");
         DataLayer.AddWorkItem(host.Logic, beta, 20, "b");
       }
-      program = new StartedProgram(location);
+      program = new StartedProgram("/db:" + location);
     }
 
-    public void Dispose() => program.Dispose();
+    public void Dispose()
+    {
+      program.Dispose();
+      File.Delete(location);
+    }
 
     private void Click(string ribbonItem)
     {

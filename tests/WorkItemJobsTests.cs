@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Belsavo.Apps.Defs.UI;
@@ -34,8 +33,7 @@ namespace ObvaVia.Tests
   {
     private static readonly DateTime Fifth = new DateTime(2024, 3, 5);
     private readonly string location;
-    private readonly ObvaViaApk apk;
-    private readonly IServiceManager manager;
+    private readonly StartedProgram program;
     private readonly CyroRoForm form;
     private readonly Form window;
     private readonly ListView list;
@@ -43,8 +41,6 @@ namespace ObvaVia.Tests
 
     public WorkItemJobsTests()
     {
-      // The entry assembly and the settings folder, as StartTests supplies them.
-      RuntimeHelpers.RunClassConstructor(typeof(StartTests).TypeHandle);
       // Work (container) / Alpha (rate 10), Work / Beta (rate 20), Home (hidden); work items of
       // 1.5 hours at 9:00, a1 and h1 on the 4th, a2 and b1 on the 5th.
       location = DataLayer.Create();
@@ -62,22 +58,8 @@ namespace ObvaVia.Tests
         DataLayer.AddWorkItem(logic, beta, 5, "b1", 20m, false);
       }
 
-      string[] arguments = { "/db:" + location };
-      AppInfo.Ptr.Init("ObvaVia", arguments);
-      var monitor = UnitFactory.GetMonitor();
-      var register = UnitFactory.GetServiceRegister(monitor);
-      register.Register<IMonitor>(monitor);
-      register.Register<IAppParameters>(UnitFactory.GetAppParameters(arguments));
-      Soldetix.Auriga.App.Services.UnitInitializer.Initialize(register);
-      Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
-      apk = new ObvaViaApk(AppInfo.Ptr);
-      Hook("InitializeOnServices", register);
-      manager = UnitFactory.GetServiceManager(register, monitor);
-      Soldetix.Auriga.App.Services.UnitInitializer.InitializeStatics(manager);
-      Hook("InitializeBeforeForm", manager);
-      form = (CyroRoForm)Hook("InitializeForm");
-      manager.Get<IFormManager>().Form = form;
-      ((IStartup)form).StartUp();
+      program = new StartedProgram("/db:" + location);
+      form = (CyroRoForm)program.Form;
 
       ConfigProxy.Window.WorkItemsPrv = new CvWindowWorkItems(true)
       {
@@ -91,17 +73,8 @@ namespace ObvaVia.Tests
 
     public void Dispose()
     {
-      form.Dispose();
-      apk.Dispose();
-      manager.Dispose();
-      if (Directory.Exists(LocationManager.UserAppFolder))
-        Directory.Delete(LocationManager.UserAppFolder, true);
+      program.Dispose();
       File.Delete(location);
-    }
-
-    private object Hook(string name, params object[] arguments)
-    {
-      return typeof(ObvaViaApk).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(apk, arguments);
     }
 
     private void Ribbon(string button)
