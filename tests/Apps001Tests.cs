@@ -44,7 +44,7 @@ namespace ObvaVia.Tests
       location = DataLayer.Create();
       var monitor = UnitFactory.GetMonitor();
       var register = UnitFactory.GetServiceRegister(monitor);
-      register.Register<IEntryAssemblyInfo>(new RunningVersion());
+      register.Register<IEntryAssemblyInfo>(new AppCoreTests.RunningVersion());
       register.Register<IOnIdle>(UnitFactory.GetOnIdle());
       Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
       manager = UnitFactory.GetServiceManager(register, monitor);
@@ -417,15 +417,6 @@ namespace ObvaVia.Tests
       public PolicyAnalysisPeriod GetAnalysisPeriod() => PolicyAnalysisPeriod.Independent;
       public int GetItemsCount() => 1;
       public int GetSelectedItemsCount() => 1;
-    }
-
-    private sealed class RunningVersion : IEntryAssemblyInfo
-    {
-      public string ExePath => "obvavia.exe";
-      public string ExeName => "obvavia.exe";
-      public string ExeFolder => ".";
-      public string Identity => "obvavia";
-      public Version Version => new Version(3, 6, 10, 0);
     }
   }
 }

@@ -60,7 +60,7 @@ namespace ObvaVia.Tests
       Soldetix.Auriga.Bs.Tools.AppInfo.Ptr.Init("ObvaVia", new string[0]);
       var monitor = UnitFactory.GetMonitor();
       var register = UnitFactory.GetServiceRegister(monitor);
-      register.Register<IEntryAssemblyInfo>(new EntryAssembly());
+      register.Register<IEntryAssemblyInfo>(new AppCoreTests.RunningVersion());
       register.Register<IOnIdle>(UnitFactory.GetOnIdle());
       Soldetix.Auriga.App.WinForms.UnitInitializer.Initialize(register);
       manager = UnitFactory.GetServiceManager(register, monitor);
@@ -221,15 +221,6 @@ namespace ObvaVia.Tests
           Assert.Equal("task path\tstarted\tr\tinvoiced" + Environment.NewLine + "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo" + Environment.NewLine, Clipboard.GetText());
         }
       }
-    }
-
-    private sealed class EntryAssembly : IEntryAssemblyInfo
-    {
-      public string ExePath => "obvavia.exe";
-      public string ExeName => "obvavia.exe";
-      public string ExeFolder => ".";
-      public string Identity => "obvavia";
-      public Version Version => new Version(3, 6, 10, 0);
     }
   }
 }
