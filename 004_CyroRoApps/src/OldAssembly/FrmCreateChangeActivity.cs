@@ -957,11 +957,13 @@ namespace CyroRo.Apps.OldAssembly
 
                 ManageOkButton();
 
-                tbDurSeconds.Text = duration.Seconds.ToString();
-                tbDurMinutes.Text = duration.Minutes.ToString();
+                // Written to Value: Mono's NumericUpDown, unlike Windows', does not always take a
+                // Text set in code as its Value, and GetDuration reads Value.
+                tbDurSeconds.Value = duration.Seconds;
+                tbDurMinutes.Value = duration.Minutes;
                 // Whole days are folded into the hours box, so a span of 1 day 2 h shows as 26 h.
                 // The hours box goes up to 100000, while minutes and seconds stop at 59.
-                tbDurHours.Text = (duration.Hours + 24 * duration.Days).ToString(); // whole days are shown as hours
+                tbDurHours.Value = duration.Hours + 24 * duration.Days; // whole days are shown as hours
 
             }
             finally
