@@ -295,9 +295,16 @@ namespace ObvaVia.Tests
         Assert.True(ClientCtx.SLink.IsOpen);
         Assert.True(ClientCtx.VJob.QrJob.IsRunning());
 
+        window.Click("Work items");
+        Application.DoEvents();
+        Assert.Equal("ObvaVia - [Work items]", window.Form.Text);
         window.Click("Close", answer("Stop task"));
         Assert.False(ClientCtx.SLink.IsOpen);
         Assert.Equal(string.Empty, ConfigProxy.Database.RecentDbsClassic.Last);
+        // The closed work-items window is gone from the title, the tab row and the status bar.
+        Assert.Equal("ObvaVia", window.Form.Text);
+        Assert.Empty(window.Form.MainMenuStrip.Items);
+        Assert.Equal(string.Empty, window.Field<BarStaticItem>("xStatusBarFiller").Caption);
       }
       using (ILogicLayerHost host = DataLayer.Open(location))
       {

@@ -139,7 +139,7 @@ namespace ObvaVia.Tests
       {
         CoreEvents.Settings.TimeQuantumDefinition -= onQuantum;
       }
-      Assert.Contains("1", errorShown);
+      Assert.Equal("Maximum number of databases 9 has been exceeded.", errorShown);
       Assert.Equal(5, ConfigProxy.Database.DbMaxRecentDatabases);
       Assert.Equal(CyroRo.Apps.Config.Specific.PolicyTimeQuantum.Q2m, ConfigProxy.Policies.TimeQuantum);
       Assert.Equal(1, quantumChanges);

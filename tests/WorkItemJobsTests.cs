@@ -183,6 +183,11 @@ namespace ObvaVia.Tests
         ChooseBeta(dialog);
         Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
         Find<TextBox>(dialog, "tbDescription").Text = "b2";
+        Find<TextBox>(dialog, "tbRate").Text = "abc";
+        Press(dialog, "OK");
+        var errors = (ErrorProvider)dialog.GetType().GetField("activityErrorProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+        Assert.Equal("Activity rate number out of 0 and 9999.99.", errors.GetError(Find<Control>(dialog, "lblPerHour")));
+        Find<TextBox>(dialog, "tbRate").Text = "";
         Press(dialog, "OK");
       });
       IDtoTask created = Item(beta, "b2");

@@ -155,7 +155,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
                 if (e.Button == MouseButtons.Middle && DocumentGroupProperties.CloseTabOnMiddleClick == CloseTabOnMiddleClick.OnMouseUp) child.Close();
             };
             child.TextChanged += (s, e) => tab.Text = child.Text;
-            child.FormClosed += (s, e) => tab.Dispose();
+            child.Disposed += (s, e) => tab.Dispose();
             tabs.Items.Add(tab);
             // Once the window is shown: Mono does not lay out a child maximized while it shows.
             parent.BeginInvoke((Action)(() => { if (!child.IsDisposed) child.WindowState = FormWindowState.Maximized; }));

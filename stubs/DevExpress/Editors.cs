@@ -50,11 +50,33 @@ namespace DevExpress.XtraEditors
             OnHelpRequested(new HelpEventArgs(MousePosition));
             return true;
         }
+
+        /// <summary>
+        /// Windows takes a disposed MDI child out of its parent: the child's name leaves the
+        /// parent's title, its window buttons go, and it is deactivated. Mono does so only for a
+        /// closed child, so the stand-in does it for a shown child disposed without a close.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed && IsMdiChild && Visible && !MdiParent.Disposing)
+            {
+                WindowState = FormWindowState.Normal;
+                if (MdiParent.ActiveMdiChild == this) OnDeactivate(EventArgs.Empty);
+            }
+            base.Dispose(disposing);
+        }
     }
 
+    /// <summary>
+    /// A label that sizes itself to its text unless its AutoSizeMode is None.
+    /// </summary>
     public class LabelControl : Label
     {
-        public LabelControl() { Appearance = new AppearanceObject(this); }
+        public LabelControl()
+        {
+            Appearance = new AppearanceObject(this);
+            AutoSize = true;
+        }
 
         public AppearanceObject Appearance { get; }
 
@@ -148,6 +170,8 @@ namespace DevExpress.XtraEditors
             {
                 dropDown = new ToolStripDropDown { Padding = Padding.Empty };
                 dropDown.Items.Add(new ToolStripControlHost(popup) { Margin = Padding.Empty, AutoSize = false, Size = popup.Size });
+                popup.Location = Point.Empty;
+                popup.Visible = true;
             }
             dropDown.Show(this, 0, Height);
         }
@@ -217,8 +241,13 @@ namespace DevExpress.XtraEditors
         public void EndInit() { }
     }
 
+    /// <summary>
+    /// The content of a PopupContainerEdit's drop-down: hidden where the designer places it.
+    /// </summary>
     public class PopupContainerControl : Panel, ISupportInitialize
     {
+        public PopupContainerControl() { Visible = false; }
+
         public void BeginInit() { }
         public void EndInit() { }
     }

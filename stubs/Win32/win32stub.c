@@ -3,7 +3,8 @@
  * calls, for running under Mono on Linux. Soldetix.Auriga.Bs.Win32.dll.config maps those DLLs here.
  * Only the entry points called are here. Under Mono a window handle is an X window of Mono's
  * WinForms (its top-level X window is the parent), so window calls are done on the X display:
- *  - ShowWindow maps or unmaps the window; IsWindowVisible and IsIconic read its X state;
+ *  - ShowWindow maps or withdraws the window; IsWindowVisible and IsIconic read its X state (a
+ *    minimized window is visible, as on Windows);
  *  - PostMessageW posts into Mono's message queue through Mono's own X client message;
  *  - EnumThreadWindows goes through the windows on the display's screen;
  *  - GetCursorPos and GetKeyState ask the X server.
@@ -68,8 +69,8 @@ BOOL ShowWindow(void *hWnd, int cmdShow) {
   BOOL wasVisible = 0;
   if (enter()) {
     wasVisible = viewable((Window) hWnd);
-    if (cmdShow == 0) /* SW_HIDE */
-      XUnmapWindow(display, outer((Window) hWnd));
+    if (cmdShow == 0) /* SW_HIDE: withdrawn, so a minimized window leaves the window manager too */
+      XWithdrawWindow(display, outer((Window) hWnd), DefaultScreen(display));
     else
       XMapRaised(display, outer((Window) hWnd));
   }
@@ -77,10 +78,13 @@ BOOL ShowWindow(void *hWnd, int cmdShow) {
   return wasVisible;
 }
 
+BOOL IsIconic(void *hWnd);
+
+/* A minimized window is still visible, as on Windows, where it keeps WS_VISIBLE. */
 BOOL IsWindowVisible(void *hWnd) {
   BOOL visible = enter() && viewable((Window) hWnd);
   leave();
-  return visible;
+  return visible || IsIconic(hWnd);
 }
 
 /* Iconic is the WM_STATE a window manager gives a minimized window. */

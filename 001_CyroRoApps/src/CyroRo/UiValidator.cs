@@ -295,7 +295,7 @@ namespace CyroRo
                 }
                 else
                 {
-                    errProvider.SetError(lblControl, string.Format(Apps.UiValidatorResx.ValMaxRecentDatabases, 1, 9));
+                    errProvider.SetError(lblControl, string.Format(Apps.UiValidatorResx.ValMaxRecentDatabases, 9));
                     return false;
                 }
 
@@ -315,7 +315,7 @@ namespace CyroRo
         public static bool SettingShortestAct(ErrorProvider errProvider, TextBoxWrapper textBox, LabelControl controlLabel)
         {
 
-            return CheckNumericValue(errProvider, textBox, 0, controlLabel, Apps.UiValidatorResx.ValShortestAct);
+            return CheckNumericValue(errProvider, textBox, 0, controlLabel, string.Format(Apps.UiValidatorResx.ValShortestAct, 0));
 
         }
 
@@ -326,7 +326,7 @@ namespace CyroRo
         public static bool SettingReminderEveryMins(ErrorProvider errProvider, TextBoxWrapper textBox, LabelControl controlLabel)
         {
 
-            return CheckNumericValue(errProvider, textBox, 5, controlLabel, Apps.UiValidatorResx.ValReminderEveryMins);
+            return CheckNumericValue(errProvider, textBox, 5, controlLabel, string.Format(Apps.UiValidatorResx.ValReminderEveryMins, 5));
 
         }
 
@@ -334,7 +334,7 @@ namespace CyroRo
         public static bool SettingReminderTooLong(ErrorProvider errProvider, TextBoxWrapper textBox, LabelControl controlLabel)
         {
 
-            return CheckNumericValue(errProvider, textBox, 5, controlLabel, Apps.UiValidatorResx.ValReminderTooLong);
+            return CheckNumericValue(errProvider, textBox, 5, controlLabel, string.Format(Apps.UiValidatorResx.ValReminderTooLong, 5));
 
         }
 
@@ -468,7 +468,7 @@ namespace CyroRo
             // no error.
             if (errorProvider != null)
             {
-                errorProvider.SetError(optionalFollowingLabel ?? (Control)tbRate, ok ? string.Empty : message);
+                errorProvider.SetError(optionalFollowingLabel ?? (Control)tbRate, ok ? string.Empty : string.Format(message, 0, 9999.99M));
             }
             return ok;
 

@@ -433,11 +433,12 @@ namespace CyroRo
         /// <inheritdoc />
         void IMainFormConnector.CloseForm()
         {
-            // Clearing the flag makes the next Close go through the real shutdown path in
-            // OnFormClosing instead of minimizing. It is never set back, so once a real close is
-            // refused by the connector, a later X click also tries to close.
+            // Clearing the flag makes this Close go through the real shutdown path in
+            // OnFormClosing instead of minimizing. It is set back afterwards, so when the
+            // connector refuses the close, a later X click minimizes again.
             minimizeOnCloseButton = false;
             Close();
+            minimizeOnCloseButton = true;
         }
 
         /// <inheritdoc />

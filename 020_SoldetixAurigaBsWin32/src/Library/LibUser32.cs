@@ -72,6 +72,8 @@ namespace Soldetix.Auriga.Bs.Win32.Library
         return ShowWindowNative(hWnd, cmdShow);
       bool wasVisible = control.Visible;
       control.Visible = cmdShow != SHOWWINDOW_STYLE.SW_HIDE;
+      // Mono only unmaps a hidden window, which keeps a minimized one in the window manager.
+      if (cmdShow == SHOWWINDOW_STYLE.SW_HIDE) ShowWindowNative(hWnd, cmdShow);
       return wasVisible;
     }
 
