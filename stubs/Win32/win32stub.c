@@ -7,9 +7,13 @@
  *  - PostMessageW posts into Mono's message queue through Mono's own X client message;
  *  - EnumThreadWindows goes through the windows on the display's screen;
  *  - GetCursorPos and GetKeyState ask the X server.
- * There is no notification area to draw on: Shell_NotifyIconA keeps the icons, and
+ * The notification area is plain: each icon of Shell_NotifyIconA is a small frameless square at
+ * the screen's top right (the next one to the left), named (WM_NAME) by its tooltip, without its
+ * image. A thread of this library posts the mouse on it to the icon's window as the shell would
+ * (a move, a right click's context menu, a left double click); beneath it a text window shows the
+ * tooltip while the pointer is on the icon and the balloon while there is one.
  * NotifyAreaIcon / NotifyAreaInput (not Windows entry points) read an icon and give it the user's
- * mouse events as the shell would. LoadIconW gives one blank icon (a libgdiplus bitmap, which is
+ * mouse events the same way. LoadIconW gives one blank icon (a libgdiplus bitmap, which is
  * what Mono's Icon.FromHandle takes). Window longs are kept per window; themes, WM_SETICON and
  * foreground requests are accepted and change nothing; no window has a Windows class name.
  */
@@ -17,7 +21,9 @@
 #include <X11/Xutil.h>
 #include <X11/keysym.h>
 #include <dlfcn.h>
+#include <poll.h>
 #include <pthread.h>
+#include <stdio.h>
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -308,7 +314,10 @@ static struct {
   void *hWnd, *icon;
   uint32_t id, callbackMessage, version;
   char tip[128], info[256], title[64];
+  Window window, label; /* the square and the text beneath it */
+  BOOL pointed;
 } icons[MAX_ICONS];
+static XFontStruct *font;
 
 static int findIcon(void *hWnd, uint32_t id) {
   int i;
@@ -323,9 +332,97 @@ static void copyText(char *to, const char *from, size_t size) {
   to[size - 1] = 0;
 }
 
+/* The text the icon shows: its balloon (title and text) while there is one, else its tooltip
+   while the pointer is on it. */
+static void iconText(int i, char *text, size_t size) {
+  if (icons[i].info[0])
+    snprintf(text, size, "%s\n%s", icons[i].title, icons[i].info);
+  else
+    snprintf(text, size, "%s", icons[i].pointed ? icons[i].tip : "");
+}
+
+/* Draws the text's lines on the icon's text window (draw) or sizes the window to them. */
+static void drawText(int i, BOOL draw) {
+  char text[400], *line, *next;
+  int width = 0, lines = 0, height = font->ascent + font->descent, n, screen = DefaultScreen(display);
+  iconText(i, text, sizeof text);
+  for (line = text; *line; line = next, lines++) {
+    next = strchr(line, '\n');
+    n = next ? next++ - line : strlen(line);
+    if (draw)
+      XDrawString(display, icons[i].label, DefaultGC(display, screen), 4, 3 + font->ascent + lines * height, line, n);
+    if (XTextWidth(font, line, n) > width)
+      width = XTextWidth(font, line, n);
+    if (!next)
+      next = line + n;
+  }
+  if (draw)
+    return;
+  if (!lines) {
+    XUnmapWindow(display, icons[i].label);
+    return;
+  }
+  int x = DisplayWidth(display, screen) - 26 * i - 10 - width; /* right below its square */
+  XMoveResizeWindow(display, icons[i].label, x < 0 ? 0 : x, 26, width + 8, lines * height + 6);
+  XMapRaised(display, icons[i].label);
+  XClearArea(display, icons[i].label, 0, 0, 0, 0, True);
+}
+
+static Window iconWindow(int x, int y, long events) {
+  int screen = DefaultScreen(display);
+  XSetWindowAttributes attributes = { .override_redirect = True, .background_pixel = WhitePixel(display, screen),
+                                      .border_pixel = BlackPixel(display, screen), .event_mask = events };
+  return XCreateWindow(display, RootWindow(display, screen), x, y, 22, 22, 1, CopyFromParent, InputOutput, CopyFromParent,
+                       CWOverrideRedirect | CWBackPixel | CWBorderPixel | CWEventMask, &attributes);
+}
+
+static BOOL postInput(int i, uint32_t event);
+
+/* The thread that gives the mouse on the icons to their windows and draws their texts. */
+static void *areaEvents(void *unused) {
+  struct pollfd connection = { ConnectionNumber(display), POLLIN };
+  Time lastPress = 0;
+  XEvent event;
+  int i;
+  for (;;) {
+    pthread_mutex_lock(&lock);
+    if (!XPending(display)) {
+      pthread_mutex_unlock(&lock);
+      poll(&connection, 1, 100); /* the events another call read in wait at most this long */
+      continue;
+    }
+    XNextEvent(display, &event);
+    for (i = 0; i < MAX_ICONS; i++)
+      if (icons[i].used && (icons[i].window == event.xany.window || icons[i].label == event.xany.window))
+        break;
+    uint32_t input = 0;
+    if (i < MAX_ICONS && event.type == Expose && event.xexpose.count == 0 && event.xany.window == icons[i].label)
+      drawText(i, 1);
+    else if (i < MAX_ICONS && (event.type == EnterNotify || event.type == LeaveNotify)) {
+      icons[i].pointed = event.type == EnterNotify;
+      drawText(i, 0);
+      input = event.type == EnterNotify ? 0x200 /* WM_MOUSEMOVE */ : 0;
+    } else if (i < MAX_ICONS && event.type == MotionNotify)
+      input = 0x200; /* WM_MOUSEMOVE */
+    else if (i < MAX_ICONS && event.type == ButtonRelease && event.xbutton.button == Button3)
+      input = 0x7B; /* WM_CONTEXTMENU */
+    else if (i < MAX_ICONS && event.type == ButtonPress && event.xbutton.button == Button1) {
+      input = event.xbutton.time - lastPress < 400 ? 0x203 /* WM_LBUTTONDBLCLK */ : 0;
+      lastPress = input ? 0 : event.xbutton.time;
+    }
+    XFlush(display);
+    pthread_mutex_unlock(&lock);
+    if (input)
+      postInput(i, input);
+  }
+  return NULL;
+}
+
 BOOL Shell_NotifyIconA(uint32_t message, const NOTIFYICONDATAA *data) {
+  static BOOL started;
+  pthread_t thread;
   BOOL done = 0;
-  pthread_mutex_lock(&lock);
+  enter();
   int i = findIcon(data->hWnd, data->uID);
   switch (message) {
   case 0: /* NIM_ADD */
@@ -341,6 +438,14 @@ BOOL Shell_NotifyIconA(uint32_t message, const NOTIFYICONDATAA *data) {
     icons[i].used = 1;
     icons[i].hWnd = data->hWnd;
     icons[i].id = data->uID;
+    if (display && (font || (font = XQueryFont(display, XGContextFromGC(DefaultGC(display, DefaultScreen(display))))))) {
+      icons[i].window = iconWindow(DisplayWidth(display, DefaultScreen(display)) - 26 * (i + 1), 0, ButtonPressMask
+                                   | ButtonReleaseMask | EnterWindowMask | LeaveWindowMask | PointerMotionMask);
+      icons[i].label = iconWindow(0, 26, ExposureMask);
+      XMapRaised(display, icons[i].window);
+      if (!started && pthread_create(&thread, NULL, areaEvents, NULL) == 0)
+        started = 1, pthread_detach(thread);
+    }
     /* fall through */
   case 1: /* NIM_MODIFY */
     if (i < 0)
@@ -355,9 +460,15 @@ BOOL Shell_NotifyIconA(uint32_t message, const NOTIFYICONDATAA *data) {
       copyText(icons[i].info, data->szInfo, sizeof icons[i].info);
       copyText(icons[i].title, data->szInfoTitle, sizeof icons[i].title);
     }
+    if (icons[i].window) {
+      XStoreName(display, icons[i].window, icons[i].tip);
+      drawText(i, 0);
+    }
     done = 1;
     break;
   case 2: /* NIM_DELETE */
+    if (i >= 0 && icons[i].window)
+      XDestroyWindow(display, icons[i].window), XDestroyWindow(display, icons[i].label);
     if (i >= 0)
       icons[i].used = 0, done = 1;
     break;
@@ -366,7 +477,7 @@ BOOL Shell_NotifyIconA(uint32_t message, const NOTIFYICONDATAA *data) {
       icons[i].version = data->uTimeoutOrVersion, done = 1;
     break;
   }
-  pthread_mutex_unlock(&lock);
+  leave();
   return done;
 }
 
@@ -392,17 +503,25 @@ BOOL NotifyAreaIcon(uint32_t id, void **icon, char *tip, char *info) {
   return i >= 0;
 }
 
-/* Not a Windows entry point: the user's mouse event (e.g. WM_CONTEXTMENU) on the icon with this
-   id, posted to its window as the shell posts it for the icon's version. */
-BOOL NotifyAreaInput(uint32_t id, uint32_t event) {
+/* The user's mouse event (e.g. WM_CONTEXTMENU) on icon i, posted to its window as the shell posts
+   it for the icon's version. */
+static BOOL postInput(int i, uint32_t event) {
   pthread_mutex_lock(&lock);
-  int i = findIconById(id);
-  void *hWnd = i >= 0 ? icons[i].hWnd : NULL;
-  uint32_t callbackMessage = i >= 0 ? icons[i].callbackMessage : 0, version = i >= 0 ? icons[i].version : 0;
+  void *hWnd = i >= 0 && icons[i].used ? icons[i].hWnd : NULL;
+  uint32_t id = i >= 0 ? icons[i].id : 0, callbackMessage = i >= 0 ? icons[i].callbackMessage : 0,
+           version = i >= 0 ? icons[i].version : 0;
   pthread_mutex_unlock(&lock);
   if (!hWnd)
     return 0;
   if (version >= 4)
     return PostMessageW(hWnd, callbackMessage, 0, (LPARAM) (event & 0xFFFF) | (LPARAM) id << 16);
   return PostMessageW(hWnd, callbackMessage, id, event);
+}
+
+/* Not a Windows entry point: the user's mouse event on the icon with this id, as on its square. */
+BOOL NotifyAreaInput(uint32_t id, uint32_t event) {
+  pthread_mutex_lock(&lock);
+  int i = findIconById(id);
+  pthread_mutex_unlock(&lock);
+  return postInput(i, event);
 }
