@@ -70,10 +70,13 @@ namespace Soldetix.Auriga.Bs.Win32.Library
     {
       if (Type.GetType("Mono.Runtime") == null || !(Control.FromHandle(hWnd) is Control control))
         return ShowWindowNative(hWnd, cmdShow);
-      bool wasVisible = control.Visible;
-      control.Visible = cmdShow != SHOWWINDOW_STYLE.SW_HIDE;
+      bool wasVisible = control.Visible, visible = cmdShow != SHOWWINDOW_STYLE.SW_HIDE;
+      control.Visible = visible;
+      // The main form lets the first change after its start pass unseen (Application.Run's show on
+      // Windows, which Mono does not make for a shown form), so a change not taken is made again.
+      if (control.Visible != visible) control.Visible = visible;
       // Mono only unmaps a hidden window, which keeps a minimized one in the window manager.
-      if (cmdShow == SHOWWINDOW_STYLE.SW_HIDE) ShowWindowNative(hWnd, cmdShow);
+      if (!visible) ShowWindowNative(hWnd, cmdShow);
       return wasVisible;
     }
 
