@@ -1,13 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
-using System.Windows.Forms;
-using Belsavo.Apps.Defs;
 using Belsavo.Apps.Defs.UI;
 using CyroRo.Server;
 using CyroRo.Server.DbManager;
-using CyroRo.Server.DbManager.Conversion;
 using CyroRo.Server.Notifications;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Db.Core;
@@ -75,37 +71,17 @@ namespace ObvaVia.Tests
   public class DatabaseTests
   {
     [Fact]
-    public void CreatesOpensAndChangesThePassword()
+    public void WrongPasswordsAreRefusedOnOpenAndOnChangeAndARemovedOneIsNoLongerAsked()
     {
-      string plain = DataLayer.Create();
-      using (ILogicLayerHost host = DataLayer.Open(plain))
-      {
-        IDtoDatabase db = host.Logic.Database.Get();
-        Assert.Equal(plain, host.DbLocation);
-        Assert.Equal(ApkDbVersion.GetVersion().ToString(), db.DbVersion);
-        Assert.Equal("tester", db.DbSid);
-        Assert.False(host.DbEncrypted);
-      }
-
       string secret = DataLayer.Create("old pw");
-      Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(File.ReadAllBytes(secret), 0, 15));
       foreach (string wrong in new[] { null, "wrong" })
       {
         Assert.True(BusinessException.IsBusiness(Record.Exception(() => DataLayer.Open(secret, wrong)), ExceptionBusinessCodes.Password));
       }
-      using (ILogicLayerHost host = DataLayer.Open(secret, "old pw"))
-      {
-        Assert.True(host.DbEncrypted);
-      }
-
       var badOld = Assert.IsType<AurigaException>(Record.Exception(() => DataLayer.Driver.ChangePassword(new DbaSpecification(secret, DbaOpenMode.Unspecified, "wrong"), "new pw")));
       Assert.True(badOld.Is(ExceptionsDbCommon.InvalidPassword));
-      DataLayer.Driver.ChangePassword(new DbaSpecification(secret, DbaOpenMode.Unspecified, "old pw"), "new pw");
-      Assert.True(BusinessException.IsBusiness(Record.Exception(() => DataLayer.Open(secret, "old pw")), ExceptionBusinessCodes.Password));
-      DataLayer.Open(secret, "new pw").Dispose();
 
-      DataLayer.Driver.ChangePassword(new DbaSpecification(secret, DbaOpenMode.Unspecified, "new pw"), null);
-      Assert.Equal("SQLite format 3", Encoding.ASCII.GetString(File.ReadAllBytes(secret), 0, 15));
+      DataLayer.Driver.ChangePassword(new DbaSpecification(secret, DbaOpenMode.Unspecified, "old pw"), null);
       using (ILogicLayerHost host = DataLayer.Open(secret))
       {
         Assert.Equal("tester", host.Logic.Database.Get().DbSid);
@@ -353,119 +329,6 @@ namespace ObvaVia.Tests
         Assert.True(logic.WorkItem.Restart(DataLayer.N(), last) > TimeSpan.Zero);
         Assert.Equal(new[] { "earlier" }, DataLayer.Descriptions(logic, task, FilterByInvoiced.NoFiltering));
         Assert.Equal(new object[] { started, "last", "E" }, new object[] { logic.Running.Get().Started, logic.Running.Get().Description.ValueNative, logic.Running.Get().Evidence.ValueNative });
-      }
-    }
-  }
-
-  public class BackupAndConversionTests
-  {
-    private static string Snapshot(string location)
-    {
-      using (ILogicLayerHost host = DataLayer.Open(location))
-      {
-        ILogicLayer logic = host.Logic;
-        IDtoProject[] tasks = logic.Project.GetAll().ToArray();
-        Func<DbIntWn, string> name = id => id.IsNull ? "-" : tasks.Single(t => t.Id == id).Name.ValueNative;
-        return string.Join("\n", tasks.OrderBy(t => t.Name.ValueNative).Select(t => string.Join("|", name(t.ParentId), t.Name, t.Nickname, t.Description, t.Order, t.DateCreated.ToString("o"), t.Favourite, t.IsHidden, t.IsContainer, t.Rate, t.InitInvoiced,
-          string.Join(",", logic.WorkItem.EnumerateByTask(t.Id).Select(w => string.Join(";", w.Started.ToString("o"), w.Finished.ToString("o"), w.Description, w.Rate, w.Invoiced, w.Evidence))))));
-      }
-    }
-
-    [Fact]
-    public void BackupRestoresIntoANewDatabaseWithTheSameContent()
-    {
-      string source = DataLayer.Create();
-      string backup = DataLayer.NewFile(".xmlbkp");
-      using (ILogicLayerHost host = DataLayer.Open(source))
-      {
-        ILogicLayer logic = host.Logic;
-        DbIntWn work = DataLayer.AddTask(logic, DbIntWn.Null, "Work", "w", 12.34m, true);
-        DbIntWn report = DataLayer.AddTask(logic, work, "Report", rate: 40m);
-        DbIntWn home = DataLayer.AddTask(logic, DbIntWn.Null, "Home");
-        logic.Project.SetHiddenFlag(DataLayer.N(), home, true);
-        logic.Project.SetPinnedFavFlag(DataLayer.N(), report, ProjectFavourite.Favourite);
-        DataLayer.AddWorkItem(logic, report, 1, "one", 40m, true, "E-1");
-        DataLayer.AddWorkItem(logic, report, 2, "two & <more>", 40m, false);
-        DataLayer.AddWorkItem(logic, home, 3, null);
-        using (BkpBackup bkp = new BkpBackup())
-        {
-          bkp.Backup(host.GetDatabase(), backup, percent => { });
-        }
-      }
-
-      string target = DataLayer.Create();
-      using (ILogicLayerHost host = LogicLayerFactory.MakeInstance())
-      using (IDbaDatabase database = host.OpenForRestore(target, null))
-      using (BkpRestore restore = new BkpRestore())
-      {
-        restore.Init(database, backup);
-        BkpRestore.Header header = restore.ReadHeader();
-        Assert.Equal(new object[] { source, "tester", 3, 3 }, new object[] { header.Location, header.SID, header.NoTasks, header.NoWorkItems });
-        restore.ReadData(percent => { });
-      }
-      Assert.Equal(Snapshot(source), Snapshot(target));
-    }
-
-    /// <summary>
-    /// A database of version 1.5.0, the oldest accepted: no order, hidden, rate, evidence,
-    /// nickname or favourite yet, and its favourites in QTASK.
-    /// </summary>
-    private const string Version150 = @"
-      CREATE TABLE [DATABASE] (DB_SID nvarchar(8) NOT NULL, DB_VERSION nvarchar(24) NOT NULL, DB_GUID nvarchar(32) NOT NULL) \
-      INSERT INTO [DATABASE] (DB_SID, DB_VERSION, DB_GUID) VALUES ('old', '1.5.0.0', '0123456789abcdef0123456789abcdef') \
-      CREATE TABLE TASK (TSK_ID int IDENTITY(1,1) NOT NULL CONSTRAINT PK_TASK PRIMARY KEY, TSK_PARENT_ID int NULL,
-        TSK_NAME nvarchar(64) NOT NULL, TSK_DESCRIPTION nvarchar(255) NULL, TSK_CREATED datetime NOT NULL, TSK_CONTAINER bit NOT NULL DEFAULT 0) \
-      CREATE UNIQUE INDEX IX_NAME_UQ ON TASK (TSK_PARENT_ID, TSK_NAME) \
-      CREATE TABLE ACTIVITY (ACT_ID int IDENTITY(1,1) NOT NULL CONSTRAINT PK_ACTIVITY PRIMARY KEY, ACT_TSK_ID int NOT NULL,
-        ACT_STARTED datetime NOT NULL, ACT_FINISHED datetime NOT NULL, ACT_DESCRIPTION nvarchar(255) NULL, ACT_INVOICED bit NULL) \
-      CREATE TABLE RUNNING (RUN_TSK_ID int NOT NULL, RUN_STARTED datetime NULL, RUN_DESCRIPTION nvarchar(255) NULL) \
-      CREATE TABLE QTASK (QTSK_TSK_ID int NULL, QTSK_NAME nvarchar(40) NOT NULL) \
-      INSERT INTO TASK (TSK_NAME, TSK_CREATED) VALUES ('Work', '2010-05-01 08:00:00') \
-      INSERT INTO TASK (TSK_NAME, TSK_CREATED) VALUES ('Home', '2010-05-02 08:00:00') \
-      INSERT INTO ACTIVITY (ACT_TSK_ID, ACT_STARTED, ACT_FINISHED, ACT_INVOICED) VALUES (1, '2010-05-03 08:00:00', '2010-05-03 09:00:00', 1) \
-      INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (1, 'Office') \
-      INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (2, 'Office')";
-
-    internal static string CreateVersion150()
-    {
-      string location = DataLayer.NewFile();
-      DataLayer.Driver.CreateDatabase(new DbaSpecification(location, DbaOpenMode.Unspecified, null));
-      using (IDbaDatabase database = DataLayer.Driver.GetDatabase())
-      {
-        database.Open(new DbaSpecification(location, DbaOpenMode.ReadWrite, null));
-        using (IDbaCommand command = database.CreateCommand(Version150))
-        {
-          command.RunBatchQuery();
-        }
-      }
-      return location;
-    }
-
-    [Fact]
-    public void ConvertsAnOldDatabaseToTheCurrentVersion()
-    {
-      string location = CreateVersion150();
-      var refused = Assert.IsType<InvalidDbVersionException>(Record.Exception(() => DataLayer.Open(location)));
-
-      // Clicks the wizard's default button until it closes, as a user would.
-      var wizard = new DbConversionWizard(location, null, refused.RequiredVersion, refused.ActualVersion, null);
-      using (var clicker = new Timer { Interval = 50 })
-      {
-        clicker.Tick += delegate { foreach (Form form in Application.OpenForms.Cast<Form>().ToArray()) form.AcceptButton?.PerformClick(); };
-        clicker.Start();
-        wizard.PerformConversion();
-      }
-      Assert.True(wizard.ReOpenDatabase);
-      Assert.True(File.Exists(location + ".bak"));
-
-      using (ILogicLayerHost host = DataLayer.Open(location))
-      {
-        ILogicLayer logic = host.Logic;
-        Assert.Equal(new[] { "Work|Office|Favourite|False", "Home|Office (1)|Favourite|False" },
-          logic.Project.GetAll().OrderBy(t => t.Id.ValueNative).Select(t => string.Join("|", t.Name, t.Nickname, t.Favourite, t.IsHidden)));
-        Assert.Equal(new DateTime(2010, 5, 3, 9, 0, 0), logic.WorkItem.GetLastFinishedTime().ValueNative);
-        DataLayer.AddTask(logic, DbIntWn.Null, "New");
-        Assert.IsType<BusinessException>(Record.Exception(() => DataLayer.AddTask(logic, DbIntWn.Null, "Other", "office")));
       }
     }
   }

@@ -17,6 +17,7 @@ using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.Bs.Core;
 using Soldetix.Auriga.Bs.Tools;
+using Soldetix.Auriga.Db.Inter;
 using Soldetix.Auriga.Db.Types;
 using Xunit;
 
@@ -55,80 +56,11 @@ namespace ObvaVia.Tests
     }
 
     /// <summary>
-    /// Clicks the ribbon button and hands each modal window that opens meanwhile to the next
-    /// answer. A window may open while the answer to another one runs (Mono does not raise a
-    /// timer's Tick again inside its own handler, so each answer gets a new timer).
+    /// Clicks the ribbon button and answers the modal windows that open meanwhile.
     /// </summary>
-    internal void Click(string caption, params Action<Form>[] answers)
-    {
-      var answered = new List<Form>();
-      var timers = new List<Timer>();
-      Exception failure = null;
-      Action watch = null;
-      watch = () =>
-      {
-        var timer = new Timer { Interval = 100 };
-        timers.Add(timer);
-        timer.Tick += (s, e) =>
-        {
-          Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
-          if (modal == null) return;
-          timer.Stop();
-          answered.Add(modal);
-          watch();
-          try
-          {
-            if (answered.Count > answers.Length) throw new InvalidOperationException("Unexpected window: " + modal.Text);
-            answers[answered.Count - 1](modal);
-          }
-          catch (Exception ex)
-          {
-            failure = failure ?? ex;
-            modal.Close();
-          }
-        };
-        timer.Start();
-      };
-      watch();
-      Button(caption).PerformClick();
-      timers.ForEach(t => t.Dispose());
-      if (failure != null) throw failure;
-      Assert.Equal(answers.Length, answered.Count);
-    }
+    internal void Click(string caption, params Action<Form>[] answers) => Dialogs.Answer(() => Button(caption).PerformClick(), answers);
 
     public void Dispose() => program.Dispose();
-
-    internal static T Find<T>(Form dialog, string name) where T : Control
-    {
-      return (T)dialog.Controls.Find(name, true).Single();
-    }
-
-    internal static void Press(Form dialog, string name)
-    {
-      Find<Button>(dialog, name).PerformClick();
-    }
-
-    /// <summary>
-    /// Answers Mono's file dialog: the file name typed in, then its accept button.
-    /// </summary>
-    internal static Action<Form> File(string path)
-    {
-      return dialog =>
-      {
-        Walk(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-        ((IButtonControl)dialog.AcceptButton).PerformClick();
-      };
-    }
-
-    /// <summary>
-    /// Dismisses a message box.
-    /// </summary>
-    internal static readonly Action<Form> Dismiss = dialog => dialog.Close();
-
-    private static IEnumerable<Control> Walk(Control parent)
-    {
-      return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Walk(c)));
-    }
   }
 
   /// <summary>
@@ -140,7 +72,7 @@ namespace ObvaVia.Tests
   {
     private static string Sid => ClientCtx.SLogic.Database.Get().DbSid;
 
-    private static void Set(Form dialog, string name, string text) => MainWindow.Find<TextBox>(dialog, name).Text = text;
+    private static void Set(Form dialog, string name, string text) => Dialogs.Find<TextBox>(dialog, name).Text = text;
 
     [Fact]
     public void NewDatabaseIsCreatedWithItsIdentifierAndPasswordAndOpened()
@@ -150,13 +82,13 @@ namespace ObvaVia.Tests
       {
         window.Click("New", dialog =>
         {
-          MainWindow.Press(dialog, "btnSaveDbFile");
+          Dialogs.Press(dialog, "btnSaveDbFile");
           Set(dialog, "tbDbIdent", "fresh");
-          MainWindow.Find<CheckBox>(dialog, "chkPassword").Checked = true;
+          Dialogs.Find<CheckBox>(dialog, "chkPassword").Checked = true;
           Set(dialog, "tbDbPassword", "secret");
           Set(dialog, "tbDbPasswordRp", "secret");
-          MainWindow.Press(dialog, "btnOk");
-        }, MainWindow.File(location));
+          Dialogs.Press(dialog, "btnOk");
+        }, Dialogs.File(location));
 
         Assert.Equal(location, ClientCtx.SLink.DbLocation);
         Assert.Equal("fresh", Sid);
@@ -175,35 +107,58 @@ namespace ObvaVia.Tests
       using (ILogicLayerHost host = DataLayer.Open(source))
       using (var bkp = new BkpBackup())
       {
-        DataLayer.AddTask(host.Logic, DbIntWn.Null, "Work");
+        ILogicLayer logic = host.Logic;
+        DbIntWn work = DataLayer.AddTask(logic, DbIntWn.Null, "Work", "w", 12.34m, true);
+        DbIntWn report = DataLayer.AddTask(logic, work, "Report", rate: 40m);
+        DbIntWn home = DataLayer.AddTask(logic, DbIntWn.Null, "Home");
+        logic.Project.SetHiddenFlag(DataLayer.N(), home, true);
+        logic.Project.SetPinnedFavFlag(DataLayer.N(), report, ProjectFavourite.Favourite);
+        DataLayer.AddWorkItem(logic, report, 1, "one", 40m, true, "E-1");
+        DataLayer.AddWorkItem(logic, report, 2, "two & <more>", 40m, false);
+        DataLayer.AddWorkItem(logic, home, 3, null);
         bkp.Backup(host.GetDatabase(), backup, percent => { });
       }
       Action<Form> create = dialog =>
       {
-        MainWindow.Press(dialog, "btnSaveDbFile");
+        Dialogs.Press(dialog, "btnSaveDbFile");
         Set(dialog, "tbDbIdent", "copy");
-        MainWindow.Find<CheckBox>(dialog, "chkRestoreBackup").Checked = true;
-        MainWindow.Press(dialog, "btnRestoreBackup");
-        MainWindow.Press(dialog, "btnOk");
+        Dialogs.Find<CheckBox>(dialog, "chkRestoreBackup").Checked = true;
+        Dialogs.Press(dialog, "btnRestoreBackup");
+        Dialogs.Press(dialog, "btnOk");
       };
       using (var window = new MainWindow())
       {
         string shownSid = null;
-        window.Click("New", create, MainWindow.File(copy), MainWindow.File(backup), restore =>
+        window.Click("New", create, Dialogs.File(copy), Dialogs.File(backup), restore =>
         {
-          MainWindow.Press(restore, "btnOk");
-          shownSid = MainWindow.Find<TextBox>(restore, "headerSid").Text;
-          MainWindow.Press(restore, "btnOk");
-        }, MainWindow.Dismiss);
+          Dialogs.Press(restore, "btnOk");
+          shownSid = Dialogs.Find<TextBox>(restore, "headerSid").Text;
+          Dialogs.Press(restore, "btnOk");
+        }, Dialogs.Dismiss);
         Assert.Equal("tester", shownSid);
         Assert.Equal(copy, ClientCtx.SLink.DbLocation);
-        Assert.Equal(new[] { "Work" }, ClientCtx.SLogic.Project.GetAll().Select(t => t.Name.ValueNative));
 
-        window.Click("New", create, MainWindow.File(cancelled), MainWindow.File(backup), restore => MainWindow.Press(restore, "btnCancel"));
+        window.Click("New", create, Dialogs.File(cancelled), Dialogs.File(backup), restore => Dialogs.Press(restore, "btnCancel"));
         Assert.False(ClientCtx.SLink.IsOpen);
         Assert.False(File.Exists(cancelled));
       }
+      Assert.Equal(Snapshot(source), Snapshot(copy));
       new[] { source, backup, copy }.ToList().ForEach(File.Delete);
+    }
+
+    /// <summary>
+    /// Every field of the database's tasks and their work items.
+    /// </summary>
+    private static string Snapshot(string location)
+    {
+      using (ILogicLayerHost host = DataLayer.Open(location))
+      {
+        ILogicLayer logic = host.Logic;
+        IDtoProject[] tasks = logic.Project.GetAll().ToArray();
+        Func<DbIntWn, string> name = id => id.IsNull ? "-" : tasks.Single(t => t.Id == id).Name.ValueNative;
+        return string.Join("\n", tasks.OrderBy(t => t.Name.ValueNative).Select(t => string.Join("|", name(t.ParentId), t.Name, t.Nickname, t.Description, t.Order, t.DateCreated.ToString("o"), t.Favourite, t.IsHidden, t.IsContainer, t.Rate, t.InitInvoiced,
+          string.Join(",", logic.WorkItem.EnumerateByTask(t.Id).Select(w => string.Join(";", w.Started.ToString("o"), w.Finished.ToString("o"), w.Description, w.Rate, w.Invoiced, w.Evidence))))));
+      }
     }
 
     [Fact]
@@ -215,7 +170,7 @@ namespace ObvaVia.Tests
         ConfigProxy.Database.DbMaxRecentDatabases = 2;
         foreach (string location in databases)
         {
-          window.Click("Open", MainWindow.File(location));
+          window.Click("Open", Dialogs.File(location));
           Assert.Equal(location, ClientCtx.SLink.DbLocation);
         }
 
@@ -243,33 +198,72 @@ namespace ObvaVia.Tests
       string location = DataLayer.Create("secret");
       using (var window = new MainWindow())
       {
-        window.Click("Open", MainWindow.File(location), prompt => MainWindow.Press(prompt, "btnCancel"));
+        window.Click("Open", Dialogs.File(location), prompt => Dialogs.Press(prompt, "btnCancel"));
         Assert.False(ClientCtx.SLink.IsOpen);
 
-        window.Click("Open", MainWindow.File(location), prompt =>
+        window.Click("Open", Dialogs.File(location), prompt =>
         {
-          Assert.Equal(location, MainWindow.Find<TextBox>(prompt, "tbLocation").Text);
+          Assert.Equal(location, Dialogs.Find<TextBox>(prompt, "tbLocation").Text);
           Set(prompt, "tbPassword", "secret");
-          MainWindow.Press(prompt, "btnOk");
+          Dialogs.Press(prompt, "btnOk");
         });
         Assert.Equal(location, ClientCtx.SLink.DbLocation);
       }
       File.Delete(location);
     }
 
+    /// <summary>
+    /// A database of version 1.5.0, the oldest accepted: no order, hidden, rate, evidence,
+    /// nickname or favourite yet, and its favourites in QTASK.
+    /// </summary>
+    private const string Version150 = @"
+      CREATE TABLE [DATABASE] (DB_SID nvarchar(8) NOT NULL, DB_VERSION nvarchar(24) NOT NULL, DB_GUID nvarchar(32) NOT NULL) \
+      INSERT INTO [DATABASE] (DB_SID, DB_VERSION, DB_GUID) VALUES ('old', '1.5.0.0', '0123456789abcdef0123456789abcdef') \
+      CREATE TABLE TASK (TSK_ID int IDENTITY(1,1) NOT NULL CONSTRAINT PK_TASK PRIMARY KEY, TSK_PARENT_ID int NULL,
+        TSK_NAME nvarchar(64) NOT NULL, TSK_DESCRIPTION nvarchar(255) NULL, TSK_CREATED datetime NOT NULL, TSK_CONTAINER bit NOT NULL DEFAULT 0) \
+      CREATE UNIQUE INDEX IX_NAME_UQ ON TASK (TSK_PARENT_ID, TSK_NAME) \
+      CREATE TABLE ACTIVITY (ACT_ID int IDENTITY(1,1) NOT NULL CONSTRAINT PK_ACTIVITY PRIMARY KEY, ACT_TSK_ID int NOT NULL,
+        ACT_STARTED datetime NOT NULL, ACT_FINISHED datetime NOT NULL, ACT_DESCRIPTION nvarchar(255) NULL, ACT_INVOICED bit NULL) \
+      CREATE TABLE RUNNING (RUN_TSK_ID int NOT NULL, RUN_STARTED datetime NULL, RUN_DESCRIPTION nvarchar(255) NULL) \
+      CREATE TABLE QTASK (QTSK_TSK_ID int NULL, QTSK_NAME nvarchar(40) NOT NULL) \
+      INSERT INTO TASK (TSK_NAME, TSK_CREATED) VALUES ('Work', '2010-05-01 08:00:00') \
+      INSERT INTO TASK (TSK_NAME, TSK_CREATED) VALUES ('Home', '2010-05-02 08:00:00') \
+      INSERT INTO ACTIVITY (ACT_TSK_ID, ACT_STARTED, ACT_FINISHED, ACT_INVOICED) VALUES (1, '2010-05-03 08:00:00', '2010-05-03 09:00:00', 1) \
+      INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (1, 'Office') \
+      INSERT INTO QTASK (QTSK_TSK_ID, QTSK_NAME) VALUES (2, 'Office')";
+
+    private static string CreateVersion150()
+    {
+      string location = DataLayer.NewFile();
+      DataLayer.Driver.CreateDatabase(new DbaSpecification(location, DbaOpenMode.Unspecified, null));
+      using (IDbaDatabase database = DataLayer.Driver.GetDatabase())
+      {
+        database.Open(new DbaSpecification(location, DbaOpenMode.ReadWrite, null));
+        using (IDbaCommand command = database.CreateCommand(Version150))
+        {
+          command.RunBatchQuery();
+        }
+      }
+      return location;
+    }
+
     [Fact]
     public void AnOlderDatabaseIsConvertedThroughTheWizardKeepingACopyAndOpened()
     {
-      string location = BackupAndConversionTests.CreateVersion150();
+      string location = CreateVersion150();
       using (var window = new MainWindow())
       {
-        window.Click("Open", MainWindow.File(location), wizard =>
+        window.Click("Open", Dialogs.File(location), wizard =>
         {
           // Welcome, prerequisites, conversion, summary.
           for (int page = 0; page < 4; page++) ((IButtonControl)wizard.AcceptButton).PerformClick();
         });
         Assert.Equal(location, ClientCtx.SLink.DbLocation);
         Assert.Equal("old", Sid);
+        // QTASK's favourites became nicknames (a taken one numbered), which new tasks can't take.
+        Assert.Equal(new[] { "Work|Office|Favourite", "Home|Office (1)|Favourite" },
+          ClientCtx.SLogic.Project.GetAll().OrderBy(t => t.Id.ValueNative).Select(t => string.Join("|", t.Name, t.Nickname, t.Favourite)));
+        Assert.IsType<BusinessException>(Record.Exception(() => DataLayer.AddTask(ClientCtx.SLogic, DbIntWn.Null, "Other", "office")));
       }
       Assert.True(File.Exists(location + ".bak"));
       File.Delete(location + ".bak");
@@ -289,7 +283,7 @@ namespace ObvaVia.Tests
       {
         ConfigProxy.Policies.RunningTaskCloseDb = PolicyRunningTask.Ask;
         StandardOperations.Project.StartFromSysTray(task, false);
-        Func<string, Action<Form>> answer = text => dialog => BuilderServices.Buttons(dialog).Single(b => b.Text == text).PerformClick();
+        Func<string, Action<Form>> answer = text => dialog => Dialogs.Press(dialog, text);
 
         window.Click("Close", answer("Cancel closing"));
         Assert.True(ClientCtx.SLink.IsOpen);
@@ -316,9 +310,9 @@ namespace ObvaVia.Tests
         string shown = null;
         window.Click("Properties", dialog =>
         {
-          shown = MainWindow.Find<TextBox>(dialog, "tbDbIdent").Text;
+          shown = Dialogs.Find<TextBox>(dialog, "tbDbIdent").Text;
           Set(dialog, "tbDbIdent", "renamed");
-          MainWindow.Press(dialog, "btnOk");
+          Dialogs.Press(dialog, "btnOk");
         });
         Assert.Equal("tester", shown);
         Assert.Equal("renamed", Sid);
@@ -338,8 +332,8 @@ namespace ObvaVia.Tests
           Set(dialog, "tbPasswordOld", "old");
           Set(dialog, "tbPasswordNew", "new");
           Set(dialog, "tbPasswordNew2", "new");
-          MainWindow.Press(dialog, "btnOk");
-        }, MainWindow.Dismiss);
+          Dialogs.Press(dialog, "btnOk");
+        }, Dialogs.Dismiss);
         Assert.Equal(location, ClientCtx.SLink.DbLocation);
       }
       Assert.IsType<BusinessException>(Record.Exception(() => DataLayer.Open(location, "old")));
@@ -360,11 +354,11 @@ namespace ObvaVia.Tests
         window.Click("Back up", dialog =>
         {
           backupDialog = dialog;
-          MainWindow.Press(dialog, "btnSaveDbFile");
-          MainWindow.Press(dialog, "btnOk");
-        }, MainWindow.File(backup), message =>
+          Dialogs.Press(dialog, "btnSaveDbFile");
+          Dialogs.Press(dialog, "btnOk");
+        }, Dialogs.File(backup), message =>
         {
-          progress = MainWindow.Find<ProgressBar>(backupDialog, "backupProgressBar").Value;
+          progress = Dialogs.Find<ProgressBar>(backupDialog, "backupProgressBar").Value;
           message.Close();
         });
         Assert.Equal(100, progress);
