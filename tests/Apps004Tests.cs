@@ -1,21 +1,13 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Belsavo.Apps.Defs.UI;
 using CyroRo.Apps;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Export;
-using CyroRo.Apps.Config.Specific;
-using CyroRo.Apps.Adapters;
-using CyroRo.Apps.OldAssembly;
 using CyroRo.Apps.OldAssembly.Export;
 using CyroRo.Server;
-using DevExpress.XtraEditors;
 using Soldetix.Auriga.App.Services;
-using Soldetix.Auriga.App.WinForms;
-using Soldetix.Builder.Framework.Controls;
 using UnitInitializer = Soldetix.Auriga.App.Services.UnitInitializer;
 using Soldetix.Auriga.Db.Types;
 using Xunit;
@@ -32,11 +24,6 @@ namespace ObvaVia.Tests
     private readonly IServiceManager manager;
     private readonly string location;
     private readonly DbIntWn alpha, beta;
-
-    static Apps004Tests()
-    {
-      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
-    }
 
     public Apps004Tests()
     {
@@ -145,82 +132,6 @@ namespace ObvaVia.Tests
 
       // A column that a summary row cannot hold stops the export and leaves no file.
       Assert.IsType<InvalidOperationException>(Assert.Throws<TargetInvocationException>(() => Export(settings, ExportColumnsCls.TaskName | ExportColumnsCls.ActivityRate)).InnerException);
-    }
-
-    [Fact]
-    public void WorkItemsAreCopiedWithTheColumnsAndRangeChosenInTheDialog()
-    {
-      FormRegistrator.Initialize();
-      // The work-items window's adapter over its list and filter controls, set up as the window
-      // does (the window itself reports to the program's main form): no period, no date bounds.
-      using (var main = new Form())
-      {
-        var list = new ListViewExplorer();
-        var period = new ComboBox();
-        period.Items.AddRange(Enum.GetNames(typeof(PolicyAnalysisPeriod)));
-        period.SelectedIndex = 0;
-        var hidden = new ComboBoxEdit();
-        var invoiced = new ComboBoxEdit();
-        ComboFilterHiddenInvoiced.SetupHidden(hidden);
-        ComboFilterHiddenInvoiced.SetupInvoiced(invoiced);
-        hidden.SelectedIndex = invoiced.SelectedIndex = 0;
-        var from = new DateTimePicker { ShowCheckBox = true };
-        var to = new DateTimePicker { ShowCheckBox = true };
-        main.Controls.AddRange(new Control[] { list, period, hidden, invoiced, from, to });
-        ServiceHub.Ptr.Get<IFormManager>().Form = main;
-        main.Show();
-        from.Checked = to.Checked = false;
-        using (var adapter = new AdapterWorkItemsList(list))
-        {
-          adapter.SetupFilterControls(period, new Button(), new Button(), new Button(), from, to, new CheckBox(), hidden, invoiced, new TextBox(), new TextBox(), new TextBox());
-          adapter.SetupColumns();
-          adapter.InitializeView();
-
-          Action<Form> choose = null;
-          Action copy = () => BuilderServices.WithModal<object>(() =>
-          {
-            StandardOperations.WorkItem.CopyWorkItemsToClipboard(adapter);
-            return null;
-          }, dialog =>
-          {
-            choose(dialog);
-            ((IButtonControl)dialog.AcceptButton).PerformClick();
-          });
-
-          // All items, with the header, of the task path, start, rate and invoiced columns.
-          choose = dialog =>
-          {
-            ((RadioButton)dialog.Controls.Find("radioAll", true).Single()).Checked = true;
-            ((RadioButton)dialog.Controls.Find("radioHeader", true).Single()).Checked = true;
-            foreach (CheckEdit check in dialog.Controls.Find("gbColumns", true).Single().Controls.OfType<CheckEdit>())
-            {
-              check.Checked = new[] { "chkTaskPath", "chkStarted", "chkRate", "chkInvoiced" }.Contains(check.Name);
-            }
-          };
-          copy();
-          var mask = WorkItemCopyToClipboard.AllItems | WorkItemCopyToClipboard.IncludeHeader | WorkItemCopyToClipboard.ColumnTaskPath
-            | WorkItemCopyToClipboard.ColumnStarted | WorkItemCopyToClipboard.ColumnRate | WorkItemCopyToClipboard.ColumnInvoiced;
-          Assert.Equal(mask, ConfigProxy.Operations.ClipboardCls);
-          string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-          Assert.Equal("task path\tstarted\tr\tinvoiced", lines[0]);
-          Assert.Equal(new[]
-          {
-            "Home\t3/4/2024 9:00:00 AM\t\tNull",
-            "Work / Alpha\t3/20/2024 9:00:00 AM\t10.00\tNull",
-            "Work / Alpha\t3/4/2024 9:00:00 AM\t10.00\tYep",
-            "Work / Alpha\t3/5/2024 9:00:00 AM\t10.00\tNull",
-            "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo",
-          }, lines.Skip(1).OrderBy(l => l, StringComparer.Ordinal));
-
-          // The dialog opens on the saved choice; only the range changes, to the selected item.
-          list.SelectedItems.Clear();
-          list.Items.Cast<ListViewItem>().Single(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(cell => cell.Text == "b1")).Selected = true;
-          choose = dialog => ((RadioButton)dialog.Controls.Find("radioSelected", true).Single()).Checked = true;
-          copy();
-          Assert.Equal((mask & ~WorkItemCopyToClipboard.AllItems) | WorkItemCopyToClipboard.SelectedOnly, ConfigProxy.Operations.ClipboardCls);
-          Assert.Equal("task path\tstarted\tr\tinvoiced" + Environment.NewLine + "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo" + Environment.NewLine, Clipboard.GetText());
-        }
-      }
     }
   }
 }

@@ -13,6 +13,7 @@ using CyroRo.Apps.Config.Specific;
 using CyroRo.Apps.Extensions;
 using CyroRo.Server;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.App.WinForms;
 using Soldetix.Auriga.Bs.Core;
@@ -61,6 +62,8 @@ namespace ObvaVia.Tests
       program = new StartedProgram("/db:" + location);
       form = (CyroRoForm)program.Form;
 
+      // The dates as written in the United States, which the window takes as it opens.
+      ConfigProxy.General.Regional.DateTimeFormatter = "en-US";
       ConfigProxy.Window.WorkItemsPrv = new CvWindowWorkItems(true)
       {
         AnalysisPeriod = PolicyAnalysisPeriod.Day,
@@ -68,7 +71,7 @@ namespace ObvaVia.Tests
       };
       Ribbon("barButtonItemWorkItems");
       window = form.ActiveMdiChild;
-      list = Find<ListView>(window, "lvActivities");
+      list = Dialogs.Find<ListView>(window, "lvActivities");
     }
 
     public void Dispose()
@@ -87,17 +90,7 @@ namespace ObvaVia.Tests
     /// </summary>
     private void Ribbon(string button, Action<Form> answer)
     {
-      BuilderServices.WithModal<object>(() => { Ribbon(button); return null; }, answer);
-    }
-
-    private static T Find<T>(Control parent, string name) where T : Control
-    {
-      return (T)parent.Controls.Find(name, true).Single();
-    }
-
-    private static void Press(Form dialog, string text)
-    {
-      BuilderServices.Buttons(dialog).Single(b => b.Text == text).PerformClick();
+      Dialogs.Answer(() => Ribbon(button), answer);
     }
 
     /// <summary>
@@ -105,11 +98,11 @@ namespace ObvaVia.Tests
     /// </summary>
     private static void ChooseBeta(Form dialog)
     {
-      BuilderServices.WithModal<object>(() => { Press(dialog, "Change..."); return null; }, chooser =>
+      Dialogs.Answer(() => Dialogs.Press(dialog, "Change..."), chooser =>
       {
-        TreeNode root = Find<TreeView>(chooser, "tvTasks").Nodes[0];
+        TreeNode root = Dialogs.Find<TreeView>(chooser, "tvTasks").Nodes[0];
         root.TreeView.SelectedNode = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "Work").Nodes.Cast<TreeNode>().Single(n => n.Text == "Beta");
-        Press(chooser, "OK");
+        Dialogs.Press(chooser, "OK");
       });
     }
 
@@ -150,7 +143,7 @@ namespace ObvaVia.Tests
 
     private string[] Panel()
     {
-      return new[] { "lblNumberTasks", "fldDurationExact", "fldValueExact" }.Select(name => Find<Control>(window, name).Text).ToArray();
+      return new[] { "lblNumberTasks", "fldDurationExact", "fldValueExact" }.Select(name => Dialogs.Find<Control>(window, name).Text).ToArray();
     }
 
     private static IDtoTask[] Items(DbIntWn task)
@@ -181,64 +174,48 @@ namespace ObvaVia.Tests
       Ribbon("barBtnWiNewGeneric", dialog =>
       {
         ChooseBeta(dialog);
-        Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
-        Find<TextBox>(dialog, "tbDescription").Text = "b2";
-        Press(dialog, "OK");
+        Dialogs.Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
+        Dialogs.Find<TextBox>(dialog, "tbDescription").Text = "b2";
+        Dialogs.Press(dialog, "OK");
       });
       IDtoTask created = Item(beta, "b2");
       Assert.Equal(DateTime.Today, created.Started.ValueNative.Date);
       Assert.Equal(TimeSpan.FromHours(2), created.Finished - created.Started);
-    }
 
-    [Fact]
-    public void NewWorkItemOnTheDateOfTheSelectedItem()
-    {
-      Select("b1");
-      Ribbon("barBtnWiNewByDate", dialog =>
+      // By date on the selected item's day, and continuously from its end.
+      foreach (string command in new[] { "ByDate", "Cont" })
       {
-        ChooseBeta(dialog);
-        Find<NumericUpDown>(dialog, "tbDurMinutes").Value = 10;
-        Find<TextBox>(dialog, "tbDescription").Text = "b2";
-        Press(dialog, "OK");
-      });
-      IDtoTask created = Item(beta, "b2");
-      Assert.Equal(Fifth, created.Started.ValueNative.Date);
-      Assert.Contains("b2", Rows());
-    }
-
-    [Fact]
-    public void NewContinuousWorkItemStartsWhereTheSelectedOneEnds()
-    {
-      Select("b1");
-      Ribbon("barBtnWiNewCont", dialog =>
-      {
-        ChooseBeta(dialog);
-        Find<NumericUpDown>(dialog, "tbDurMinutes").Value = 30;
-        Press(dialog, "OK");
-      });
-      IDtoTask created = Items(beta).Last();
-      Assert.Equal(new[] { Fifth.AddHours(10.5), Fifth.AddHours(11) }, new[] { created.Started.ValueNative, created.Finished.ValueNative });
+        Select("b1");
+        Ribbon("barBtnWiNew" + command, dialog =>
+        {
+          ChooseBeta(dialog);
+          Dialogs.Find<NumericUpDown>(dialog, "tbDurMinutes").Value = 30;
+          Dialogs.Find<TextBox>(dialog, "tbDescription").Text = command;
+          Dialogs.Press(dialog, "OK");
+        });
+      }
+      Assert.Equal(Fifth, Item(beta, "ByDate").Started.ValueNative.Date);
+      Assert.Contains("ByDate", Rows());
+      IDtoTask continued = Item(beta, "Cont");
+      Assert.Equal(new[] { Fifth.AddHours(10.5), Fifth.AddHours(11) }, new[] { continued.Started.ValueNative, continued.Finished.ValueNative });
     }
 
     [Fact]
     public void DuplicateCopiesTheSelectedItem()
     {
+      // For today: the same hours today, out of the listed day.
       Select("a2");
-      Ribbon("barBtnWiDuplicate", dialog => Press(dialog, "OK"));
-      IDtoTask[] copies = Items(alpha).Where(wi => wi.Description.ValueNative == "a2").ToArray();
-      Assert.Equal(2, copies.Length);
-      Assert.NotEqual(copies[0].Id, copies[1].Id);
-      Assert.Single(copies.Select(wi => Tuple.Create(wi.Started.ValueNative, wi.Finished.ValueNative, wi.Rate.ValueNative, wi.Invoiced.ValueNative, wi.Evidence.ValueNative)).Distinct());
-    }
-
-    [Fact]
-    public void DuplicateForTodayCopiesTheSelectedItemToToday()
-    {
-      Select("a2");
-      Ribbon("barBtnWiDuplicateToday", dialog => Press(dialog, "OK"));
+      Ribbon("barBtnWiDuplicateToday", dialog => Dialogs.Press(dialog, "OK"));
       IDtoTask copy = Items(alpha).Last();
       Assert.Equal(new object[] { "a2", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10.5), 10m, true, "E2" },
         new object[] { copy.Description.ValueNative, copy.Started.ValueNative, copy.Finished.ValueNative, copy.Rate.ValueNative, copy.Invoiced.ValueNative, copy.Evidence.ValueNative });
+
+      Select("a2");
+      Ribbon("barBtnWiDuplicate", dialog => Dialogs.Press(dialog, "OK"));
+      IDtoTask[] copies = Items(alpha).Where(wi => wi.Description.ValueNative == "a2" && wi.Started.ValueNative.Date == Fifth).ToArray();
+      Assert.Equal(2, copies.Length);
+      Assert.NotEqual(copies[0].Id, copies[1].Id);
+      Assert.Single(copies.Select(wi => Tuple.Create(wi.Started.ValueNative, wi.Finished.ValueNative, wi.Rate.ValueNative, wi.Invoiced.ValueNative, wi.Evidence.ValueNative)).Distinct());
     }
 
     [Fact]
@@ -247,9 +224,9 @@ namespace ObvaVia.Tests
       Select("a2");
       Ribbon("barBtnWiModify", dialog =>
       {
-        Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
-        Find<TextBox>(dialog, "tbDescription").Text = "a2 longer";
-        Press(dialog, "OK");
+        Dialogs.Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
+        Dialogs.Find<TextBox>(dialog, "tbDescription").Text = "a2 longer";
+        Dialogs.Press(dialog, "OK");
       });
       IDtoTask changed = Item(alpha, "a2 longer");
       Assert.Equal(TimeSpan.FromHours(2.5), changed.Finished - changed.Started);
@@ -257,12 +234,12 @@ namespace ObvaVia.Tests
       Select("a2 longer", "b1");
       Ribbon("barBtnWiModify", dialog =>
       {
-        Assert.Equal("2", Find<TextBox>(dialog, "tbInfoNumber").Text);
-        Find<CheckBox>(dialog, "chkChangeDesc").Checked = true;
-        Find<TextBox>(dialog, "tbDescription").Text = "bulk";
-        Find<RadioButton>(dialog, "radioSet").Checked = true;
-        Find<TextBox>(dialog, "tbRate").Text = "5";
-        Press(dialog, "Save");
+        Assert.Equal("2", Dialogs.Find<TextBox>(dialog, "tbInfoNumber").Text);
+        Dialogs.Find<CheckBox>(dialog, "chkChangeDesc").Checked = true;
+        Dialogs.Find<TextBox>(dialog, "tbDescription").Text = "bulk";
+        Dialogs.Find<RadioButton>(dialog, "radioSet").Checked = true;
+        Dialogs.Find<TextBox>(dialog, "tbRate").Text = "5";
+        Dialogs.Press(dialog, "Save");
       });
       Assert.Equal(new[] { "bulk", "bulk" }, Rows());
       Assert.Equal(new object[] { 5m, 5m, true, false }, new object[] { Item(alpha, "bulk").Rate.ValueNative, Item(beta, "bulk").Rate.ValueNative,
@@ -273,9 +250,9 @@ namespace ObvaVia.Tests
     public void DeleteAsksAsTheSettingsSayAndTheTotalsFollow()
     {
       Select("b1");
-      Ribbon("barBtnWiDelete", dialog => Press(dialog, "Don't delete"));
+      Ribbon("barBtnWiDelete", dialog => Dialogs.Press(dialog, "Don't delete"));
       Assert.Single(Items(beta));
-      Ribbon("barBtnWiDelete", dialog => Press(dialog, "Delete"));
+      Ribbon("barBtnWiDelete", dialog => Dialogs.Press(dialog, "Delete"));
       Assert.Empty(Items(beta));
       Pump();
       Assert.Equal(new[] { "a2" }, Rows());
@@ -291,9 +268,16 @@ namespace ObvaVia.Tests
     [Fact]
     public void StartTheSameTaskCopiesWhatThePoliciesSay()
     {
+      // Continuously: where the last item ends.
+      Select("b1");
+      Ribbon("barBtnWiStartSameTaskCont");
+      IDtoRunning job = ClientCtx.VJob.QrJob;
+      Assert.Equal(new object[] { beta, Fifth.AddHours(10.5) }, new object[] { job.ProjectId, job.Started.ValueNative });
+      StandardOperations.Running.Cancel(true);
+
       Select("a2");
       Ribbon("barBtnWiStartSameTask");
-      IDtoRunning job = ClientCtx.VJob.QrJob;
+      job = ClientCtx.VJob.QrJob;
       Assert.True(job.IsRunning());
       Assert.Equal(new object[] { alpha, "a2", true, 10m, true },
         new object[] { job.ProjectId, job.Description.ValueNative, job.Evidence.IsNull, job.Rate.ValueNative, job.Invoiced.IsNull });
@@ -301,12 +285,33 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
-    public void StartTheSameTaskContinuouslyStartsWhereTheLastItemEnds()
+    public void WorkItemsAreCopiedWithTheColumnsAndRangeChosenInTheDialog()
     {
+      // All listed items, with the header, of the task path, start, rate and invoiced columns.
+      Ribbon("barBtnWiClipboard", dialog =>
+      {
+        Dialogs.Find<RadioButton>(dialog, "radioAll").Checked = true;
+        Dialogs.Find<RadioButton>(dialog, "radioHeader").Checked = true;
+        foreach (CheckEdit check in Dialogs.Find<Control>(dialog, "gbColumns").Controls.OfType<CheckEdit>())
+          check.Checked = new[] { "chkTaskPath", "chkStarted", "chkRate", "chkInvoiced" }.Contains(check.Name);
+        ((IButtonControl)dialog.AcceptButton).PerformClick();
+      });
+      var mask = WorkItemCopyToClipboard.AllItems | WorkItemCopyToClipboard.IncludeHeader | WorkItemCopyToClipboard.ColumnTaskPath
+        | WorkItemCopyToClipboard.ColumnStarted | WorkItemCopyToClipboard.ColumnRate | WorkItemCopyToClipboard.ColumnInvoiced;
+      Assert.Equal(mask, ConfigProxy.Operations.ClipboardCls);
+      string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+      Assert.Equal("task path\tstarted\tr\tinvoiced", lines[0]);
+      Assert.Equal(new[] { "Work / Alpha\t3/5/2024 9:00:00 AM\t10.00\tYep", "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo" }, lines.Skip(1).OrderBy(l => l, StringComparer.Ordinal));
+
+      // The dialog opens on the saved choice; only the range changes, to the selected item.
       Select("b1");
-      Ribbon("barBtnWiStartSameTaskCont");
-      IDtoRunning job = ClientCtx.VJob.QrJob;
-      Assert.Equal(new object[] { beta, Fifth.AddHours(10.5) }, new object[] { job.ProjectId, job.Started.ValueNative });
+      Ribbon("barBtnWiClipboard", dialog =>
+      {
+        Dialogs.Find<RadioButton>(dialog, "radioSelected").Checked = true;
+        ((IButtonControl)dialog.AcceptButton).PerformClick();
+      });
+      Assert.Equal((mask & ~WorkItemCopyToClipboard.AllItems) | WorkItemCopyToClipboard.SelectedOnly, ConfigProxy.Operations.ClipboardCls);
+      Assert.Equal(lines[0] + Environment.NewLine + "Work / Beta\t3/5/2024 9:00:00 AM\t20.00\tNo" + Environment.NewLine, Clipboard.GetText());
     }
 
     [Fact]
@@ -314,9 +319,9 @@ namespace ObvaVia.Tests
     {
       Key(Keys.Control | Keys.Left);
       Assert.Equal(new[] { "a1", "h1" }, Rows().OrderBy(d => d));
-      Find<ComboBox>(window, "cmbFilterHidden").SelectedIndex = (int)FilterByHidden.Visible;
+      Dialogs.Find<ComboBox>(window, "cmbFilterHidden").SelectedIndex = (int)FilterByHidden.Visible;
       Assert.Equal(new[] { "a1" }, Rows());
-      Find<ComboBox>(window, "cmbFilterHidden").SelectedIndex = (int)FilterByHidden.Hidden;
+      Dialogs.Find<ComboBox>(window, "cmbFilterHidden").SelectedIndex = (int)FilterByHidden.Hidden;
       Assert.Equal(new[] { "h1" }, Rows());
       Key(Keys.Control | Keys.Right);
       Assert.Empty(Rows());
@@ -325,14 +330,14 @@ namespace ObvaVia.Tests
       Assert.Empty(Rows());
       Key(Keys.Control | Keys.Shift | Keys.R);
       Assert.Equal(4, Rows().Length);
-      Find<ComboBox>(window, "cmbFilterInvoiced").SelectedIndex = (int)FilterByInvoiced.Invoiced;
+      Dialogs.Find<ComboBox>(window, "cmbFilterInvoiced").SelectedIndex = (int)FilterByInvoiced.Invoiced;
       Assert.Equal(new[] { "a1", "a2" }, Rows().OrderBy(d => d));
-      Find<TextBox>(window, "tbFilterByEvidence").Text = "e2";
+      Dialogs.Find<TextBox>(window, "tbFilterByEvidence").Text = "e2";
       Pump();
       Assert.Equal(new[] { "a2" }, Rows());
 
       Key(Keys.Control | Keys.Shift | Keys.R);
-      Find<CheckBox>(window, "chkSortByName").Checked = true;
+      Dialogs.Find<CheckBox>(window, "chkSortByName").Checked = true;
       Assert.Equal(new[] { "h1", "a1", "a2", "b1" }, Rows());
     }
   }
