@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Belsavo.Apps.Defs.UI;
 using CyroRo;
 using CyroRo.Apps;
-using CyroRo.Apps.Adapters;
 using CyroRo.Apps.Config;
 using CyroRo.Apps.Config.Specific;
 using CyroRo.Apps.Extensions;
@@ -26,18 +25,13 @@ namespace ObvaVia.Tests
   /// <summary>
   /// The client as the program joins it: CoreCtx for the settings, ClientCtx's server link opened
   /// on a database made by the data layer, the changes made through StandardOperations, and the
-  /// views and adapters that follow them.
+  /// views that follow them.
   /// </summary>
   [Collection("WinForms")]
   public class Apps001Tests : IDisposable
   {
     private readonly IServiceManager manager;
     private readonly string location;
-
-    static Apps001Tests()
-    {
-      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
-    }
 
     public Apps001Tests()
     {
@@ -80,9 +74,6 @@ namespace ObvaVia.Tests
       return Tree.EnumerateTaskChildren(parent).Single(t => t.Name.ValueNative == name.Trim()).Id;
     }
 
-    private static string[] Nodes(TreeNodeCollection nodes, string prefix = "") =>
-      nodes.Cast<TreeNode>().SelectMany(n => new[] { prefix + n.Text }.Concat(Nodes(n.Nodes, prefix + n.Text + "/"))).ToArray();
-
     [Fact]
     public void TheTaskHierarchyFollowsEachOperationAndMatchesTheDatabase()
     {
@@ -91,80 +82,59 @@ namespace ObvaVia.Tests
       Tree.TaskAdded += t => added.Add(t.Name.ValueNative);
       Tree.TaskChanged += (t, hidden) => changed.Add(Tuple.Create(t.Name.ValueNative, hidden));
 
-      using (var form = new Form())
-      using (var treeView = new TaskTreeView())
-      using (var menu = new TreeVisibilityMenu())
+      DbIntWn work = Add(DbIntWn.Null, " Work ", container: true);
+      DbIntWn home = Add(DbIntWn.Null, "Home");
+      DbIntWn alpha = Add(work, "Alpha");
+      DbIntWn beta = Add(work, "Beta");
+      DbIntWn design = Add(alpha, "Design");
+      Assert.Equal(new[] { "Work", "Home", "Alpha", "Beta", "Design" }, added);
+      Assert.Equal(new[] { "Work", "Work / Alpha", "Work / Alpha / Design", "Work / Beta", "Home" }, Paths());
+
+      StandardOperations.Project.Rename(alpha, "Apollo");
+      Assert.Equal(new[] { "Work", "Apollo", "Design" }, Tree.GetTaskNamesFromRoot(design));
+      Assert.Equal("Work / Apollo", Tree.GetTaskFullName(design).Prefix);
+
+      StandardOperations.Project.Reparent(alpha, home);
+      Assert.Equal(new[] { "Work", "Work / Beta", "Home", "Home / Apollo", "Home / Apollo / Design" }, Paths());
+      Assert.True(Tree.IsTaskDescendantOf(design, home));
+      Assert.False(Tree.IsTaskDescendantOf(design, work));
+      Assert.Equal(new[] { design, alpha, home }, Tree.GetTaskFamily(home, ViewTaskHierarchy.GetTaskFamilyTips.IncludeRoot));
+
+      // Hiding a task hides its subtree.
+      StandardOperations.Project.SetHiddenFlag(new Selection(Tree.GetTask(home)));
+      Assert.True(Tree.GetTaskHidden(design));
+      Assert.Equal(new[] { TaskVisibilityStatus.FirstHidden, TaskVisibilityStatus.DeepHidden },
+        new[] { Tree.GetTaskVisibilityStatus(home), Tree.GetTaskVisibilityStatus(alpha) });
+      Assert.Equal(TaskVisibilityStatus.Visible, Tree.GetTaskVisibilityStatusPre(home));
+      Assert.Equal(Tuple.Create("Home", true), changed.Last());
+
+      StandardOperations.Project.ChangePinnedFlag(new Selection(Tree.GetTask(beta)));
+      StandardOperations.Project.ChangeFavouriteFlag(new Selection(Tree.GetTask(design)));
+      Assert.Equal(new[] { beta, design }, Tree.EnumeratePinnedTasks());
+      Assert.Equal(new[] { beta }, Tree.EnumeratePinnedTasks(work));
+      Assert.Equal(new[] { "Design" }, Tree.EnumerateFavouriteTasks().Select(t => t.Name.ValueNative));
+      StandardOperations.Project.ChangePinnedFlag(new Selection(Tree.GetTask(beta)));
+      Assert.Equal(new[] { design }, Tree.EnumeratePinnedTasks());
+
+      StandardUI.TaskGetSortCls = () => ProjectSortOrder.ByName;
+      StandardOperations.Project.Sort(new Selection(null));
+      Assert.Equal(new[] { home, work }, Tree.GetTaskOrder(DbIntWn.Null));
+
+      // The copied structure goes in under a visible task as a visible copy.
+      Tree.CopyToClipboard(alpha);
+      StandardUI.PasteStructure = prms =>
       {
-        form.Controls.Add(treeView);
-        form.Show();
-        using (var adapter = new AdapterTaskTreeView(treeView, menu))
-        {
-          adapter.InitializeViewForTaskTree(DbIntWn.Null);
+        Assert.Equal(alpha, prms.SourceTaskId);
+        prms.Policy = PolicyPasteStructure.Root;
+        prms.OutRootName = "Apollo 2";
+        return true;
+      };
+      StandardOperations.Project.PasteStructure(new Selection(Tree.GetTask(work)));
+      Assert.False(Tree.GetTaskHidden(Id("Work / Apollo 2 / Design")));
 
-          DbIntWn work = Add(DbIntWn.Null, " Work ", container: true);
-          DbIntWn home = Add(DbIntWn.Null, "Home");
-          DbIntWn alpha = Add(work, "Alpha");
-          DbIntWn beta = Add(work, "Beta");
-          DbIntWn design = Add(alpha, "Design");
-          Assert.Equal(new[] { "Work", "Home", "Alpha", "Beta", "Design" }, added);
-          Assert.Equal(new[] { "Work", "Work / Alpha", "Work / Alpha / Design", "Work / Beta", "Home" }, Paths());
-          string root = treeView.Nodes[0].Text + "/";
-          Assert.Contains(root + "Work/Alpha/Design", Nodes(treeView.Nodes));
-
-          StandardOperations.Project.Rename(alpha, "Apollo");
-          Assert.Equal(new[] { "Work", "Apollo", "Design" }, Tree.GetTaskNamesFromRoot(design));
-          Assert.Equal("Work / Apollo", Tree.GetTaskFullName(design).Prefix);
-
-          StandardOperations.Project.Reparent(alpha, home);
-          Assert.Equal(new[] { "Work", "Work / Beta", "Home", "Home / Apollo", "Home / Apollo / Design" }, Paths());
-          Assert.True(Tree.IsTaskDescendantOf(design, home));
-          Assert.False(Tree.IsTaskDescendantOf(design, work));
-          Assert.Equal(new[] { design, alpha, home }, Tree.GetTaskFamily(home, ViewTaskHierarchy.GetTaskFamilyTips.IncludeRoot));
-          Assert.Contains(root + "Home/Apollo/Design", Nodes(treeView.Nodes));
-
-          // Hiding a task hides its subtree; the tree in regular visibility drops the branch.
-          StandardOperations.Project.SetHiddenFlag(new Selection(Tree.GetTask(home)));
-          Assert.True(Tree.GetTaskHidden(design));
-          Assert.Equal(new[] { TaskVisibilityStatus.FirstHidden, TaskVisibilityStatus.DeepHidden },
-            new[] { Tree.GetTaskVisibilityStatus(home), Tree.GetTaskVisibilityStatus(alpha) });
-          Assert.Equal(TaskVisibilityStatus.Visible, Tree.GetTaskVisibilityStatusPre(home));
-          Assert.Equal(Tuple.Create("Home", true), changed.Last());
-          Assert.Equal(new[] { root + "Work", root + "Work/Beta" }, Nodes(treeView.Nodes).Skip(1));
-          menu.TreeVisibility = TaskTreeVisibility.All;
-          Assert.Contains(root + "Home/Apollo/Design", Nodes(treeView.Nodes));
-
-          StandardOperations.Project.ChangePinnedFlag(new Selection(Tree.GetTask(beta)));
-          StandardOperations.Project.ChangeFavouriteFlag(new Selection(Tree.GetTask(design)));
-          Assert.Equal(new[] { beta, design }, Tree.EnumeratePinnedTasks());
-          Assert.Equal(new[] { beta }, Tree.EnumeratePinnedTasks(work));
-          Assert.Equal(new[] { "Design" }, Tree.EnumerateFavouriteTasks().Select(t => t.Name.ValueNative));
-          StandardOperations.Project.ChangePinnedFlag(new Selection(Tree.GetTask(beta)));
-          Assert.Equal(new[] { design }, Tree.EnumeratePinnedTasks());
-
-          StandardUI.TaskGetSortCls = () => ProjectSortOrder.ByName;
-          StandardOperations.Project.Sort(new Selection(null));
-          Assert.Equal(new[] { home, work }, Tree.GetTaskOrder(DbIntWn.Null));
-          Assert.Equal(new[] { "Home", "Work" }, treeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-
-          // The copied structure goes in under a visible task as a visible copy.
-          Tree.CopyToClipboard(alpha);
-          StandardUI.PasteStructure = prms =>
-          {
-            Assert.Equal(alpha, prms.SourceTaskId);
-            prms.Policy = PolicyPasteStructure.Root;
-            prms.OutRootName = "Apollo 2";
-            return true;
-          };
-          StandardOperations.Project.PasteStructure(new Selection(Tree.GetTask(work)));
-          Assert.False(Tree.GetTaskHidden(Id("Work / Apollo 2 / Design")));
-          Assert.Contains(root + "Work/Apollo 2/Design", Nodes(treeView.Nodes));
-
-          Assert.True(StandardOperations.Project.Delete(home));
-          Assert.False(Tree.IsClipboardActive);
-          Assert.ThrowsAny<Exception>(() => Tree.GetTask(design));
-          Assert.DoesNotContain(Nodes(treeView.Nodes), n => n.StartsWith(root + "Home"));
-        }
-      }
+      Assert.True(StandardOperations.Project.Delete(home));
+      Assert.False(Tree.IsClipboardActive);
+      Assert.ThrowsAny<Exception>(() => Tree.GetTask(design));
 
       Func<string[]> snapshot = () => Tree.EnumerateTaskIds().Select(id =>
         Tree.GetTaskPath(id) + "|" + Tree.GetTaskHidden(id) + "|" + Tree.GetTask(id).Favourite + "|" + string.Join(",", Tree.GetTaskOrder(id))).ToArray();
@@ -212,84 +182,6 @@ namespace ObvaVia.Tests
       sort(ProjectSortOrder.MaskNone);
       Assert.Equal(4, sorted.Count);
       Assert.Equal(Tuple.Create(DbIntWn.Null, true), sorted[1]);
-    }
-
-    [Fact]
-    public void StatisticsTotalAFamilyOverAPeriodByTheFiltersAndTheQuantum()
-    {
-      ConfigProxy.Policies.TimeQuantum = PolicyTimeQuantum.Q15m;
-      ConfigProxy.Policies.QuantumFormula = PolicyQuantumFormula.Ceil;
-      DbIntWn client = Add(DbIntWn.Null, "Client");
-      DbIntWn meeting = Add(client, "Meeting");
-      DbIntWn old = Add(client, "Old");
-      Action<DbIntWn, int, int, int, bool?> work = (task, day, hour, minutes, invoiced) =>
-      {
-        var start = new DateTime(2024, 3, day, hour, 0, 0);
-        Assert.True(StandardOperations.WorkItem.Create(task, start, start.AddMinutes(minutes), "", 60m, invoiced, ""));
-      };
-      work(client, 4, 9, 50, true);
-      work(meeting, 5, 10, 20, false);
-      work(old, 5, 11, 10, null);
-      work(meeting, 28, 9, 60, false);
-      StandardOperations.Project.SetHiddenFlag(new Selection(Tree.GetTask(old)));
-
-      using (var form = new Form())
-      using (var treeView = new TaskTreeView())
-      using (var from = new DateTimePicker { ShowCheckBox = true, Value = new DateTime(2024, 3, 1) })
-      using (var to = new DateTimePicker { ShowCheckBox = true, Value = new DateTime(2024, 3, 10) })
-      using (var hidden = new ComboBoxEdit())
-      using (var invoiced = new ComboBoxEdit())
-      using (var path = new TextBox())
-      using (var summary = new ListView())
-      {
-        form.Controls.AddRange(new Control[] { treeView, from, to, hidden, invoiced, path, summary });
-        form.Show();
-        ComboFilterHiddenInvoiced.SetupHidden(hidden);
-        ComboFilterHiddenInvoiced.SetupInvoiced(invoiced);
-        hidden.SelectedIndex = invoiced.SelectedIndex = 0;
-        for (int row = 0; row < 5; row++)
-          summary.Items.Add(new ListViewItem(new[] { "", "", "" }));
-
-        using (var tasks = new AdapterTaskTreeView(treeView))
-        using (var statistics = new AdapterStatistics())
-        {
-          statistics.AttachOutputControls(summary);
-          statistics.AttachInputControls(tasks, from, to, hidden, invoiced, path);
-          statistics.InitializeView();
-          tasks.InitializeViewForTaskTree(client);
-          Func<int, string> family = row => summary.Items[row].SubItems[2].Text;
-
-          Assert.Equal("1", summary.Items[0].SubItems[1].Text);
-          Assert.Equal(new[] { "3", Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(80)), Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(60 + 30 + 15)),
-            Fmt.Currency.ToString(80m), Fmt.Currency.ToString(105m) }, Enumerable.Range(0, 5).Select(family));
-          Assert.Equal("Client", path.Text);
-
-          hidden.SelectedIndex = (int)FilterByHidden.Visible;
-          Assert.Equal("2", family(0));
-          hidden.SelectedIndex = (int)FilterByHidden.Hidden;
-          Assert.Equal("1", family(0));
-          hidden.SelectedIndex = (int)FilterByHidden.NoFiltering;
-
-          var byInvoiced = new Dictionary<FilterByInvoiced, string>();
-          foreach (FilterByInvoiced filter in new[] { FilterByInvoiced.Invoiceable, FilterByInvoiced.NonInvoicable, FilterByInvoiced.Invoiced, FilterByInvoiced.NotInvoiced })
-          {
-            invoiced.SelectedIndex = (int)filter;
-            byInvoiced[filter] = family(0) + " " + family(1);
-          }
-          Assert.Equal(new[] { "2 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(70)), "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(10)),
-            "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(50)), "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(20)) }, byInvoiced.Values);
-          invoiced.SelectedIndex = (int)FilterByInvoiced.NoFiltering;
-
-          // A new formula re-counts at once; so does a work item added in the period, and a later
-          // period end takes in the later one.
-          ConfigProxy.Policies.QuantumFormula = PolicyQuantumFormula.Floor;
-          Assert.Equal(Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(45 + 15 + 0)), family(2));
-          work(meeting, 6, 8, 5, false);
-          Assert.Equal("4", family(0));
-          to.Value = new DateTime(2024, 3, 31);
-          Assert.Equal("5", family(0));
-        }
-      }
     }
 
     [Fact]

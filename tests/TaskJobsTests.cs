@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Belsavo.Apps.Defs.UI;
 using CyroRo;
 using CyroRo.Apps;
 using CyroRo.Apps.Adapters;
@@ -13,6 +14,7 @@ using CyroRo.Apps.Extensions;
 using CyroRo.Apps.OldAssembly;
 using CyroRo.Server;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using Soldetix.Auriga.Db.Types;
 using Xunit;
 using Fmt = CyroRo.Apps.FormattingCenter;
@@ -60,46 +62,7 @@ namespace ObvaVia.Tests
       typeof(BarItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
     }
 
-    private void Modal(string ribbonItem, Action<Form> answer) => Modal(() => Click(ribbonItem), answer);
-
-    private static int modalDepth;
-
-    /// <summary>
-    /// Runs show and answers the first modal window it opens; a further one (an error message) is
-    /// closed and fails the test instead of waiting for a click. A nested call answers its own.
-    /// </summary>
-    private static void Modal(Action show, Action<Form> answer)
-    {
-      int depth = ++modalDepth;
-      Form answered = null;
-      var failures = new List<string>();
-      using (var timer = new Timer { Interval = 100 })
-      {
-        timer.Tick += (s, e) =>
-        {
-          Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-          if (depth != modalDepth || modal == null || modal == answered)
-            return;
-          if (answered != null)
-          {
-            failures.Add(modal.Text + ": " + string.Join(" ", modal.Controls.Cast<Control>().Select(c => c.Text)));
-            modal.Close();
-            return;
-          }
-          answered = modal;
-          try { answer(modal); }
-          catch (Exception ex) { failures.Add(ex.ToString()); modal.Close(); }
-        };
-        timer.Start();
-        try { show(); }
-        finally { modalDepth--; }
-      }
-      Assert.Empty(failures);
-    }
-
-    private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
-
-    private static Button Button(Form dialog, string text) => BuilderServices.Buttons(dialog).Single(b => b.Text == text);
+    private void Modal(string ribbonItem, params Action<Form>[] answers) => Dialogs.Answer(() => Click(ribbonItem), answers);
 
     private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
@@ -121,8 +84,8 @@ namespace ObvaVia.Tests
       IFrmTasks tasks = OpenTasks();
       var window = (Form)tasks;
       TaskTreeView tree = tasks.TaskTreeView;
-      TextBox path = Find<TextBox>(window, "tbRootTask");
-      ListView summary = Find<ListView>(window, "lvSummary");
+      TextBox path = Dialogs.Find<TextBox>(window, "tbRootTask");
+      ListView summary = Dialogs.Find<ListView>(window, "lvSummary");
       Func<string> sessions = () => summary.Items[0].SubItems[2].Text;
 
       TreeNode root = tree.Nodes.Cast<TreeNode>().Single();
@@ -136,7 +99,7 @@ namespace ObvaVia.Tests
 
       // The period follows the From check box as well as its date.
       Select(tree, work);
-      DateTimePicker from = Find<DateTimePicker>(window, "dtRangeFrom");
+      DateTimePicker from = Dialogs.Find<DateTimePicker>(window, "dtRangeFrom");
       from.Value = new DateTime(2024, 3, 10);
       from.Checked = true;
       Assert.Equal("1", sessions());
@@ -146,7 +109,7 @@ namespace ObvaVia.Tests
       // A hidden task leaves the regular tree and the selection with it.
       Select(tree, alpha);
       Click("barBtnTaskHidden");
-      Find<TreeVisibilityMenu>(window, "treeVisibilityMenu").TreeVisibility = TaskTreeVisibility.Regular;
+      Dialogs.Find<TreeVisibilityMenu>(window, "treeVisibilityMenu").TreeVisibility = TaskTreeVisibility.Regular;
       Assert.DoesNotContain(Nodes(tree.Nodes), n => n.Text == "Alpha");
       Assert.Same(root, tree.SelectedNode);
       Assert.Equal("(All tasks)", path.Text);
@@ -159,6 +122,71 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
+    public void StatisticsTotalAFamilyOverAPeriodByTheFiltersAndTheQuantum()
+    {
+      IFrmTasks tasks = OpenTasks();
+      var window = (Form)tasks;
+      ConfigProxy.Policies.TimeQuantum = PolicyTimeQuantum.Q15m;
+      ConfigProxy.Policies.QuantumFormula = PolicyQuantumFormula.Ceil;
+      Func<DbIntWn, string, DbIntWn> add = (parent, name) =>
+      {
+        Assert.True(StandardOperations.Project.CreateCls(parent, name, "", "", false, ProjectFavourite.Regular, null, DbBoolWn.Null));
+        return ClientCtx.VTasks.EnumerateTaskChildren(parent).Single(t => t.Name.ValueNative == name).Id;
+      };
+      DbIntWn client = add(DbIntWn.Null, "Client"), meeting = add(client, "Meeting"), old = add(client, "Old");
+      Action<DbIntWn, int, int, int, bool?> work = (task, day, hour, minutes, invoiced) =>
+      {
+        var start = new DateTime(2024, 3, day, hour, 0, 0);
+        Assert.True(StandardOperations.WorkItem.Create(task, start, start.AddMinutes(minutes), "", 60m, invoiced, ""));
+      };
+      work(client, 4, 9, 50, true);
+      work(meeting, 5, 10, 20, false);
+      work(old, 5, 11, 10, null);
+      work(meeting, 28, 9, 60, false);
+      Select(tasks.TaskTreeView, old);
+      Click("barBtnTaskHidden");
+
+      Select(tasks.TaskTreeView, client);
+      DateTimePicker from = Dialogs.Find<DateTimePicker>(window, "dtRangeFrom"), to = Dialogs.Find<DateTimePicker>(window, "dtRangeTo");
+      from.Value = new DateTime(2024, 3, 1);
+      to.Value = new DateTime(2024, 3, 10);
+      from.Checked = to.Checked = true;
+      ComboBoxEdit hidden = Dialogs.Find<ComboBoxEdit>(window, "cmbFilterHidden"), invoiced = Dialogs.Find<ComboBoxEdit>(window, "cmbFilterInvoiced");
+      ListView summary = Dialogs.Find<ListView>(window, "lvSummary");
+      Func<int, string> family = row => summary.Items[row].SubItems[2].Text;
+
+      Assert.Equal("1", summary.Items[0].SubItems[1].Text);
+      Assert.Equal(new[] { "3", Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(80)), Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(60 + 30 + 15)),
+        Fmt.Currency.ToString(80m), Fmt.Currency.ToString(105m) }, Enumerable.Range(0, 5).Select(family));
+      Assert.Equal("Client", Dialogs.Find<TextBox>(window, "tbRootTask").Text);
+
+      hidden.SelectedIndex = (int)FilterByHidden.Visible;
+      Assert.Equal("2", family(0));
+      hidden.SelectedIndex = (int)FilterByHidden.Hidden;
+      Assert.Equal("1", family(0));
+      hidden.SelectedIndex = (int)FilterByHidden.NoFiltering;
+
+      var byInvoiced = new Dictionary<FilterByInvoiced, string>();
+      foreach (FilterByInvoiced filter in new[] { FilterByInvoiced.Invoiceable, FilterByInvoiced.NonInvoicable, FilterByInvoiced.Invoiced, FilterByInvoiced.NotInvoiced })
+      {
+        invoiced.SelectedIndex = (int)filter;
+        byInvoiced[filter] = family(0) + " " + family(1);
+      }
+      Assert.Equal(new[] { "2 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(70)), "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(10)),
+        "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(50)), "1 " + Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(20)) }, byInvoiced.Values);
+      invoiced.SelectedIndex = (int)FilterByInvoiced.NoFiltering;
+
+      // A new formula re-counts at once; so does a work item added in the period, and a later
+      // period end takes in the later one.
+      ConfigProxy.Policies.QuantumFormula = PolicyQuantumFormula.Floor;
+      Assert.Equal(Fmt.Duration.FormatForTasksAndStatistics(TimeSpan.FromMinutes(45 + 15 + 0)), family(2));
+      work(meeting, 6, 8, 5, false);
+      Assert.Equal("4", family(0));
+      to.Value = new DateTime(2024, 3, 31);
+      Assert.Equal("5", family(0));
+    }
+
+    [Fact]
     public void TaskCommandsChangeTheTreeThroughTheirDialogs()
     {
       TaskTreeView tree = OpenTasks().TaskTreeView;
@@ -166,26 +194,26 @@ namespace ObvaVia.Tests
       Select(tree, work);
       Modal("barBtnProjectNew", dialog =>
       {
-        Find<TextBox>(dialog, "tbName").Text = "Gamma";
-        Find<TextBox>(dialog, "tbRate").Text = Fmt.Currency.ToString(12m);
-        Find<Button>(dialog, "btnSave").PerformClick();
+        Dialogs.Find<TextBox>(dialog, "tbName").Text = "Gamma";
+        Dialogs.Find<TextBox>(dialog, "tbRate").Text = Fmt.Currency.ToString(12m);
+        Dialogs.Find<Button>(dialog, "btnSave").PerformClick();
       });
       IDtoProject gamma = ClientCtx.VTasks.EnumerateTaskChildren(work).Single(t => t.Name.ValueNative == "Gamma");
       Assert.Equal(12m, gamma.Rate.ValueNative);
 
       Modal("barBtnTaskReparent", dialog =>
       {
-        Select(Find<TaskTreeView>(dialog, "tvTasks"), home);
-        Find<Button>(dialog, "btnOk").PerformClick();
+        Select(Dialogs.Find<TaskTreeView>(dialog, "tvTasks"), home);
+        Dialogs.Find<Button>(dialog, "btnOk").PerformClick();
       });
       Assert.Equal(home, ClientCtx.VTasks.GetTask(gamma.Id).ParentId);
 
       Select(tree, gamma.Id);
       Modal("barBtnProjectModify", dialog =>
       {
-        Find<TextBox>(dialog, "tbName").Text = "Alpha";
-        Find<CheckBox>(dialog, "chkPinned").Checked = true;
-        Find<Button>(dialog, "btnSave").PerformClick();
+        Dialogs.Find<TextBox>(dialog, "tbName").Text = "Alpha";
+        Dialogs.Find<CheckBox>(dialog, "chkPinned").Checked = true;
+        Dialogs.Find<Button>(dialog, "btnSave").PerformClick();
       });
       Assert.Equal(ProjectFavourite.Pinned, ClientCtx.VTasks.GetTask(gamma.Id).Favourite);
       Assert.Equal(new[] { "Alpha" }, Children(home));
@@ -196,9 +224,9 @@ namespace ObvaVia.Tests
       Select(tree, home);
       Modal("barBtnTaskStructPaste", dialog =>
       {
-        Find<RadioButton>(dialog, "radioSourceSkip").Checked = true;
-        Find<RadioButton>(dialog, "radioDuplicatesSkip").Checked = true;
-        Find<Button>(dialog, "btnOk").PerformClick();
+        Dialogs.Find<RadioButton>(dialog, "radioSourceSkip").Checked = true;
+        Dialogs.Find<RadioButton>(dialog, "radioDuplicatesSkip").Checked = true;
+        Dialogs.Find<Button>(dialog, "btnOk").PerformClick();
       });
       Assert.Equal(new[] { "Alpha", "Beta" }, Children(home));
       Assert.Equal(gamma.Id, ClientCtx.VTasks.EnumerateTaskChildren(home).First().Id);
@@ -209,7 +237,7 @@ namespace ObvaVia.Tests
       Assert.True(ClientCtx.VTasks.GetTask(pasted).IsContainer.ValueNative);
 
       // The task info dialog's Delete, confirmed as the settings ask.
-      Modal("barBtnProjectModify", dialog => Modal(() => Find<Button>(dialog, "btnDelete").PerformClick(), confirm => Button(confirm, "Delete").PerformClick()));
+      Modal("barBtnProjectModify", dialog => Dialogs.Press(dialog, "btnDelete"), confirm => Dialogs.Press(confirm, "Delete"));
       Assert.Equal(new[] { "Alpha" }, Children(home));
       Assert.DoesNotContain(Nodes(tree.Nodes), n => (n.Tag as IDtoProject)?.Id == pasted);
     }
@@ -227,12 +255,12 @@ namespace ObvaVia.Tests
       ConfigProxy.Confirmations.StartTaskContWarningEnabled = true;
       ConfigProxy.Confirmations.StartTaskContWarningMinutes = 60;
       Select(tree, alpha);
-      Modal("barBtnTaskStartCont", dialog => Button(dialog, "Start task").PerformClick());
+      Modal("barBtnTaskStartCont", dialog => Dialogs.Press(dialog, "Start task"));
       Assert.Equal(alpha, Job().CxTaskId());
       Assert.Equal(end.ToString("g"), Job().CxStarted().ValueNative.ToString("g"));
       Modal("barBtnTaskStopReview", dialog =>
       {
-        Find<Control>(dialog, "tbDescription").Text = "reviewed";
+        Dialogs.Find<Control>(dialog, "tbDescription").Text = "reviewed";
         dialog.AcceptButton.PerformClick();
       });
       Assert.False(Job().IsRunning());
@@ -241,30 +269,30 @@ namespace ObvaVia.Tests
       // The job pad resumes the last job with a new description, and cancels it when confirmed.
       Click("barButtonItemTaskController");
       JobPad pad = Application.OpenForms.OfType<JobPad>().Single();
-      Assert.Equal("Work / Alpha", Find<Label>(pad, "lblTask").Text);
-      Find<TextBox>(pad, "tbDescription").Text = "again";
-      Find<Button>(pad, "btnStart").PerformClick();
+      Assert.Equal("Work / Alpha", Dialogs.Find<Label>(pad, "lblTask").Text);
+      Dialogs.Find<TextBox>(pad, "tbDescription").Text = "again";
+      Dialogs.Find<Button>(pad, "btnStart").PerformClick();
       Assert.True(Job().IsRunning());
       Assert.Equal("again", Job().CxDescription().ValueNative);
-      Modal(() => Find<Button>(pad, "btnCancel").PerformClick(), confirm => Button(confirm, "Cancel").PerformClick());
+      Dialogs.Answer(() => Dialogs.Press(pad, "btnCancel"), confirm => Dialogs.Press(confirm, "Cancel"));
       Assert.False(Job().IsRunning());
       Assert.Equal(2, ClientCtx.SLogic.WorkItem.EnumerateByTask(alpha).Count());
 
       // A pinned task from the pad's list with a description, then a quick (favourite) task.
-      ComboBox shortcuts = Find<ComboBox>(pad, "comboTask");
+      ComboBox shortcuts = Dialogs.Find<ComboBox>(pad, "comboTask");
       shortcuts.SelectedIndex = shortcuts.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Work / Beta");
-      Find<TextBox>(pad, "tbDescriptionNew").Text = "pad";
-      Find<Button>(pad, "btnStartNew").PerformClick();
+      Dialogs.Find<TextBox>(pad, "tbDescriptionNew").Text = "pad";
+      Dialogs.Find<Button>(pad, "btnStartNew").PerformClick();
       Assert.Equal(new object[] { beta, "pad" }, new object[] { Job().CxTaskId(), Job().CxDescription().ValueNative });
-      Assert.Equal("Work / Beta", Find<Label>(pad, "lblTask").Text);
-      Find<Button>(pad, "btnQuick1").PerformClick();
+      Assert.Equal("Work / Beta", Dialogs.Find<Label>(pad, "lblTask").Text);
+      Dialogs.Find<Button>(pad, "btnQuick1").PerformClick();
       Assert.Equal(home, Job().CxTaskId());
       Assert.Equal(3, ClientCtx.SLogic.WorkItem.EnumerateByTask(beta).Count());
 
       // Under the ask policy a short job is forgotten when the user says so.
       ConfigProxy.Policies.ShortJob = PolicyShortJob.AskBeforeAbandon;
       ConfigProxy.Policies.ShortJobThreshold = 60;
-      Modal(() => Find<Button>(pad, "btnStop").PerformClick(), ask => Button(ask, "Forget").PerformClick());
+      Dialogs.Answer(() => Dialogs.Press(pad, "btnStop"), ask => Dialogs.Press(ask, "Forget"));
       Assert.False(Job().IsRunning());
       Assert.Empty(ClientCtx.SLogic.WorkItem.EnumerateByTask(home));
     }
