@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Belsavo.Apps.Defs.UI;
 using CyroRo.Apps;
 using CyroRo.Apps.Config;
@@ -24,12 +23,6 @@ namespace ObvaVia.Tests
   public class AppCoreTests : IDisposable
   {
     private readonly IServiceManager manager;
-
-    static AppCoreTests()
-    {
-      // The per-user settings folder (LocalApplicationData) of the test run is a temporary one.
-      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
-    }
 
     public AppCoreTests()
     {
@@ -247,62 +240,6 @@ namespace ObvaVia.Tests
       finally
       {
         CoreEvents.Updates.RestartChanged -= onChange;
-      }
-    }
-
-    [Fact]
-    public void UpdateCheckComparesTheNewestReleaseWithTheRunningVersion()
-    {
-      // The update storage is the stand-in server, on a folder whose release container holds the files of Blobs.
-      string root = DataLayer.NewFile("");
-      using (var server = new WebServices.Server(root))
-      {
-        Environment.SetEnvironmentVariable("OBVAVIA_SERVER", server.Address);
-        Action<string[]> blobs = names =>
-        {
-          Directory.CreateDirectory(Path.Combine(root, "release"));
-          Array.ForEach(names, name => File.WriteAllText(Path.Combine(root, "release", name), name));
-        };
-        try
-        {
-          CoreCtx.LoadSettings(null);
-          blobs(new[] { "obvavia-setup-3.6.9.exe", "obvavia-setup-beta-3.9.0.exe", "readme.txt" });
-          CheckForUpdates();
-          Assert.Equal(new Version(3, 6, 9), CoreCtx.Updates.VersionSeen);
-          Assert.Equal(UpdateCenterIcon.Automatic, CoreCtx.Updates.StatusIcon);
-          Assert.True(ConfigProxy.Updates.LastUpdateCheck.IsNotNull);
-
-          blobs(new[] { "obvavia-setup-3.7.1.exe", "obvavia-setup-3.7.0.exe" });
-          CheckForUpdates();
-          Assert.Equal(new Version(3, 7, 1), CoreCtx.Updates.VersionSeen);
-          Assert.Equal(UpdateCenterIcon.Available, CoreCtx.Updates.StatusIcon);
-          Assert.Equal(UpdateCenterStatus.Waiting, CoreCtx.Updates.Status);
-        }
-        finally
-        {
-          Environment.SetEnvironmentVariable("OBVAVIA_SERVER", null);
-          Directory.Delete(root, true);
-        }
-      }
-    }
-
-    private static void CheckForUpdates()
-    {
-      using (var done = new ManualResetEventSlim())
-      {
-        Action onIcon = done.Set;
-        CoreEvents.Updates.IconChanged += onIcon;
-        try
-        {
-          // A check starts only once the previous one has completely finished.
-          int serial = CoreCtx.Updates.Log.Serial;
-          Assert.True(SpinWait.SpinUntil(() => { CoreCtx.Updates.CheckUpdatesManual(); return CoreCtx.Updates.Log.Serial != serial; }, 10000));
-          Assert.True(done.Wait(10000));
-        }
-        finally
-        {
-          CoreEvents.Updates.IconChanged -= onIcon;
-        }
       }
     }
 

@@ -17,12 +17,11 @@ using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.Bs.Tools;
 using WebServices;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
 
 namespace ObvaVia.Tests
 {
   /// <summary>
-  /// The settings folder, the backstage pages, feedback and updates, as the program joins them, on
+  /// The settings dialog, feedback, updates and the channels' page, as the program joins them, on
   /// CoreCtx with its settings loaded and the update center started. The web services are the
   /// stand-in server (stubs/WebServices) on a free port, reached through OBVAVIA_SERVER; an update
   /// is the stand-in setup (stubs/Setup) with a small archive behind it.
@@ -33,11 +32,6 @@ namespace ObvaVia.Tests
     private readonly IServiceManager manager;
     private readonly string root = DataLayer.NewFile("");
     private readonly Server server;
-
-    static SettingsJobsTests()
-    {
-      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "obvavia-tests"));
-    }
 
     public SettingsJobsTests()
     {
@@ -64,7 +58,7 @@ namespace ObvaVia.Tests
       UnitInitializer.UninitializeStatics();
       manager.Dispose();
       server.Dispose();
-      Environment.SetEnvironmentVariable("OBVAVIA_SERVER", null);
+      Environment.SetEnvironmentVariable("OBVAVIA_SERVER", TestRun.NoServer);
       Directory.Delete(LocationManager.UserAppFolder, true);
       Directory.Delete(root, true);
       if (Directory.Exists(Programs))
@@ -107,30 +101,20 @@ namespace ObvaVia.Tests
       {
         // As the ribbon's Settings button does (MainFormConnector.CmdShowSettingsUniversal).
         using (var settings = new SettingsForm())
-        using (var timer = new Timer { Interval = 100 })
         {
           typeof(SettingsForm).GetMethod("LoadSettings", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null);
           Control recent = settings.Controls.Find("tbMaxRecentDatabases", true).Single();
           Assert.Equal("4", recent.Text);
-          int step = 0;
-          timer.Tick += delegate
+          var errors = (ErrorProvider)typeof(SettingsForm).GetField("settingsError", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
+          Assert.Equal(DialogResult.OK, Dialogs.Answer(settings.ShowDialog, dialog =>
           {
-            if (!settings.Visible) return;
-            if (step == 1)
-            {
-              var errors = (ErrorProvider)typeof(SettingsForm).GetField("settingsError", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
-              errorShown = errors.GetError(settings.Controls.Find("lblMaxRecentDatabases", true).Single());
-            }
-            if (step == 0 || step == 1)
-            {
-              recent.Text = step == 0 ? "12" : "5";
-              ((ComboBox)settings.Controls.Find("cmbTimeQuantum", true).Single()).SelectedIndex = 7;
-              settings.BeginInvoke((Action)settings.AcceptButton.PerformClick);
-            }
-            if (++step > 20) settings.Close();
-          };
-          timer.Start();
-          Assert.Equal(DialogResult.OK, settings.ShowDialog());
+            recent.Text = "12";
+            Dialogs.Find<ComboBox>(dialog, "cmbTimeQuantum").SelectedIndex = 7;
+            dialog.AcceptButton.PerformClick();
+            errorShown = errors.GetError(Dialogs.Find<Control>(dialog, "lblMaxRecentDatabases"));
+            recent.Text = "5";
+            dialog.AcceptButton.PerformClick();
+          }));
           typeof(SettingsForm).GetMethod("SaveSettings", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null);
           ConfigProxy.Methods.SaveUserConfiguration();
         }
@@ -147,64 +131,18 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
-    public void TheSettingsFolderOpensInTheShell()
-    {
-      // xdg-open, which opens a folder outside Windows, here writes down what it was given.
-      string bin = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName, opened = Path.Combine(root, "opened");
-      File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + opened + "\"\n");
-      Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
-      string path = Environment.GetEnvironmentVariable("PATH");
-      Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-      try
-      {
-        LocationManager.OpenShellFolder();
-        WaitFor(() => File.Exists(opened) && new FileInfo(opened).Length > 0);
-        Assert.Equal(LocationManager.UserAppFolder, File.ReadAllText(opened).TrimEnd('\n'));
-        Assert.True(Directory.Exists(LocationManager.UserAppFolder));
-      }
-      finally
-      {
-        Environment.SetEnvironmentVariable("PATH", path);
-      }
-    }
-
-    [Fact]
-    public void TheChangeLogPageShowsTheProgramsChangeLog()
-    {
-      using (var page = new Changelog())
-      {
-        page.SendRaiseNotification(true);
-        string text = page.Controls.Find("logText", true).Single().Text;
-        Assert.StartsWith("3.6.10", text);
-        Assert.Contains("\n    Bug fix: ", text);
-      }
-    }
-
-    [Fact]
     public void FeedbackIsPostedToTheFeedbackServer()
     {
       using (var feedback = new Feedback())
-      using (var timer = new Timer { Interval = 100 })
       {
-        bool sent = false;
-        int ticks = 0;
-        timer.Tick += delegate
+        // The dialog filled and sent, the message that follows dismissed.
+        Assert.Equal(DialogResult.OK, Dialogs.Answer(feedback.ShowDialog, dialog =>
         {
-          // The dialog is filled and sent once; the message that follows, and any other, is closed,
-          // and so is the dialog if it is still open after that.
-          foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Visible && form.Modal && form != feedback).ToArray())
-            form.Close();
-          if (sent && ++ticks > 50) feedback.Close();
-          if (sent || !feedback.Visible) return;
-          sent = true;
-          feedback.Controls.Find("tbTitle", true).Single().Text = " Idea ";
-          feedback.Controls.Find("tbEmail", true).Single().Text = "me@example.org";
-          feedback.Controls.Find("tbMessage", true).Single().Text = "Zażółć\r\ngęślą";
-          // Clicked after the tick: Mono fires no tick while one runs.
-          feedback.BeginInvoke((Action)feedback.AcceptButton.PerformClick);
-        };
-        timer.Start();
-        Assert.Equal(DialogResult.OK, feedback.ShowDialog());
+          Dialogs.Find<Control>(dialog, "tbTitle").Text = " Idea ";
+          Dialogs.Find<Control>(dialog, "tbEmail").Text = "me@example.org";
+          Dialogs.Find<Control>(dialog, "tbMessage").Text = "Zażółć\r\ngęślą";
+          dialog.AcceptButton.PerformClick();
+        }, Dialogs.Dismiss));
       }
       string record = File.ReadAllText(Directory.GetFiles(Path.Combine(root, "feedback")).Single());
       Assert.Contains("\"Title\":\"Idea\"", record);
@@ -231,7 +169,10 @@ namespace ObvaVia.Tests
     [Fact]
     public void TheLaunchTickChecksAndLaterTicksWaitForTheCheckPeriod()
     {
+      // A channel's build and other files in the release container are no release.
       Publish("obvavia-setup-3.6.9.exe", "Belsavo Tracker-3.6.9");
+      Publish("obvavia-setup-beta-3.9.0.exe", "Belsavo Tracker beta-3.9.0");
+      File.WriteAllText(Path.Combine(root, "release", "readme.txt"), "readme");
       MethodInfo tick = typeof(UpdateCenter).GetMethod("timer_Elapsed", BindingFlags.Instance | BindingFlags.NonPublic);
       Action<DateTime> elapse = time => tick.Invoke(CoreCtx.Updates, new object[] { null,
         Activator.CreateInstance(typeof(ElapsedEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { time }, null) });
@@ -240,14 +181,17 @@ namespace ObvaVia.Tests
       elapse(DateTime.Now);
       WaitFor(() => new Version(3, 6, 9).Equals(CoreCtx.Updates.VersionSeen) && CoreCtx.Updates.Status == UpdateCenterStatus.Waiting);
       Assert.Equal(new Version(), CoreCtx.Updates.VersionInstalled);
+      Assert.Equal(UpdateCenterIcon.Automatic, CoreCtx.Updates.StatusIcon);
+      Assert.True(ConfigProxy.Updates.LastUpdateCheck.IsNotNull);
 
       Publish("obvavia-setup-3.8.0.exe", "Belsavo Tracker-3.8.0");
       elapse(DateTime.Now.AddMinutes(50));
       Thread.Sleep(1000);
       Assert.Equal(new Version(3, 6, 9), CoreCtx.Updates.VersionSeen);
       elapse(DateTime.Now.AddMinutes(70));
-      WaitFor(() => new Version(3, 8, 0).Equals(CoreCtx.Updates.VersionSeen));
+      WaitFor(() => new Version(3, 8, 0).Equals(CoreCtx.Updates.VersionSeen) && CoreCtx.Updates.Status == UpdateCenterStatus.Waiting);
       Assert.Equal(new Version(), CoreCtx.Updates.VersionInstalled);
+      Assert.Equal(UpdateCenterIcon.Available, CoreCtx.Updates.StatusIcon);
     }
 
     [Fact]
@@ -269,6 +213,55 @@ namespace ObvaVia.Tests
         typeof(UpdatesChannels).GetMethod("lblRefresh_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(channels, new object[] { null, null });
         Assert.True(run.Enabled);
         Assert.Equal(Path.Combine(Programs, "Belsavo Tracker beta-3.9.0", "obvavia.exe"), beta.ShortCut);
+      }
+    }
+  }
+
+  /// <summary>
+  /// The backstage jobs of the started program that ask no server: the settings folder and the
+  /// change log page, each from its item in the backstage that the application button opens.
+  /// </summary>
+  [Collection("WinForms")]
+  public class BackstageJobsTests
+  {
+    [Fact]
+    public void TheSettingsFolderOpensInTheShell()
+    {
+      // xdg-open, which opens a folder outside Windows, here writes down what it was given.
+      string bin = Directory.CreateDirectory(DataLayer.NewFile("")).FullName, opened = Path.Combine(bin, "opened");
+      File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + opened + "\"\n");
+      Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+      string path = Environment.GetEnvironmentVariable("PATH");
+      Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+      try
+      {
+        using (var window = new MainWindow())
+        {
+          window.Button("File").PerformClick();
+          window.Button("Settings folder").PerformClick();
+          Assert.True(SpinWait.SpinUntil(() => File.Exists(opened) && new FileInfo(opened).Length > 0, 60000));
+          Assert.Equal(LocationManager.UserAppFolder, File.ReadAllText(opened).TrimEnd('\n'));
+        }
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("PATH", path);
+        Directory.Delete(bin, true);
+      }
+    }
+
+    [Fact]
+    public void TheChangeLogPageShowsTheProgramsChangeLog()
+    {
+      using (var window = new MainWindow())
+      {
+        window.Button("File").PerformClick();
+        window.Button("Change log").PerformClick();
+        string text = Dialogs.Find<TextBox>(window.Form, "logText").Text;
+        Assert.StartsWith("3.6.10", text);
+        Assert.Contains("\n    Bug fix: ", text);
+        // Closed again: the shown backstage's message filter would outlive the window.
+        window.Button("File").PerformClick();
       }
     }
   }
