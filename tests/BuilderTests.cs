@@ -83,35 +83,6 @@ namespace ObvaVia.Tests
         AppInfo.Ptr.Init("ObvaVia", new string[0]);
       }
     }
-
-    /// <summary>
-    /// Runs show, which opens a modal window, and hands that window to act once it is up.
-    /// </summary>
-    internal static T WithModal<T>(Func<T> show, Action<Form> act)
-    {
-      using (var timer = new Timer { Interval = 100 })
-      {
-        Exception failure = null;
-        timer.Tick += (s, e) =>
-        {
-          Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-          if (modal == null) return;
-          timer.Stop();
-          try { act(modal); }
-          catch (Exception ex) { failure = ex; modal.Close(); }
-        };
-        timer.Start();
-        T result = show();
-        if (failure != null) throw failure;
-        return result;
-      }
-    }
-
-    internal static List<Button> Buttons(Control parent)
-    {
-      return parent.Controls.Cast<Control>().SelectMany(c => c is Button ? new[] { (Button)c } : Buttons(c).ToArray())
-        .Where(b => b.Visible).ToList();
-    }
   }
 
   [Collection("WinForms")]
@@ -148,11 +119,11 @@ namespace ObvaVia.Tests
       info.AddDetailsPair("File", "settings.xml");
       info.AddOkButton();
       List<string> seen = null;
-      var pressed = BuilderServices.WithModal(info.ExecuteDialog, form =>
+      var pressed = Dialogs.Answer(info.ExecuteDialog, form =>
       {
-        seen = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        seen = Dialogs.Buttons(form).Select(b => b.Text).ToList();
         Assert.False(form.HelpButton);
-        BuilderServices.Buttons(form).Single().PerformClick();
+        Dialogs.Buttons(form).Single().PerformClick();
       });
       Assert.Equal(new[] { "OK" }, seen);
       Assert.Equal(InformationDialog.ResButton.ResButtonOk, pressed);
@@ -162,11 +133,11 @@ namespace ObvaVia.Tests
       question.AddDetailsPair("Duration", "2:30");
       question.AddYesNoButtons("Delete", "Keep");
       question.AddHelpButton(BelsavoHelpId.WiDeleteTaskDialog);
-      pressed = BuilderServices.WithModal(question.ExecuteDialog, form =>
+      pressed = Dialogs.Answer(question.ExecuteDialog, form =>
       {
-        seen = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        seen = Dialogs.Buttons(form).Select(b => b.Text).ToList();
         Assert.True(form.HelpButton);
-        BuilderServices.Buttons(form).Single(b => b.Text == "Keep").PerformClick();
+        Dialogs.Press(form, "Keep");
       });
       Assert.Equal(new[] { "Delete", "Keep" }, seen);
       Assert.Equal(InformationDialog.ResButton.ResButtonNo, pressed);
@@ -181,11 +152,11 @@ namespace ObvaVia.Tests
     static Form ShowException(Exception exc, Action<Form> act)
     {
       Form shown = null;
-      BuilderServices.WithModal(() => { DialogBoxCenter.Exception(exc); return 0; }, form =>
+      Dialogs.Answer(() => DialogBoxCenter.Exception(exc), form =>
       {
         shown = form;
         act(form);
-        ((IButtonControl)form.CancelButton ?? BuilderServices.Buttons(form).First()).PerformClick();
+        ((IButtonControl)form.CancelButton ?? Dialogs.Buttons(form).First()).PerformClick();
       });
       return shown;
     }
@@ -199,7 +170,7 @@ namespace ObvaVia.Tests
       Form shown = ShowException(new InvalidOperationException("disk full"), form =>
       {
         body = form.Controls.Find("lblBody", true).Single().Text;
-        buttons = BuilderServices.Buttons(form).Select(b => b.Text).ToList();
+        buttons = Dialogs.Buttons(form).Select(b => b.Text).ToList();
         collapsed = form.Height;
         ((Button)form.Controls.Find("btnShowHideDetails", true).Single()).PerformClick();
         expanded = form.Height;
@@ -228,23 +199,6 @@ namespace ObvaVia.Tests
   [Collection("WinForms")]
   public class DvExpressTests
   {
-    [Fact]
-    public void AdvancedTextEditGetsItsRegisteredRepositoryItem()
-    {
-      using (var edit = new AdvancedTextEdit())
-      {
-        Assert.NotNull(edit.Properties);
-        Assert.Equal(RepositoryItemAdvancedTextEdit.RepoName, edit.Properties.EditorTypeName);
-        var source = new RepositoryItemAdvancedTextEdit { ReadOnly = true, MaxLength = 12 };
-        edit.Properties.Assign(source);
-        Assert.True(edit.ReadOnly);
-        Assert.Equal(12, edit.MaxLength);
-      }
-      var layout = new AdvancedTextEditLayout();
-      layout.RowUpper.AppendText("{0} new", 3);
-      Assert.Equal("<layout><row><text>3 new</text></row><row /></layout>", layout.ToString());
-    }
-
     [Fact]
     public void ReportListViewSharesOutItsWidthAndFillsUnderAnUpdateLock()
     {

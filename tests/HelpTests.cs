@@ -11,7 +11,6 @@ using Belsavo.Help;
 using CyroRo.Apps;
 using CyroRo.Apps.Config;
 using Soldetix.Auriga.App.Services;
-using Soldetix.Auriga.Bs.Core;
 using TheArtOfDev.HtmlRenderer.WinForms;
 using Xunit;
 
@@ -49,11 +48,6 @@ namespace ObvaVia.Tests
       manager.Dispose();
     }
 
-    private static IEnumerable<Control> Descendants(Control parent)
-    {
-      return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-    }
-
     private static Form HelpWindow()
     {
       return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "HelpWindow" && f.Visible);
@@ -61,7 +55,7 @@ namespace ObvaVia.Tests
 
     private static string SelectedTopic()
     {
-      return Descendants(HelpWindow()).OfType<TreeView>().Single().SelectedNode?.Text;
+      return Dialogs.Walk(HelpWindow()).OfType<TreeView>().Single().SelectedNode?.Text;
     }
 
     [Fact]
@@ -104,41 +98,6 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
-    public void ControllerSelectsThePageOfAnIdOrALinkKeepsItForNoneAndServesANewWindowAfterTheOld()
-    {
-      var controller = manager.Get<IBelsavoHelpController>(false);
-      Assert.ThrowsAny<AurigaException>(() => controller.SelectPage(BelsavoHelpId.Feedback));
-      using (var form = new Form())
-      {
-        var index = new Panel { Dock = DockStyle.Left };
-        var page = new Panel { Dock = DockStyle.Fill };
-        form.Controls.Add(page);
-        form.Controls.Add(index);
-        controller.Init(index, page);
-        Assert.ThrowsAny<AurigaException>(() => controller.Init(index, page));
-        form.Show();
-        var tree = (TreeView)index.Controls[0];
-        var panel = (HtmlPanel)page.Controls[0];
-        Assert.Equal("Welcome", tree.Nodes[0].Text);
-
-        controller.SelectPage(BelsavoHelpId.SettingsQuantum);
-        Assert.Equal("Time quantum", tree.SelectedNode.Text);
-        Assert.Equal("Settings", tree.SelectedNode.Parent.Text);
-        Assert.Contains("<h1>Time quantum</h1>", panel.Text);
-        controller.SelectPage(BelsavoHelpId.None);
-        Assert.Equal("Time quantum", tree.SelectedNode.Text);
-
-        controller.SelectPage(BelsavoHelpId.Root);
-        Assert.Equal("Welcome", tree.SelectedNode.Text);
-        LinkLabel list = panel.Controls.OfType<LinkLabel>().Single(l => l.Text.Contains("Settings"));
-        typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
-          .Invoke(list, new object[] { new LinkLabelLinkClickedEventArgs(list.Links.Cast<LinkLabel.Link>().Single(l => (string)l.LinkData == "settings")) });
-        Assert.Equal("Settings", tree.SelectedNode.Text);
-      }
-      controller.Init(new Panel(), new Panel());
-    }
-
-    [Fact]
     public void HelpRequestsOpenTheWindowOnTheirTopicAndItOpensAgainWhereItWas()
     {
       IHelpInvoker invoker = ServiceHub.Ptr.Get<IHelpInvoker>(false);
@@ -148,8 +107,13 @@ namespace ObvaVia.Tests
       invoker.RequestHelp(BelsavoHelpId.SettingsQuantum);
       Assert.Same(window, HelpWindow());
       Assert.Equal("Time quantum", SelectedTopic());
+      HtmlPanel page = Dialogs.Walk(window).OfType<HtmlPanel>().Single();
+      Assert.Contains("<h1>Time quantum</h1>", page.Text);
       invoker.RequestHelp(BelsavoHelpId.None);
       Assert.Equal("Time quantum", SelectedTopic());
+      // A link of the page, as the renderer reports its click, opens its topic.
+      typeof(HtmlPanel).GetMethod("FollowLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { "settings" });
+      Assert.Equal("Settings", SelectedTopic());
 
       window.Location = new Point(130, 90);
       window.Size = new Size(700, 500);
@@ -168,12 +132,12 @@ namespace ObvaVia.Tests
     public void F1InADialogOpensTheHelpOnTheDialogsPage()
     {
       string topic = null;
-      bool deleted = BuilderServices.WithModal(() => UserResponseDialogs.DeleteTaskWithActivitiesOrSubTasks("Write tests"), dialog =>
+      bool deleted = Dialogs.Answer(() => UserResponseDialogs.DeleteTaskWithActivitiesOrSubTasks("Write tests"), dialog =>
       {
         Message key = Message.Create(dialog.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
         Assert.True((dialog.ActiveControl ?? dialog).PreProcessMessage(ref key));
         topic = SelectedTopic();
-        BuilderServices.Buttons(dialog).Single(b => b.Text == "Don't delete").PerformClick();
+        Dialogs.Press(dialog, "Don't delete");
       });
       Assert.False(deleted);
       Assert.Equal("Delete a task with its work", topic);

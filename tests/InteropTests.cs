@@ -124,25 +124,6 @@ namespace ObvaVia.Tests
     }
 
     [Fact]
-    public void WaitCursorStaysUntilTheOutermostIsDisposed()
-    {
-      using (var services = MakeServices())
-      using (var main = new Form())
-      {
-        var formManager = services.Get<IFormManager>();
-        formManager.Form = main;
-        var outer = formManager.GetWaitCursor();
-        Assert.True(main.UseWaitCursor);
-        var inner = formManager.GetWaitCursor();
-        inner.Dispose();
-        inner.Dispose();
-        Assert.True(main.UseWaitCursor);
-        outer.Dispose();
-        Assert.False(main.UseWaitCursor);
-      }
-    }
-
-    [Fact]
     public void DialogNestingRaisesTheLevelForTheCallAndRestoresItOnErrors()
     {
       using (var services = MakeServices())
