@@ -49,7 +49,7 @@ namespace ObvaVia.Tests
     private static extern bool NotifyAreaIcon(int id, out IntPtr icon, StringBuilder tip, StringBuilder info);
 
     [DllImport("libwin32stub.so")]
-    private static extern bool NotifyAreaInput(int id, WMMESSAGE mouseEvent);
+    internal static extern bool NotifyAreaInput(int id, WMMESSAGE mouseEvent);
 
     private IServiceManager MakeServices(IMonitor monitor = null)
     {
@@ -61,7 +61,7 @@ namespace ObvaVia.Tests
       return UnitFactory.GetServiceManager(register, monitor);
     }
 
-    private static void PumpUntil(Func<bool> condition, int millisecs = 5000)
+    internal static void PumpUntil(Func<bool> condition, int millisecs = 5000)
     {
       var watch = Stopwatch.StartNew();
       while (!condition() && watch.ElapsedMilliseconds < millisecs)
@@ -80,7 +80,7 @@ namespace ObvaVia.Tests
     /// <summary>
     /// What the notification area shows for the first icon of a hub (id 2): null if none.
     /// </summary>
-    private static (IntPtr icon, string tip, string info)? Shown()
+    internal static (IntPtr icon, string tip, string info)? Shown()
     {
       var tip = new StringBuilder(128);
       var info = new StringBuilder(256);

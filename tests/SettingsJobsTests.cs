@@ -15,6 +15,7 @@ using CyroRo.Apps.Config;
 using CyroRo.Apps.OldAssembly;
 using Soldetix.Auriga.App.Services;
 using Soldetix.Auriga.Bs.Tools;
+using Soldetix.Auriga.Bs.Win32.Enum;
 using WebServices;
 using Xunit;
 
@@ -260,6 +261,11 @@ namespace ObvaVia.Tests
         string text = Dialogs.Find<TextBox>(window.Form, "logText").Text;
         Assert.StartsWith("3.6.10", text);
         Assert.Contains("\n    Bug fix: ", text);
+        // The mouse on the notification icon, whose window is no control, passes the page's filter.
+        ((MapleNotify)StandardUI.NotificationArea).ShowIcon(true);
+        InteropTests.NotifyAreaInput(2, WMMESSAGE.MOUSEMOVE);
+        InteropTests.PumpUntil(() => !string.IsNullOrEmpty(InteropTests.Shown()?.tip));
+        Assert.False(string.IsNullOrEmpty(InteropTests.Shown()?.tip));
         // Closed again: the shown backstage's message filter would outlive the window.
         window.Button("File").PerformClick();
       }

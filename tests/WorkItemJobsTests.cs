@@ -174,7 +174,11 @@ namespace ObvaVia.Tests
       Ribbon("barBtnWiNewGeneric", dialog =>
       {
         ChooseBeta(dialog);
-        Dialogs.Find<NumericUpDown>(dialog, "tbDurHours").Value = 2;
+        // One digit typed into the hours box, then on to the description (Mono's box kept 0).
+        var hours = Dialogs.Find<NumericUpDown>(dialog, "tbDurHours");
+        hours.Focus();
+        hours.Text = "2";
+        Dialogs.Find<TextBox>(dialog, "tbDescription").Focus();
         Dialogs.Find<TextBox>(dialog, "tbDescription").Text = "b2";
         Dialogs.Find<TextBox>(dialog, "tbRate").Text = "abc";
         Dialogs.Press(dialog, "OK");

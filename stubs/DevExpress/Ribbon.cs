@@ -404,7 +404,11 @@ namespace DevExpress.XtraBars.Ribbon
 
             public bool PreFilterMessage(ref Message m)
             {
-                return Filter.PreFilterMessage(m.Msg, m.HWnd, m.WParam, m.LParam, View, Control.FromHandle(m.HWnd));
+                // Mono's Control.FromHandle throws for a NativeWindow that is no control (the
+                // notification icon's window); Windows' gives null there.
+                Control target = null;
+                try { target = Control.FromHandle(m.HWnd); } catch (InvalidCastException) { }
+                return Filter.PreFilterMessage(m.Msg, m.HWnd, m.WParam, m.LParam, View, target);
             }
         }
     }

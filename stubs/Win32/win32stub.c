@@ -10,15 +10,17 @@
  *  - GetCursorPos and GetKeyState ask the X server.
  * The notification area is plain: each icon of Shell_NotifyIconA is a small frameless square at
  * the screen's top right (the next one to the left), named (WM_NAME) by its tooltip, without its
- * image. A thread of this library posts the mouse on it to the icon's window as the shell would
- * (a move, a right click's context menu, a left double click); beneath it a text window shows the
- * tooltip while the pointer is on the icon and the balloon while there is one.
+ * image, a dock with a strut that a window manager keeps maximised windows clear of. A thread of
+ * this library posts the mouse on it to the icon's window as the shell would (a move, a right
+ * click's context menu, a left double click); beneath it a text window shows the tooltip while the
+ * pointer is on the icon and the balloon while there is one.
  * NotifyAreaIcon / NotifyAreaInput (not Windows entry points) read an icon and give it the user's
  * mouse events the same way. LoadIconW gives one blank icon (a libgdiplus bitmap, which is
  * what Mono's Icon.FromHandle takes). Window longs are kept per window; themes, WM_SETICON and
  * foreground requests are accepted and change nothing; no window has a Windows class name.
  */
 #include <X11/Xlib.h>
+#include <X11/Xatom.h>
 #include <X11/Xutil.h>
 #include <X11/keysym.h>
 #include <dlfcn.h>
@@ -372,12 +374,27 @@ static void drawText(int i, BOOL draw) {
   XClearArea(display, icons[i].label, 0, 0, 0, 0, True);
 }
 
-static Window iconWindow(int x, int y, long events) {
+/* An icon's square is a dock with a strut on its strip, as a desktop's panel, so that a window
+   manager keeps maximised windows clear of it; its text window is not managed. */
+static Window iconWindow(int x, int y, long events, BOOL dock) {
   int screen = DefaultScreen(display);
-  XSetWindowAttributes attributes = { .override_redirect = True, .background_pixel = WhitePixel(display, screen),
+  XSetWindowAttributes attributes = { .override_redirect = !dock, .background_pixel = WhitePixel(display, screen),
                                       .border_pixel = BlackPixel(display, screen), .event_mask = events };
-  return XCreateWindow(display, RootWindow(display, screen), x, y, 22, 22, 1, CopyFromParent, InputOutput, CopyFromParent,
-                       CWOverrideRedirect | CWBackPixel | CWBorderPixel | CWEventMask, &attributes);
+  Window window = XCreateWindow(display, RootWindow(display, screen), x, y, 22, 22, 1, CopyFromParent, InputOutput,
+                                CopyFromParent, CWOverrideRedirect | CWBackPixel | CWBorderPixel | CWEventMask, &attributes);
+  Atom type = XInternAtom(display, "_NET_WM_WINDOW_TYPE_DOCK", False);
+  long strut[12] = { 0, 0, y + 24, 0, 0, 0, 0, 0, x, x + 23, 0, 0 }; /* top, and its first and last x */
+  XSizeHints place = { .flags = USPosition, .x = x, .y = y };
+  XWMHints input = { .flags = InputHint, .input = False };
+  if (dock) {
+    XSetWMNormalHints(display, window, &place);
+    XSetWMHints(display, window, &input);
+    XChangeProperty(display, window, XInternAtom(display, "_NET_WM_WINDOW_TYPE", False), XA_ATOM, 32, PropModeReplace,
+                    (unsigned char *)&type, 1);
+    XChangeProperty(display, window, XInternAtom(display, "_NET_WM_STRUT_PARTIAL", False), XA_CARDINAL, 32,
+                    PropModeReplace, (unsigned char *)strut, 12);
+  }
+  return window;
 }
 
 static BOOL postInput(int i, uint32_t event);
@@ -444,8 +461,8 @@ BOOL Shell_NotifyIconA(uint32_t message, const NOTIFYICONDATAA *data) {
     icons[i].id = data->uID;
     if (display && (font || (font = XQueryFont(display, XGContextFromGC(DefaultGC(display, DefaultScreen(display))))))) {
       icons[i].window = iconWindow(DisplayWidth(display, DefaultScreen(display)) - 26 * (i + 1), 0, ButtonPressMask
-                                   | ButtonReleaseMask | EnterWindowMask | LeaveWindowMask | PointerMotionMask);
-      icons[i].label = iconWindow(0, 26, ExposureMask);
+                                   | ButtonReleaseMask | EnterWindowMask | LeaveWindowMask | PointerMotionMask, 1);
+      icons[i].label = iconWindow(0, 26, ExposureMask, 0);
       XMapRaised(display, icons[i].window);
       if (!started && pthread_create(&thread, NULL, areaEvents, NULL) == 0)
         started = 1, pthread_detach(thread);

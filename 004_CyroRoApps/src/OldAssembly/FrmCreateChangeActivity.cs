@@ -853,17 +853,33 @@ namespace CyroRo.Apps.OldAssembly
 
         private void tbDurHours_Validated(object sender, EventArgs e)
         {
+            TakeTypedValue(tbDurHours);
             CalculateEnd();
         }
 
         private void tbDurMinutes_Validated(object sender, EventArgs e)
         {
+            TakeTypedValue(tbDurMinutes);
             CalculateEnd();
         }
 
         private void tbDurSeconds_Validated(object sender, EventArgs e)
         {
+            TakeTypedValue(tbDurSeconds);
             CalculateEnd();
+        }
+
+        /// <summary>
+        /// Mono's NumericUpDown takes the first one-key edit after it wrote its own text (at its
+        /// start, through Value, or after its own validation) as its own change, and keeps the old
+        /// Value while it shows the typed number. The typed number is taken here, clamped to the
+        /// box's range as Windows does; where the box already took it, nothing changes.
+        /// </summary>
+        private static void TakeTypedValue(NumericUpDown box)
+        {
+            decimal typed;
+            if (decimal.TryParse(box.Text, out typed))
+                box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, typed));
         }
 
         private void dtStartDate_ValueChanged(object sender, EventArgs e)
