@@ -382,11 +382,11 @@ static Window iconWindow(int x, int y, long events, BOOL dock) {
                                       .border_pixel = BlackPixel(display, screen), .event_mask = events };
   Window window = XCreateWindow(display, RootWindow(display, screen), x, y, 22, 22, 1, CopyFromParent, InputOutput,
                                 CopyFromParent, CWOverrideRedirect | CWBackPixel | CWBorderPixel | CWEventMask, &attributes);
-  Atom type = XInternAtom(display, "_NET_WM_WINDOW_TYPE_DOCK", False);
-  long strut[12] = { 0, 0, y + 24, 0, 0, 0, 0, 0, x, x + 23, 0, 0 }; /* top, and its first and last x */
-  XSizeHints place = { .flags = USPosition, .x = x, .y = y };
-  XWMHints input = { .flags = InputHint, .input = False };
   if (dock) {
+    Atom type = XInternAtom(display, "_NET_WM_WINDOW_TYPE_DOCK", False);
+    long strut[12] = { 0, 0, y + 24, 0, 0, 0, 0, 0, x, x + 23, 0, 0 }; /* top, and its first and last x */
+    XSizeHints place = { .flags = USPosition, .x = x, .y = y };
+    XWMHints input = { .flags = InputHint, .input = False };
     XSetWMNormalHints(display, window, &place);
     XSetWMHints(display, window, &input);
     XChangeProperty(display, window, XInternAtom(display, "_NET_WM_WINDOW_TYPE", False), XA_ATOM, 32, PropModeReplace,
