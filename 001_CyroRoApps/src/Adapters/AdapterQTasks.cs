@@ -162,7 +162,7 @@ namespace CyroRo.Apps.Adapters
 			this.connectToView(fConnect);
 			
 			// Index 0 forces a full refresh of all eight slots.
-			this.UpdateButtons(0);
+			this.updateButtonsImpl(0);
 		}
 		private void connectToView(bool fConnect)
 		{
@@ -209,6 +209,11 @@ namespace CyroRo.Apps.Adapters
 			if (this.buttons != null && !this.isConnected)
 				throw CheckPoint.InvalidAppState("buttons != null && !isConnected");
 
+			this.updateButtonsImpl(minIndex);
+		}
+
+		private void updateButtonsImpl(int minIndex)
+		{
 			// Marks the menu stale before the early return, so UpdateQMenu rebuilds even when no
 			// buttons are attached.
 			if(minIndex < 8)
