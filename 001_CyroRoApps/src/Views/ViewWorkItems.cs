@@ -414,6 +414,7 @@ namespace CyroRo.Apps.Views
                 }
             }
             this.workItems = wisNew;
+            workItemsRo = null;
 
             this.OnTaskFamilyDeleted(iOpeTaskDeleted.TaskFamily);
         }
