@@ -384,7 +384,7 @@ namespace CyroRo.Apps.Config
 					_GeneralFmtFmtDurationTasks,
 					CvDurationFmt.Default
 				) {
-					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.MinId ),
+					Changer = () => CoreCtx.ConfigNtf.Notify( ConfigNotifier.Id.DurFmtTasks ),
 				};
 			// Each duration format below has its own notifier id, so only the matching view
 			// refreshes when it changes.
