@@ -53,7 +53,7 @@ namespace CyroRo.Apps {
             }
             Version version;
             if (!Version.TryParse(match.Groups[2].Value, out version)) return null;
-            if ((version.Major <= 0) || (version.Minor <= 0) || (version.Build < 0) || (version.Revision != -1)) return null;
+            if ((version.Major <= 0) || (version.Minor < 0) || (version.Build < 0) || (version.Revision != -1)) return null;
             return new NewVersionInfo {
                 Name      = name,
                 Version   = version,
