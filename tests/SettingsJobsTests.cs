@@ -193,6 +193,11 @@ namespace ObvaVia.Tests
       WaitFor(() => new Version(3, 8, 0).Equals(CoreCtx.Updates.VersionSeen) && CoreCtx.Updates.Status == UpdateCenterStatus.Waiting);
       Assert.Equal(new Version(), CoreCtx.Updates.VersionInstalled);
       Assert.Equal(UpdateCenterIcon.Available, CoreCtx.Updates.StatusIcon);
+
+      // The first release of a new major version has minor number 0.
+      Publish("obvavia-setup-4.0.0.exe", "Belsavo Tracker-4.0.0");
+      CoreCtx.VerManager.UpdateAsync().Wait();
+      Assert.Equal(new Version(4, 0, 0), CoreCtx.VerManager.GetMostRecentAll()[ApkChannelId.Rtm].Version);
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace CyroRo.Apps {
                 taskContinue = taskCore.ContinueWith(task => fnPostUpdate((task.Exception)));
             }
             taskCore.Start();
-            return taskContinue;
+            return taskContinue ?? taskCore;
         }
 
         private void UpdateCore() {
