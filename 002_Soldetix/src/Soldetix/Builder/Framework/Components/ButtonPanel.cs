@@ -107,10 +107,10 @@ namespace Soldetix.Builder.Framework.Components
 
     protected override void OnControlAdded(ControlEventArgs e)
     {
-      // Only Button children are tracked, so showing or hiding them lays the panel out again.
-      if (e.Control is Button)
+      // Only IButtonControl children are tracked, so showing or hiding them lays the panel out again.
+      if (e.Control is IButtonControl)
       {
-        ((Button)e.Control).VisibleChanged += this.buttonVisibilityChanged;
+        e.Control.VisibleChanged += this.buttonVisibilityChanged;
         this.Relayout();
       }
 
@@ -119,9 +119,9 @@ namespace Soldetix.Builder.Framework.Components
 
     protected override void OnControlRemoved(ControlEventArgs e)
     {
-      if (e.Control is Button)
+      if (e.Control is IButtonControl)
       {
-        ((Button)e.Control).VisibleChanged -= this.buttonVisibilityChanged;
+        e.Control.VisibleChanged -= this.buttonVisibilityChanged;
         this.Relayout();
       }
 
