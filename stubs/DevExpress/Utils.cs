@@ -91,6 +91,11 @@ namespace DevExpress.Utils
         {
             cache.Graphics.DrawString(text, font ?? cache.Font, foreBrush, bounds, format);
         }
+
+        public SizeF CalcTextSize(Drawing.GraphicsCache cache, StringFormat format, string text, int width)
+        {
+            return cache.Graphics.MeasureString(text, font ?? cache.Font, width, format);
+        }
     }
 
     /// <summary>

@@ -54,12 +54,16 @@ namespace Soldetix.Builder.Framework.DvExpress
             void DrawRow(ControlGraphicsInfoArgs info,
             Rectangle bounds, AdvancedTextEditLayout.TextRow textRow, DevExpress.Utils.AppearanceObject appearance)
         {
-            // Every span is drawn into the same row rectangle with the same appearance, so spans
-            // in one row are painted over each other rather than placed side by side.
+            // Every span is drawn with the same appearance, each one starting where the previous
+            // span ended, so spans in one row are placed side by side.
+            int x = bounds.X;
             foreach (var span in textRow.Texts)
             {
-                appearance.DrawString(info.Cache, span.Text, bounds, appearance.GetForeBrush(info.Cache),
-                     appearance.GetTextOptions().GetStringFormat(info.ViewInfo.DefaultTextOptions)); // вывод текста
+                var format = appearance.GetTextOptions().GetStringFormat(info.ViewInfo.DefaultTextOptions);
+                var spanBounds = new Rectangle(x, bounds.Y, System.Math.Max(0, bounds.Right - x), bounds.Height);
+                appearance.DrawString(info.Cache, span.Text, spanBounds, appearance.GetForeBrush(info.Cache),
+                     format); // вывод текста
+                x += (int)System.Math.Ceiling(appearance.CalcTextSize(info.Cache, format, span.Text, spanBounds.Width).Width);
             }
         }
 
