@@ -227,7 +227,7 @@ namespace Soldetix.Builder.Framework.DvExpress
                 // rounds each share down.
                 var w = isConst
                     ? autoWidths[i]
-                    : Math.Max(varSpace > 0 ? -autoWidths[i] * varSpace / autoVariables : 0, MinColumnWidth);
+                    : Math.Max(varSpace > 0 && autoVariables > 0 ? -autoWidths[i] * varSpace / autoVariables : 0, MinColumnWidth);
 
                 int j = i;
                 // Width is assigned only when it differs, to avoid needless relayout.
