@@ -61,7 +61,7 @@ namespace CyroRo.Apps {
 			ResourceManager resources = new ResourceManager(this.GetType());
 
 			this.Text = resources.GetString("$this.Text");
-			this.btnDeleteSettings.Text = resources.GetString("btnDeleteConfiguration.Text");
+			this.btnDeleteSettings.Text = resources.GetString("btnDeleteSettings.Text");
 			this.btnRegular.Text = resources.GetString("btnRegular.Text");
 			this.btnQuit.Text = resources.GetString("btnQuit.Text");
 			this.lblGuide.Text = resources.GetString("lblGuide.Text");
