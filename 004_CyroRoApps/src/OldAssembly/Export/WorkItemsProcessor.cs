@@ -95,9 +95,13 @@ namespace CyroRo.Apps.OldAssembly.Export {
                 workItems = new List<IDtoTask>();
             }
 
-            // Totals are not cleared before a second pass; this stays correct only because a
-            // repeat query happens solely after a totals-only pass, which is followed by no other
-            // run.
+            // Totals are cleared before each pass, so a repeat query after a totals-only pass
+            // does not add onto the sums of the earlier run.
+            totalDurationExact = TimeSpan.Zero;
+            totalDurationQnt = TimeSpan.Zero;
+            totalValueExact = DbDecimalWn.Null;
+            totalValueQnt = DbDecimalWn.Null;
+            sessionCount = 0;
             ClientCtx.SLogic.WorkItem.EnumerateAll(queryTaskId, exportSettingsCls.TimePeriodFromEx, exportSettingsCls.TimePeriodToEx, exportSettingsCls.FilterByInvoiced, HandleOneWorkItemCls);
             queryForDetails = detailsView;
         }
