@@ -253,6 +253,20 @@ namespace ObvaVia.Tests
       Assert.Equal(new[] { "bulk", "bulk" }, Rows());
       Assert.Equal(new object[] { 5m, 5m, true, false }, new object[] { Item(alpha, "bulk").Rate.ValueNative, Item(beta, "bulk").Rate.ValueNative,
         Item(alpha, "bulk").Invoiced.ValueNative, Item(beta, "bulk").Invoiced.ValueNative });
+
+      // A rate typed and then not used keeps nothing from being saved.
+      Select("bulk");
+      Ribbon("barBtnWiModify", dialog =>
+      {
+        Dialogs.Find<CheckBox>(dialog, "chkChangeDesc").Checked = true;
+        Dialogs.Find<TextBox>(dialog, "tbDescription").Text = "kept rate";
+        Dialogs.Find<RadioButton>(dialog, "radioSet").Checked = true;
+        Dialogs.Find<TextBox>(dialog, "tbRate").Text = "x";
+        Dialogs.Find<RadioButton>(dialog, "radioNoAction").Checked = true;
+        Dialogs.Press(dialog, "Save");
+        if (dialog.Visible) dialog.Close();
+      });
+      Assert.Equal(new[] { "kept rate", "kept rate" }, Rows());
     }
 
     [Fact]

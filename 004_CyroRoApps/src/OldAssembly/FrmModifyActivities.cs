@@ -326,10 +326,10 @@ namespace CyroRo.Apps.OldAssembly
             }
 
             DbDecimalWn newRate;
-            // This parse runs even when the rate is kept or copied. If tbRate holds text that
-            // cannot be parsed, the method returns here without saving and without showing an
-            // error, and the dialog stays open.
-            if (!UiValidator.WorkItemRate(null, tbRate, null, out newRate))
+            // This parse runs even when the rate is kept or copied. Text that cannot be parsed
+            // stops the save only when "Set rate to" is selected, since otherwise the rate is
+            // not used.
+            if (!UiValidator.WorkItemRate(null, tbRate, null, out newRate) && radioSet.Checked)
             {
                 return;
             }
