@@ -788,12 +788,12 @@ namespace CyroRo.Apps.OldAssembly
 		}
 
 		/// <summary>
-		/// The tree view itself is returned here, while the public AdapterTaskTreeView property
-		/// returns the adapter.
+		/// The adapter is returned here, the same one the public AdapterTaskTreeView property
+		/// returns.
 		/// </summary>
 		ITaskSelectionProvider IUIProvider.GetTaskSelectionProvider()
 		{
-			return TaskTreeView;
+			return AdapterTaskTreeView;
 		}
 
 		/// <summary>
