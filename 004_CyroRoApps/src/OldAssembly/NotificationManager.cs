@@ -85,6 +85,8 @@ namespace CyroRo.Apps.OldAssembly
             // correct when the deadlines are computed.
             MakeBusinessLayer();
             EvaluateNextBeeper();
+            EvaluateNextTooLong(true);
+            EvaluateNextEveryMins(true);
             MakeTimer();
 
             void MakeTimer()
