@@ -95,7 +95,7 @@ namespace CyroRo.Apps
 
         private void EnableOrDisablePreviews()
         {
-            taskbar7.EnablePreviews(Config.ConfigProxy.General.NotificationArea.AdvancedThumbnailPreview);
+            taskbar7?.EnablePreviews(Config.ConfigProxy.General.NotificationArea.AdvancedThumbnailPreview);
             evaluatePreview();
         }
 
