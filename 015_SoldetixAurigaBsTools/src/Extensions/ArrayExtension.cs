@@ -42,7 +42,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
       if (arr1.Length != arr2.Length)
         return false;
 
-      return !arr1.Where((T1? elem, int index) => !arr2[index]!.Equals(elem)).Any();
+      return !arr1.Where((T1? elem, int index) => !object.Equals(arr2[index], elem)).Any();
       }
     }
   }
