@@ -38,7 +38,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
       if (list1.Count != list2.Count)
         return false;
 
-      return !list1.Where((T1 elem, int index) => !list2[index]!.Equals(elem)).Any();
+      return !list1.Where((T1 elem, int index) => !object.Equals(list2[index], elem)).Any();
       }
 
 
