@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 
 
@@ -19,7 +20,7 @@ namespace Soldetix.Auriga.Bs.Tools
     /// </summary>
     bool IEqualityComparer<T>.Equals(T obj1, T obj2) => ReferenceEquals(obj1, obj2);
 
-    int IEqualityComparer<T>.GetHashCode(T obj) => obj!.GetHashCode();
+    int IEqualityComparer<T>.GetHashCode(T obj) => RuntimeHelpers.GetHashCode(obj!);
 
     #endregion
     }
