@@ -22,11 +22,11 @@ namespace CyroRo.Apps
         /// </summary>
         TaskTreeVisibility TTVisibility { get; }
 
-        // Issue 42: Reparent in multiselecion context, show reparent reverse commands for selected tasks.
+        // Reparent in multiselecion context, show reparent reverse commands for selected tasks.
         // True if selected subtasks.
         bool HasSelectedChildren { get; }
 
-        // Issue 45: Deselect combined task.
+        // Deselect combined task.
         // Parent task of the selection.
         IDtoProject ParentOfSelectedTask { get; }
     }
