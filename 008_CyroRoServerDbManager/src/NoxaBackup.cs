@@ -755,17 +755,17 @@ namespace CyroRo.Server.DbManager
 		{
 			DatabaseCreatorInfo.Check("DatabaseCreator.CreateSQLCE", info);
 
-			var finder = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact);
+			var driver = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact);
 			// Deletes any existing file at the location first, so creating overwrites silently.
-			finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
-			finder.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, info.PasswordTxt));
+			driver.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
+			driver.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, info.PasswordTxt));
 
 			try
 			{
 				// The version is the application's current one, stored through the setup script's
 				// @VERSION parameter, so a new database starts at the running version.
 				var initVer = ApkDbVersion.GetVersion().ToString();
-				using (var db = finder.GetDatabase())
+				using (var db = driver.GetDatabase())
 				{
 					db.Open(new DbaSpecification(info.Location, DbaOpenMode.ReadWrite, info.PasswordTxt));
 
@@ -781,7 +781,7 @@ namespace CyroRo.Server.DbManager
 			}
 			catch
 			{
-				finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
+				driver.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
 				throw;
 			}
 		}

@@ -218,11 +218,11 @@ namespace CyroRo.Server {
 
 		IFrozenCollection<IDtoProject> ILogicLayerProject.GetByParent(DbIntWn parentId) {
 			ThrowIfDisposed();
-			List<IDtoProject> personList = new List<IDtoProject>();
-			foreach(Recs.RecordProject recordPerson in sqlLayer.ProjectEnumerate(parentId)) {
-				personList.Add(RecordWrapper.Wrap(recordPerson));
+			List<IDtoProject> projects = new List<IDtoProject>();
+			foreach(Recs.RecordProject recordProject in sqlLayer.ProjectEnumerate(parentId)) {
+				projects.Add(RecordWrapper.Wrap(recordProject));
 			}
-			return FrozenCollection.MakeInstance(personList);
+			return FrozenCollection.MakeInstance(projects);
 		}
 
 		void ILogicLayerProject.ChangeParent(NotificationCollector nCollector, DbIntWn taskId, DbIntWn parentId) {

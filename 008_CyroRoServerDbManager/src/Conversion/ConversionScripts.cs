@@ -147,12 +147,12 @@ namespace CyroRo.Server.DbManager.Conversion
         /// </summary>
         internal static void Upgrade4100(IDbaDatabase database)
         {
-            using (var cmdUpdTask = database.CreateCommand("SELECT TSK_ID , TSK_RATE FROM TASK WHERE TSK_RATE IS NOT NULL"))
+            using (var cmdSelTask = database.CreateCommand("SELECT TSK_ID , TSK_RATE FROM TASK WHERE TSK_RATE IS NOT NULL"))
             using (var cmdUpdAct = database.CreateCommand("UPDATE ACTIVITY SET ACT_RATE = @Rate WHERE ACT_TSK_ID = @TskId"))
             {
                 var pRate   = cmdUpdAct.AddParam("@Rate",   DbDecimalWn.Null);
                 var pTskId  = cmdUpdAct.AddParam("@TskId",  DbIntWn.Null);
-                using (var rdr = cmdUpdTask.Select(false))
+                using (var rdr = cmdSelTask.Select(false))
                 {
                     while (rdr.Read())
                     {
