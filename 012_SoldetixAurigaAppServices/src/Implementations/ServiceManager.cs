@@ -128,22 +128,22 @@ internal class ServiceManager : DisposableOfManaged, IServiceManager, IDisposabl
 		{
 			return;
 		}
-		if (!_register.Query(node.QueryInterface, out var v))
+		if (!_register.Query(node.QueryInterface, out var registration))
 		{
 			throw Exceptions.SrvManagerNotRegistered(node.QueryInterface);
 		}
 		// A pre-built object is cached as-is and never disposed differently from built ones.
-		if (v.Item2 != null)
+		if (registration.Item2 != null)
 		{
-			node.ServiceObj = v.Item2;
-			_byInterface.Add(node.QueryInterface, v.Item2);
+			node.ServiceObj = registration.Item2;
+			_byInterface.Add(node.QueryInterface, registration.Item2);
 			return;
 		}
-		Type item = v.Item1;
-		ConstructorInfo[] constructors = item.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		Type serviceType = registration.Item1;
+		ConstructorInfo[] constructors = serviceType.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		if (constructors.Length != 1)
 		{
-			throw Exceptions.SrvManagerNoUniqueConstructor(item);
+			throw Exceptions.SrvManagerNoUniqueConstructor(serviceType);
 		}
 		ConstructorInfo constructorInfo = constructors[0];
 		ParameterInfo[] parameters = constructorInfo.GetParameters();
@@ -151,47 +151,47 @@ internal class ServiceManager : DisposableOfManaged, IServiceManager, IDisposabl
 		{
 			if (parameterInfo.IsOut || parameterInfo.ParameterType.IsByRef)
 			{
-				throw Exceptions.SrvManagerConstructorParamNotInput(item, parameterInfo.Name);
+				throw Exceptions.SrvManagerConstructorParamNotInput(serviceType, parameterInfo.Name);
 			}
 			if (!parameterInfo.ParameterType.IsInterface)
 			{
-				throw Exceptions.SrvManagerConstructorParamNotInterface(item, parameterInfo.Name);
+				throw Exceptions.SrvManagerConstructorParamNotInterface(serviceType, parameterInfo.Name);
 			}
 			// Cycles are checked against the chain of parents before any constructor runs; for A
 			// needing B needing A, the path reads "A → B → A".
 			if (FindRecursivePath(parameterInfo.ParameterType, node, out var recursivePath))
 			{
-				throw Exceptions.SrvManagerConstructorsAreRecursive(item, recursivePath);
+				throw Exceptions.SrvManagerConstructorsAreRecursive(serviceType, recursivePath);
 			}
 		}
-		object[] array = new object[parameters.Length];
+		object[] arguments = new object[parameters.Length];
 		for (int j = 0; j < parameters.Length; j++)
 		{
-			Node node2 = new Node
+			Node parameterNode = new Node
 			{
 				Parent = node,
 				QueryInterface = parameters[j].ParameterType
 			};
-			ProcessNode(node2);
-			array[j] = node2.ServiceObj;
+			ProcessNode(parameterNode);
+			arguments[j] = parameterNode.ServiceObj;
 		}
-		object obj;
+		object service;
 		try
 		{
-			obj = constructorInfo.Invoke(array);
+			service = constructorInfo.Invoke(arguments);
 		}
 		catch (Exception innerEx)
 		{
-			throw Exceptions.SrvManagerConstructorThrownEx(item, innerEx);
+			throw Exceptions.SrvManagerConstructorThrownEx(serviceType, innerEx);
 		}
-		if (!node.QueryInterface.IsInstanceOfType(obj))
+		if (!node.QueryInterface.IsInstanceOfType(service))
 		{
-			throw Exceptions.SrvManagerInstanceTypeMismatch(node.QueryInterface, obj.GetType());
+			throw Exceptions.SrvManagerInstanceTypeMismatch(node.QueryInterface, service.GetType());
 		}
-		node.ServiceObj = obj;
-		_monitor.AddEvent(this, EventNames.ServiceCreated, (node.QueryInterface, obj.GetType()));
+		node.ServiceObj = service;
+		_monitor.AddEvent(this, EventNames.ServiceCreated, (node.QueryInterface, service.GetType()));
 		// Cached only after a successful build, so a failed constructor leaves nothing behind.
-		_byInterface.Add(node.QueryInterface, obj);
+		_byInterface.Add(node.QueryInterface, service);
 	}
 
 	private static bool FindRecursivePath(Type typeOfInterface, Node node, out string recursivePath)

@@ -50,10 +50,10 @@ internal sealed class ServiceRegister : IServiceRegister, IMonitorSource
 
 	bool IServiceRegister.Query(Type typeOfInterface, out (Type typeOfService, object serviceObj) serviceInfo)
 	{
-		bool btmp = _registrations.TryGetValue(typeOfInterface, out serviceInfo);
+		bool found = _registrations.TryGetValue(typeOfInterface, out serviceInfo);
 		// A missing interface is logged too, with null members and false.
-		_monitor.AddEvent(this, EventNames.Query, (typeOfInterface, serviceInfo.Item1, serviceInfo.Item2?.GetType(), btmp));
-		return btmp;
+		_monitor.AddEvent(this, EventNames.Query, (typeOfInterface, serviceInfo.Item1, serviceInfo.Item2?.GetType(), found));
+		return found;
 	}
 
 	private void CheckTypes(Type typeOfInterface, Type typeOfService)
