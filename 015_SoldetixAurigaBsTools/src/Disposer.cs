@@ -19,7 +19,7 @@ namespace Soldetix.Auriga.Bs.Tools
     public static void Dispose<TDisposable>(ref TDisposable obj) where TDisposable : class, IDisposable
       {
       // Dispose
-      (obj as IDisposable)?.Dispose();
+      obj?.Dispose();
 
       // Null
       obj = null!;

@@ -102,8 +102,7 @@ namespace Soldetix.Auriga.Db.Types
     {
       // Both operands are at midnight, so the TimeSpan is a whole number of days and Days loses
       // nothing. A later op1 gives a positive result: the 10th minus the 3rd gives 7.
-      var result = op1.ValueNative - op2.ValueNative;
-      return (int) result.Days;
+      return (op1.ValueNative - op2.ValueNative).Days;
     }
 
     /// <summary>

@@ -20,12 +20,11 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
 
       return Array.ConvertAll(
                               source,
-                              λ =>
+                              element =>
                                 {
-                                ICloneableExp<T1>? cl = (ICloneableExp<T1>?)λ;
                                 // Null elements stay null in the copy; the others are replaced by
                                 // their own Clone result.
-                                return cl == null ? default! : cl.Clone();
+                                return element == null ? default! : element.Clone();
                                 }
                               );
       }

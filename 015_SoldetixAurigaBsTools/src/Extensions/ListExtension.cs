@@ -17,12 +17,11 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
       if (source == null)
         return null;
 
-      return new List<T1>(source.Select(λ =>
+      return new List<T1>(source.Select(element =>
                                           {
-                                          var cl = (ICloneableExp<T1>?)λ;
                                           // Null elements stay null, and the copy keeps the source
                                           // order and count.
-                                          return cl == null ? default! : cl.Clone();
+                                          return element == null ? default! : element.Clone();
                                           }));
       }
 
