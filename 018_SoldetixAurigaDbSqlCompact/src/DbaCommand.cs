@@ -55,7 +55,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 				// 25016 is compared with the constraint name read from the second error parameter;
 				// if the error list or parameters are shorter, the failure is wrapped as
 				// MatchDirectiveFailed.
-				return sqlCeException.NativeError == 25016 && sqlCeException.Errors[0].ErrorParameters[1].EqualsCaseInsensitive(directive.ConstraintName);
+				return sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_KEYDUPLICATE && sqlCeException.Errors[0].ErrorParameters[1].EqualsCaseInsensitive(directive.ConstraintName);
 			}
 			catch (Exception ex)
 			{

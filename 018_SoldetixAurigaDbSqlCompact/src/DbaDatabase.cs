@@ -35,24 +35,24 @@ namespace Soldetix.Auriga.Db.SqlCompact
 		{
 			SqlCeException sqlCeException = ex as SqlCeException;
 
-			if (sqlCeException != null && sqlCeException.NativeError == 25046)
+			if (sqlCeException != null && sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_FILENOTFOUND)
 			{
 				return Exceptions.DatabaseNotFound(sqlCeException, ((IDbaDatabase)this).Source);
 			}
 
-			if (sqlCeException != null && sqlCeException.NativeError == 25035)
+			if (sqlCeException != null && sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_FILESHAREVIOLATION)
 			{
 				return Exceptions.FileSharingViolation(sqlCeException, ((IDbaDatabase)this).Source);
 			}
 
-			if (sqlCeException != null && sqlCeException.NativeError == 25039)
+			if (sqlCeException != null && sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_FILEACCESSDENIED)
 			{
 				return Exceptions.FileAccessDenied(sqlCeException, ((IDbaDatabase)this).Source);
 			}
 
 			// Both 25028 and 25140 are treated as a wrong password; DbaDriver.ChangePassword uses
 			// the same pair.
-			if (sqlCeException != null && (sqlCeException.NativeError == 25028 || sqlCeException.NativeError == 25140))
+			if (sqlCeException != null && (sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_INVALIDPASSWORD || sqlCeException.NativeError == (int)NativeErrorCodes.SSCE_M_INVALIDSRCPASSWORD))
 			{
 				return Exceptions.InvalidPassword(sqlCeException);
 			}

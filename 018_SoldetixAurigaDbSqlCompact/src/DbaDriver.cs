@@ -36,7 +36,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 			}
 			catch (SqlCeException ex)
 			{
-				if (ex.NativeError == 25028 || ex.NativeError == 25140)
+				if (ex.NativeError == (int)NativeErrorCodes.SSCE_M_INVALIDPASSWORD || ex.NativeError == (int)NativeErrorCodes.SSCE_M_INVALIDSRCPASSWORD)
 				{
 					throw Exceptions.InvalidPassword(ex);
 				}
