@@ -401,7 +401,7 @@ namespace CyroRo.Server.DbManager
 				ctx.Writer.WriteAttributeString(propTaskContainer, Obj2Txt(task.TSK_CONTAINER.ValueNative));
 				// Writes pinned as favourite greater than zero, so readers of pre-V3 files still
 				// find the attribute.
-				ctx.Writer.WriteAttributeString(propTaskPinned, Obj2Txt(task.TSK_FAVOURITE.ValueNative > 0));
+				ctx.Writer.WriteAttributeString(propTaskPinned, Obj2Txt(task.TSK_FAVOURITE.ValueNative > BkpConst.ProjectRegular));
 				ctx.Writer.WriteAttributeString(propTaskFavourite, Obj2Txt(task.TSK_FAVOURITE));
 				ctx.Writer.WriteAttributeString(propTaskHidden, Obj2Txt(task.TSK_HIDDEN.ValueNative));
 				ctx.Writer.WriteAttributeString(propTaskRate, Obj2Txt(task.TSK_RATE));
@@ -612,7 +612,7 @@ namespace CyroRo.Server.DbManager
 						TSK_CREATED = Txt2NoxaTime(getAttribute(propTaskCreated, InvStructureErr.MissingTaskCreated)),
 						TSK_FAVOURITE = ctx.BackupVersionId < BackupVersionId.BackupVersionV3
 							                ? Txt2Boolean(getAttribute(propTaskPinned, InvStructureErr.MissingTaskPinned))
-								                  .ValueNative ? 1 : 0
+								                  .ValueNative ? BkpConst.ProjectPinned : BkpConst.ProjectRegular
 							                : Txt2NoxaReqInt(getAttribute(propTaskFavourite, InvStructureErr.MissingTaskFavourite)),
 						TSK_NICKNAME = ctx.BackupVersionId < BackupVersionId.BackupVersionV3 ? DbString.Null : getAttribute(propTaskNickname),
 						TSK_CONTAINER = Txt2Boolean(getAttribute(propTaskContainer, InvStructureErr.MissingTaskContainer)),

@@ -745,7 +745,7 @@ namespace CyroRo.Server {
 			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
 				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
 			if(newTaskRecord.TSK_CONTAINER.ValueNative) {
-				if(newTaskRecord.TSK_FAVOURITE.ValueNative != 0)
+				if(newTaskRecord.TSK_FAVOURITE.ValueNative != (int)ProjectFavourite.Regular)
 					throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
 			}
 
@@ -1185,7 +1185,7 @@ namespace CyroRo.Server {
 					TSK_PARENT_ID = targetId,
 					TSK_DESCRIPTION = srcNode.Item.TSK_DESCRIPTION,
 					TSK_CONTAINER = srcNode.Item.TSK_CONTAINER,
-					TSK_FAVOURITE = 0,
+					TSK_FAVOURITE = (int)ProjectFavourite.Regular,
 					TSK_HIDDEN = asHidden,
 					TSK_ORDER = ++orderEnd,
 					TSK_RATE = srcNode.Item.TSK_RATE,

@@ -273,8 +273,8 @@ namespace Soldetix.Auriga.App.WinForms.Notifications {
       var tooltip = _callbackHandler?.CalcTooltip();
 
       // The tip field holds 128 characters including the terminator, so text is cut to 127.
-      if( tooltip != null && tooltip.Length > 127 )
-        tooltip = tooltip.Substring(0, 127);
+      if( tooltip != null && tooltip.Length > NotificationInfo.MaxTooltipLength )
+        tooltip = tooltip.Substring(0, NotificationInfo.MaxTooltipLength);
 
       return tooltip;
     } // CalcTooltip
