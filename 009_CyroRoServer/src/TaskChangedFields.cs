@@ -10,7 +10,7 @@ namespace CyroRo.Server {
 		None			= 0,
 
 		DateCreated		= 1 << 0,
-		DescriptionX	= 1 << 1,
+		Description		= 1 << 1,
 		Id				= 1 << 2,
 		IsContainer		= 1 << 3,
 		Favourite		= 1 << 4,
@@ -28,7 +28,7 @@ namespace CyroRo.Server {
 		/// Fields a task update may change. Id, DateCreated, Order and ParentId are excluded.
 		/// </summary>
 		public const TaskChangedFields AllowedTaskFieldChanges =
-			  TaskChangedFields.DescriptionX
+			  TaskChangedFields.Description
 			| TaskChangedFields.IsContainer
 			| TaskChangedFields.Favourite
 			| TaskChangedFields.Name

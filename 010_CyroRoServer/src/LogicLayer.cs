@@ -742,8 +742,8 @@ namespace CyroRo.Server {
 				return;
 
 			// Тут задачка проверить контракты - нельзя менять настройки
-			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
-				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
+			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.Description | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
+				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.Description | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
 			if(newTaskRecord.TSK_CONTAINER.ValueNative) {
 				if(newTaskRecord.TSK_FAVOURITE.ValueNative != (int)ProjectFavourite.Regular)
 					throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
@@ -837,7 +837,7 @@ namespace CyroRo.Server {
 			if(rec1.TSK_CREATED != rec2.TSK_CREATED)
 				fields |= TaskChangedFields.DateCreated;
 			if(rec1.TSK_DESCRIPTION != rec2.TSK_DESCRIPTION)
-				fields |= TaskChangedFields.DescriptionX;
+				fields |= TaskChangedFields.Description;
 			if(rec1.TSK_NICKNAME != rec2.TSK_NICKNAME)
 				fields |= TaskChangedFields.Nickname;
 			if(rec1.TSK_ID != rec2.TSK_ID)

@@ -39,51 +39,51 @@ namespace CyroRo.Server
 
     #region Task
     /// <summary>
-    /// Despite the Task names, this wraps a project record; the favourite value is cast straight to
-    /// the enum without range checks.
+    /// Wraps a project record, a task of the tree; the favourite value is cast straight to the enum
+    /// without range checks.
     /// </summary>
-    internal static IDtoProject Wrap(RecordProject recordTask)
+    internal static IDtoProject Wrap(RecordProject recordProject)
     {
-      if (recordTask == null) { throw CheckPoint.ParameterIsNull("recordTask"); }
+      if (recordProject == null) { throw CheckPoint.ParameterIsNull("recordProject"); }
 
       return new DtoProject()
       {
-        DateCreated = recordTask.TSK_CREATED,
-        Description = recordTask.TSK_DESCRIPTION,
-        Id = recordTask.TSK_ID,
-        InitInvoiced = recordTask.TSK_INIT_INVOICED,
-        IsContainer = recordTask.TSK_CONTAINER,
-        Favourite = (ProjectFavourite)recordTask.TSK_FAVOURITE.ValueNative,
-        Order = recordTask.TSK_ORDER,
-        ParentId = recordTask.TSK_PARENT_ID,
-        Name = recordTask.TSK_NAME,
-        Nickname = recordTask.TSK_NICKNAME,
-        IsHidden = recordTask.TSK_HIDDEN,
-        Rate = recordTask.TSK_RATE
+        DateCreated = recordProject.TSK_CREATED,
+        Description = recordProject.TSK_DESCRIPTION,
+        Id = recordProject.TSK_ID,
+        InitInvoiced = recordProject.TSK_INIT_INVOICED,
+        IsContainer = recordProject.TSK_CONTAINER,
+        Favourite = (ProjectFavourite)recordProject.TSK_FAVOURITE.ValueNative,
+        Order = recordProject.TSK_ORDER,
+        ParentId = recordProject.TSK_PARENT_ID,
+        Name = recordProject.TSK_NAME,
+        Nickname = recordProject.TSK_NICKNAME,
+        IsHidden = recordProject.TSK_HIDDEN,
+        Rate = recordProject.TSK_RATE
       };
     }
 
     /// <summary>
     /// Field-by-field copy; any new column on RecordProject must also be added here.
     /// </summary>
-    internal static RecordProject Clone(RecordProject recordTask)
+    internal static RecordProject Clone(RecordProject recordProject)
     {
-      if (recordTask == null) { return null; }
+      if (recordProject == null) { return null; }
 
       return new RecordProject()
       {
-        TSK_CONTAINER = recordTask.TSK_CONTAINER,
-        TSK_CREATED = recordTask.TSK_CREATED,
-        TSK_DESCRIPTION = recordTask.TSK_DESCRIPTION,
-        TSK_HIDDEN = recordTask.TSK_HIDDEN,
-        TSK_ID = recordTask.TSK_ID,
-        TSK_NAME = recordTask.TSK_NAME,
-        TSK_NICKNAME = recordTask.TSK_NICKNAME,
-        TSK_ORDER = recordTask.TSK_ORDER,
-        TSK_PARENT_ID = recordTask.TSK_PARENT_ID,
-        TSK_FAVOURITE = recordTask.TSK_FAVOURITE,
-        TSK_RATE = recordTask.TSK_RATE,
-        TSK_INIT_INVOICED = recordTask.TSK_INIT_INVOICED
+        TSK_CONTAINER = recordProject.TSK_CONTAINER,
+        TSK_CREATED = recordProject.TSK_CREATED,
+        TSK_DESCRIPTION = recordProject.TSK_DESCRIPTION,
+        TSK_HIDDEN = recordProject.TSK_HIDDEN,
+        TSK_ID = recordProject.TSK_ID,
+        TSK_NAME = recordProject.TSK_NAME,
+        TSK_NICKNAME = recordProject.TSK_NICKNAME,
+        TSK_ORDER = recordProject.TSK_ORDER,
+        TSK_PARENT_ID = recordProject.TSK_PARENT_ID,
+        TSK_FAVOURITE = recordProject.TSK_FAVOURITE,
+        TSK_RATE = recordProject.TSK_RATE,
+        TSK_INIT_INVOICED = recordProject.TSK_INIT_INVOICED
       };
     }
     #endregion
