@@ -289,7 +289,7 @@ namespace CyroRo.Apps
             // In that case only the log and the status event are updated.
             if( EnterInstaller() == false )
             {
-                Log.InstallerAlreadyRunning( fAutomatic );
+                Log.AddEntryInstallerAlreadyRunning( fAutomatic );
 
                 CoreEvents.Updates.Rs_StatusChanged();
                 return;
@@ -362,7 +362,7 @@ namespace CyroRo.Apps
             return true;
         }
 
-        private static bool CheckContinuationTask( Task continuationTask, bool check )
+        private static bool CheckContinuationTask( Task continuationTask, bool isCheckTask )
         {
             if( continuationTask == null )
                 return true;
@@ -371,7 +371,7 @@ namespace CyroRo.Apps
             // task replaces this one.
             if( continuationTask.IsFaulted == true )
             {
-                if( check == true )
+                if( isCheckTask == true )
                     throw ExceptionFactory.Updates_ContinuationTaskCheckFailed( continuationTask.Exception );
 
                 throw ExceptionFactory.Updates_ContinuationTaskInstallFailed( continuationTask.Exception );

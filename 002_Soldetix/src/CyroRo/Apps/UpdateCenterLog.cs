@@ -66,7 +66,7 @@ namespace CyroRo.Apps {
         internal void AddEntryNoAutomaticUpdates() =>
             AddEntryWithTime(UpdateCenterResx.logNoAutomaticUpdates);
 
-        public void InstallerAlreadyRunning(bool fAutomatic) =>
+        public void AddEntryInstallerAlreadyRunning(bool fAutomatic) =>
             AddEntryWithTime(fAutomatic ? UpdateCenterResx.logAutomaticInstallInProgress : UpdateCenterResx.logManualInstallInProgress);
 
         public void AddEntryStartInstallFromWeb(string buildId) =>

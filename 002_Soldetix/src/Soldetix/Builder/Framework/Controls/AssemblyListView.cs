@@ -31,7 +31,7 @@ namespace Soldetix.Builder.Framework.Controls
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            AdjustFirstColumnWidth();
+            AdjustPathColumnWidth();
         }
 
         public void PopulateAssemblyList()
@@ -46,10 +46,10 @@ namespace Soldetix.Builder.Framework.Controls
                     ass.GetName().Version.ToString()
                 }));
             }
-            AdjustFirstColumnWidth();
+            AdjustPathColumnWidth();
         }
 
-        void AdjustFirstColumnWidth()
+        void AdjustPathColumnWidth()
         {
             // The path column takes the width left over after the other two columns and a 20-pixel
             // margin. With a 600-pixel client area, a 150 library column and an 80 version column,

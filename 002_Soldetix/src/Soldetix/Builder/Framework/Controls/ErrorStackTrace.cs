@@ -54,7 +54,7 @@ namespace Soldetix.Builder.Framework.Controls
             colStackTrace.Width = stackTraceListView.ClientRectangle.Width;
         }
 
-        void exceptionListView_SizeChanged(object sender, EventArgs e)
+        void stackTraceListView_SizeChanged(object sender, EventArgs e)
         {
             AdjustColumnWidth();
         }
@@ -87,7 +87,7 @@ namespace Soldetix.Builder.Framework.Controls
             this.stackTraceListView.ShowItemToolTips = true;
             this.stackTraceListView.UseCompatibleStateImageBehavior = false;
             this.stackTraceListView.View = System.Windows.Forms.View.Details;
-            this.stackTraceListView.SizeChanged += new System.EventHandler(this.exceptionListView_SizeChanged);
+            this.stackTraceListView.SizeChanged += new System.EventHandler(this.stackTraceListView_SizeChanged);
             // 
             // colStackTrace
             // 

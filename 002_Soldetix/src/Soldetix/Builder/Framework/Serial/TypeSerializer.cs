@@ -79,16 +79,16 @@ namespace Soldetix.Builder.Framework.Serial {
         }
         private void SerializeList( IList enumerable ) {
             sBuilder.Append( '[' );
-            // Despite its name, this flag is true once a value has been written; it puts ", "
-            // before every element except the first, giving for example "[1, 2, 3]".
-            bool firstValue = false;
+            // The flag is true once a value has been written; it puts ", " before every element
+            // except the first, giving for example "[1, 2, 3]".
+            bool anyWritten = false;
             foreach ( object elementObj in enumerable ) {
-                if ( firstValue ) {
+                if ( anyWritten ) {
                     sBuilder.Append( ',' );
                     sBuilder.Append( ' ' );
                 }
                 this.SerializeObjectPrv( elementObj );
-                firstValue = true;
+                anyWritten = true;
             }
             sBuilder.Append( ']' );
         }
