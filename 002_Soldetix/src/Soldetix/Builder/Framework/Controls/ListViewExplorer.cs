@@ -46,7 +46,7 @@ namespace Soldetix.Builder.Framework.Controls
         {
             // Returns null unless exactly one item is selected; zero or several both count as no
             // single selection.
-            return this.SelectedItems.Count != 1 ? (ListViewItem)null : this.SelectedItems[0];
+            return this.SelectedItems.Count != 1 ? null : this.SelectedItems[0];
         }
 
         public int GetSingleSelectionIndex()

@@ -229,9 +229,8 @@ namespace Soldetix.Builder.Framework.DvExpress
                     ? autoWidths[i]
                     : Math.Max(varSpace > 0 && autoVariables > 0 ? -autoWidths[i] * varSpace / autoVariables : 0, MinColumnWidth);
 
-                int j = i;
                 // Width is assigned only when it differs, to avoid needless relayout.
-                if (Columns[j].Width != w) Columns[j].Width = w;
+                if (Columns[i].Width != w) Columns[i].Width = w;
             }
         }
         #region Component Designer generated code

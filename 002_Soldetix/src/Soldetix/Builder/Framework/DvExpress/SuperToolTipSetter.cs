@@ -15,17 +15,16 @@ namespace Soldetix.Builder.Framework.DvExpress
             // An empty string clears the tooltip instead of showing an empty box.
             if (string.IsNullOrEmpty(tooltipText))
             {
-                tooltipHost.SuperTip = (SuperToolTip)null;
+                tooltipHost.SuperTip = null;
             }
             else
             {
-                // The cast picks the list overload over this string overload.
-                Set(tooltipHost, (IEnumerable<Item>)(new[] {
+                Set(tooltipHost, new[] {
                     new Item
                     {
                         Text = tooltipText
                     }
-                }));
+                });
             }
         }
 
@@ -33,7 +32,7 @@ namespace Soldetix.Builder.Framework.DvExpress
         {
             if (items == null)
             {
-                tooltipHost.SuperTip = (SuperToolTip)null;
+                tooltipHost.SuperTip = null;
             }
             else
             {
@@ -61,7 +60,7 @@ namespace Soldetix.Builder.Framework.DvExpress
                 }
                 // A sequence with no entries at all leaves no tooltip rather than an empty one; a
                 // sequence of only separators still produces one.
-                tooltipHost.SuperTip = (superToolTip1.Items.Count > 0 ? superToolTip1 : (SuperToolTip)null);
+                tooltipHost.SuperTip = (superToolTip1.Items.Count > 0 ? superToolTip1 : null);
             }
         }
 
@@ -94,7 +93,7 @@ namespace Soldetix.Builder.Framework.DvExpress
 
             public void AddSeparator()
             {
-                base.Add((Item)null);
+                base.Add(null);
             }
         }
     }

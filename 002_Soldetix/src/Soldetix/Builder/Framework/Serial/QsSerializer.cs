@@ -24,20 +24,17 @@ namespace Soldetix.Builder.Framework.Serial {
         }
 
         string IQsSerializer.Serialize( object obj ) {
-            TypeSerializer sSer = new TypeSerializer( this );
-            return sSer.SerializeObject( obj );
+            return new TypeSerializer( this ).SerializeObject( obj );
         }
         T IQsSerializer.Deserialize<T>( string sString ) {
             return (T) ( (IQsSerializer) this ).Deserialize( typeof ( T ), sString );
         }
         object IQsSerializer.Deserialize( Type type, string sString ) {
-            Parser xmlParser = new Parser();
-            ParsedObject parsedObj = xmlParser.Parse( sString );
+            ParsedObject parsedObj = new Parser().Parse( sString );
             // Empty or whitespace-only input gives the type's default: zero-filled for value
             // types, null otherwise.
             if ( parsedObj == null ) return type.IsValueType ? Activator.CreateInstance( type ) : null;
-            TypeDeserializer tSer = new TypeDeserializer( this );
-            return tSer.Deserialize( parsedObj, type );
+            return new TypeDeserializer( this ).Deserialize( parsedObj, type );
         }
 
         internal ICustomSerializer GetCustomSerializer( Type objType ) {

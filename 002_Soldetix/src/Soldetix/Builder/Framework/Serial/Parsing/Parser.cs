@@ -5,8 +5,7 @@ namespace Soldetix.Builder.Framework.Serial.Parsing {
             // Empty or whitespace-only input gives null, which the caller turns into a default
             // value.
             if ( serializationString == null || serializationString.Trim() == string.Empty ) return null;
-            Tokenizer tokenizer = new Tokenizer();
-            return tokenizer.ExtractObject( serializationString );
+            return new Tokenizer().ExtractObject( serializationString );
         }
     }
 }
