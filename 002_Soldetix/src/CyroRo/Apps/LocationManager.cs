@@ -46,12 +46,12 @@ namespace CyroRo.Apps
         
         public static string FileSettingsUser
         {
-            get { return GetUserAppFile("obvavia.sts-user.xml"); }
+            get { return GetUserAppFile(LocationManagerSettings.FxSettingsUser); }
         }
 
         public static string FileSettingsAuto
         {
-            get { return GetUserAppFile("obvavia.sts-auto.xml"); }
+            get { return GetUserAppFile(LocationManagerSettings.FxSettingsAuto); }
         }
 
         public static string GetLicenseFileName(string fileName)

@@ -29,8 +29,7 @@ namespace CyroRo.Apps.Config
 		internal enum Id
 		{
 			/// <summary>
-			/// DurFmtTasks shares 0 with MinId, so the mapper's MinId entry is the DurFmtTasks
-			/// handler.
+			/// DurFmtTasks shares 0 with MinId.
 			/// </summary>
 			MinId = 0,
 
@@ -79,7 +78,7 @@ namespace CyroRo.Apps.Config
 		// Static Constructor
 		static ConfigNotifier()
 		{
-			actionMapper.Add(Id.MinId, CoreEvents.Settings.Rs_DurFmtTasks);
+			actionMapper.Add(Id.DurFmtTasks, CoreEvents.Settings.Rs_DurFmtTasks);
 			actionMapper.Add(Id.DurFmtWorkItems, CoreEvents.Settings.Rs_DurFmtWorkItems);
 			actionMapper.Add(Id.DurFmtWorkItemsSts, CoreEvents.Settings.Rs_DurFmtWorkItemsSts);
 			actionMapper.Add(Id.DurFmtWorkItemsPanel, CoreEvents.Settings.Rs_DurFmtWorkItemsPanel);

@@ -27,7 +27,7 @@ namespace Soldetix.Builder.Framework.DvExpress
             get
             {
                 // This name must match the one the repository item registers.
-                return "AdvancedTextEdit";
+                return RepositoryItemAdvancedTextEdit.RepoName;
             }
         }
         /// <summary>
