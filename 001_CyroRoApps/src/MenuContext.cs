@@ -21,10 +21,10 @@ namespace CyroRo.Apps
         private readonly MenuContextItem<ITaskSelectionProvider> _projectSelectionProvider;
         private readonly MenuContextItem<TaskSelectionType> _projectSelectionType;
 
-        private readonly MenuContextItem<IWorkItemSelectionProvider>  _taskSelectionProvider;
+        private readonly MenuContextItem<IWorkItemSelectionProvider>  _workItemSelectionProvider;
 
-        private readonly MenuContextItem<int>  _tasksCount;
-        private readonly MenuContextItem<int>  _tasksSelectedCount;
+        private readonly MenuContextItem<int>  _workItemsCount;
+        private readonly MenuContextItem<int>  _workItemsSelectedCount;
 
         private readonly MenuContextItem<Server.IDtoTask>  _taskSelection;
 
@@ -48,12 +48,12 @@ namespace CyroRo.Apps
 
         public IWorkItemSelectionProvider WorkItemSelectionProvider
         {
-            get { return _taskSelectionProvider.Value; }
-            set { _taskSelectionProvider.Value = value; }
+            get { return _workItemSelectionProvider.Value; }
+            set { _workItemSelectionProvider.Value = value; }
         }
 
-        public int WorkItemsCount => _tasksCount.Value;
-        public int WorkItemsSelectedCount => _tasksSelectedCount.Value;
+        public int WorkItemsCount => _workItemsCount.Value;
+        public int WorkItemsSelectedCount => _workItemsSelectedCount.Value;
 
         public Server.IDtoTask TaskSelection => _taskSelection.Value;
 
@@ -105,28 +105,28 @@ namespace CyroRo.Apps
 
 
             // Without a work-item provider, both counts read as 0, not as an error.
-            _tasksCount = new MenuContextItem<int>()
+            _workItemsCount = new MenuContextItem<int>()
             {
-                Provider = () => _taskSelectionProvider.Value?.GetItemsCount() ?? 0
+                Provider = () => _workItemSelectionProvider.Value?.GetItemsCount() ?? 0
             };
 
-            _tasksSelectedCount = new MenuContextItem<int>()
+            _workItemsSelectedCount = new MenuContextItem<int>()
             {
-                Provider = () => _taskSelectionProvider.Value?.GetSelectedItemsCount() ?? 0
+                Provider = () => _workItemSelectionProvider.Value?.GetSelectedItemsCount() ?? 0
             };
 
             _taskSelection = new MenuContextItem<Server.IDtoTask>()
             {
-                Provider = () => _taskSelectionProvider.Value?.SingleSelection
+                Provider = () => _workItemSelectionProvider.Value?.SingleSelection
             };
 
-            _taskSelectionProvider = new MenuContextItem<IWorkItemSelectionProvider>()
+            _workItemSelectionProvider = new MenuContextItem<IWorkItemSelectionProvider>()
             {
                 Provider = () => ClientCtx.UICenter.GetWorkItemSelectionProvider(),
                 Dependants = new IMenuContextItem[]
                 {
-                    _tasksCount,
-                    _tasksSelectedCount,
+                    _workItemsCount,
+                    _workItemsSelectedCount,
                     _taskSelection
                 }
             };

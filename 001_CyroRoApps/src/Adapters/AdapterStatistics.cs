@@ -52,13 +52,13 @@ namespace CyroRo.Apps.Adapters
 
         void AttachEventsOfSettings()
         {
-            CoreEvents.Settings.DurFmtTasks += Settings_DisplaySecsInTasks;
+            CoreEvents.Settings.DurFmtTasks += Settings_DurFmtTasks;
             CoreEvents.Settings.LanguageCultureForCurrencies2 += Settings_LanguageCultureForCurrencies2;
         }
 
         void DetachEventsOfSettings()
         {
-            CoreEvents.Settings.DurFmtTasks -= Settings_DisplaySecsInTasks;
+            CoreEvents.Settings.DurFmtTasks -= Settings_DurFmtTasks;
             CoreEvents.Settings.LanguageCultureForCurrencies2 -= Settings_LanguageCultureForCurrencies2;
         }
 
@@ -67,7 +67,7 @@ namespace CyroRo.Apps.Adapters
             DisplayStatistics();
         }
 
-        private void Settings_DisplaySecsInTasks()
+        private void Settings_DurFmtTasks()
         {
             DisplayStatistics();
         }
@@ -240,7 +240,7 @@ namespace CyroRo.Apps.Adapters
         /// Rows 0 to 4 are sessions, exact duration, quantized duration, exact value and quantized
         /// value. The list view must already hold five items, each with at least three subitems.
         /// </summary>
-        void DisplayStatistics(ViewStatistics.DvStatistics01 stats, int index)
+        void DisplayStatistics(ViewStatistics.DvStatisticsTotals stats, int index)
         {
             // With zero sessions, every row shows the no-work text instead of a zero duration or a
             // zero currency amount.

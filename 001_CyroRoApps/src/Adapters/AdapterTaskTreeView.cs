@@ -146,9 +146,8 @@ namespace CyroRo.Apps.Adapters
         /// accessible to read when <c>DisposeManaged</c> is called.
         /// </summary>
         /// <param name="status"></param>
-        public void ReadTreeViewStatus(TreeViewStatus<DbIntWn> status)
+        public void SaveTreeViewStatus(TreeViewStatus<DbIntWn> status)
         {
-            // Despite its name, this writes the tree's state into status.
             treeView.SaveStatus(status);
         }
 

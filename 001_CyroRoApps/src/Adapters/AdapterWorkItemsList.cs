@@ -811,10 +811,10 @@ namespace CyroRo.Apps.Adapters
 
 			// Without SelectedOnly every filtered row is copied in sorted order. Otherwise only the
 			// selected rows are copied, in view order.
-			IEnumerable<DvNamedWorkItem> consumer = (ctc & WorkItemCopyToClipboard.SelectedOnly) == 0 ?
+			IEnumerable<DvNamedWorkItem> itemsToCopy = (ctc & WorkItemCopyToClipboard.SelectedOnly) == 0 ?
 				sortedList :
 				workItemsListView.SelectedItems.Cast<ListViewItem>().Select(lv => (DvNamedWorkItem)lv.Tag);
-			foreach (DvNamedWorkItem namedWorkItem in consumer)
+			foreach (DvNamedWorkItem namedWorkItem in itemsToCopy)
 			{
 				WiData wiData;
 				// Copied durations and amounts are the range-clipped values, the same as the

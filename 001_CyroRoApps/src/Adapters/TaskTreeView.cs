@@ -604,7 +604,7 @@ namespace CyroRo.Apps.Adapters
             if (jobTaskId == taskId)
                 return;
 
-            var oldTemp = jobTaskId;
+            var oldJobTaskId = jobTaskId;
             // The id is stored even before the tree exists, so PopulateTree draws the running icon
             // correctly later.
             jobTaskId = taskId;
@@ -613,9 +613,9 @@ namespace CyroRo.Apps.Adapters
                 return;
 
             // Only the old and new running tasks change icon, and only when they have nodes.
-            if (oldTemp.IsNotNull && GetTaskVisibility(oldTemp))
+            if (oldJobTaskId.IsNotNull && GetTaskVisibility(oldJobTaskId))
             {
-                SetupNodeIcon(GetNode(oldTemp));
+                SetupNodeIcon(GetNode(oldJobTaskId));
             }
             if (jobTaskId.IsNotNull && GetTaskVisibility(jobTaskId))
             {

@@ -580,30 +580,30 @@ namespace CyroRo
         public static bool ValidateDbPassword(TextBoxWrapper tbPasswordOld, TextBoxWrapper tbPasswordNew, TextBoxWrapper tbPasswordNew2, ErrorProvider errorProvider)
         {
 
-            string post = string.Empty;
-            string retype = string.Empty;
-            string post2 = string.Empty;
+            string oldPasswordError = string.Empty;
+            string newPasswordError = string.Empty;
+            string retypeError = string.Empty;
 
             if (tbPasswordOld.Text.Length > MaxPasswordLength())
             {
-                post = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
+                oldPasswordError = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
             }
 
             if (tbPasswordNew.Text.Length > MaxPasswordLength())
             {
-                retype = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
+                newPasswordError = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
             }
 
             if (tbPasswordNew.Text != tbPasswordNew2.Text)
             {
-                post2 = Apps.UiValidatorResx.ValPasswordRetype;
+                retypeError = Apps.UiValidatorResx.ValPasswordRetype;
             }
 
-            errorProvider.SetError(tbPasswordOld, post);
-            errorProvider.SetError(tbPasswordNew, retype);
-            errorProvider.SetError(tbPasswordNew2, post2);
+            errorProvider.SetError(tbPasswordOld, oldPasswordError);
+            errorProvider.SetError(tbPasswordNew, newPasswordError);
+            errorProvider.SetError(tbPasswordNew2, retypeError);
 
-            return string.IsNullOrEmpty(post) && string.IsNullOrEmpty(retype) && string.IsNullOrEmpty(post2);
+            return string.IsNullOrEmpty(oldPasswordError) && string.IsNullOrEmpty(newPasswordError) && string.IsNullOrEmpty(retypeError);
 
         }
 

@@ -49,8 +49,8 @@ namespace CyroRo.Apps.Pages
 		/// </summary>
 		private decimal getDayLengthSafely()
 		{
-			bool hasErrors;
-			return this.getDayLengthSafely( out hasErrors );
+			bool ok;
+			return this.getDayLengthSafely( out ok );
 		}
 
 		private decimal getDayLengthSafely( out bool ok )

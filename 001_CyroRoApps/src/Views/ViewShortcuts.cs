@@ -73,9 +73,9 @@ namespace CyroRo.Apps.Views
 			return 1; // op2 == null
 		}
 
-		private int AddTaskToList(DbIntWn taskId, string pathPath)
+		private int AddTaskToList(DbIntWn taskId, string taskPath)
 		{
-			return shortcutsList.Add(new ComboItem { RecordId = taskId, DisplayValue = pathPath });
+			return shortcutsList.Add(new ComboItem { RecordId = taskId, DisplayValue = taskPath });
 		}
 
 		internal event Action<int, ComboItem> AddShortcut;

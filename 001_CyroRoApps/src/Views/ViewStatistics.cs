@@ -16,7 +16,7 @@ namespace CyroRo.Apps.Views
         /// Totals for one bucket: exact and quantized durations, their values, and the number of
         /// registered entries.
         /// </summary>
-        internal sealed class DvStatistics01
+        internal sealed class DvStatisticsTotals
         {
             internal System.TimeSpan DurationExact = TimeSpan.Zero;
             internal System.TimeSpan DurationQnt = TimeSpan.Zero;
@@ -44,7 +44,7 @@ namespace CyroRo.Apps.Views
                 DurationExact += durationExact;
                 DurationQnt += durationQnt;
             }
-            internal void Sum(DvStatistics01 op)
+            internal void Sum(DvStatisticsTotals op)
             {
                 Sessions += op.Sessions;
                 DurationExact += op.DurationExact;
@@ -54,10 +54,10 @@ namespace CyroRo.Apps.Views
             }
         }
 
-        internal sealed class DVStatistics02
+        internal sealed class DvStatisticsTaskTotals
         {
-            internal DvStatistics01 task = new DvStatistics01();
-            internal DvStatistics01 taskAndSubTasks = new DvStatistics01();
+            internal DvStatisticsTotals task = new DvStatisticsTotals();
+            internal DvStatisticsTotals taskAndSubTasks = new DvStatisticsTotals();
 
             /// <summary>
             /// Every entry goes into taskAndSubTasks; only entries on the root task also go into
@@ -75,7 +75,7 @@ namespace CyroRo.Apps.Views
                 if (rootTask)
                     task.Register(durationExact, durationQnt);
             }
-            internal void Sum(DVStatistics02 op)
+            internal void Sum(DvStatisticsTaskTotals op)
             {
                 task.Sum(op.task);
                 taskAndSubTasks.Sum(op.taskAndSubTasks);
@@ -84,14 +84,14 @@ namespace CyroRo.Apps.Views
 
         internal sealed class DvStatistics
         {
-            private readonly DVStatistics02 hidden_inv = new DVStatistics02();
-            private readonly DVStatistics02 hidden_ninv = new DVStatistics02();
-            private readonly DVStatistics02 hidden_nnn = new DVStatistics02();
-            private readonly DVStatistics02 nhidden_inv = new DVStatistics02();
-            private readonly DVStatistics02 nhidden_ninv = new DVStatistics02();
-            private readonly DVStatistics02 nhidden_nnn = new DVStatistics02();
+            private readonly DvStatisticsTaskTotals hidden_inv = new DvStatisticsTaskTotals();
+            private readonly DvStatisticsTaskTotals hidden_ninv = new DvStatisticsTaskTotals();
+            private readonly DvStatisticsTaskTotals hidden_nnn = new DvStatisticsTaskTotals();
+            private readonly DvStatisticsTaskTotals nhidden_inv = new DvStatisticsTaskTotals();
+            private readonly DvStatisticsTaskTotals nhidden_ninv = new DvStatisticsTaskTotals();
+            private readonly DvStatisticsTaskTotals nhidden_nnn = new DvStatisticsTaskTotals();
 
-            internal DVStatistics02 this[DbBool hidden, DbBoolWn invoiced]
+            internal DvStatisticsTaskTotals this[DbBool hidden, DbBoolWn invoiced]
             {
                 get
                 {
@@ -113,9 +113,9 @@ namespace CyroRo.Apps.Views
             /// The six buckets are disjoint, so each selected bucket is added at most once and no
             /// work is counted twice.
             /// </summary>
-            internal DVStatistics02 GetAggregate(FilterByHidden filterByHidden, FilterByInvoiced filterByInvoiced)
+            internal DvStatisticsTaskTotals GetAggregate(FilterByHidden filterByHidden, FilterByInvoiced filterByInvoiced)
             {
-                var result = new DVStatistics02();
+                var result = new DvStatisticsTaskTotals();
                 if (filterByHidden != FilterByHidden.Visible)
                 {
                     // Unspecified takes only the null invoiced buckets, while Any takes all three
@@ -263,10 +263,10 @@ namespace CyroRo.Apps.Views
             return statistics ?? new ViewStatistics.DvStatistics();
         }
 
-        internal bool QueryNew(IDtoProject iDtoTask, DbDateWn dateFrom, DbDateWn dateTo)
+        internal bool QueryNew(IDtoProject selectedTask, DbDateWn dateFrom, DbDateWn dateTo)
         {
             var invokeReQuery = false;
-            var newTaskId = iDtoTask == null ? DbIntWn.Null : iDtoTask.Id;
+            var newTaskId = selectedTask == null ? DbIntWn.Null : selectedTask.Id;
             if (newTaskId != taskId)
             {
                 taskId = newTaskId;

@@ -578,7 +578,7 @@ namespace CyroRo.Apps.OldAssembly
 			Config.ConfigProxy.Window.TasksPrv = new Config.Specific.CvWindowTasks(dtRangeFrom.Checked ? (DbDateWn)dtRangeFrom.Value : DbDateWn.Null, dtRangeTo.Checked ? (DbDateWn)dtRangeTo.Value : DbDateWn.Null, (FilterByHidden)cmbFilterHidden.SelectedIndex, (FilterByInvoiced)cmbFilterInvoiced.SelectedIndex, (int)treeVisibilityMenu.TreeVisibility);
 			// Runs after the new CvWindowTasks is assigned, so the tree's expand state is written
 			// into the TreeMap of the fresh settings object rather than the one it replaced.
-			adapterTaskTreeView.ReadTreeViewStatus(Config.ConfigProxy.Window.TasksPrv.TreeMap);
+			adapterTaskTreeView.SaveTreeViewStatus(Config.ConfigProxy.Window.TasksPrv.TreeMap);
 		}
 
 		private void RestoreSettings()
