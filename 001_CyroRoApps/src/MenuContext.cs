@@ -161,9 +161,7 @@ namespace CyroRo.Apps
                 throw Soldetix.Auriga.Bs.Core.CheckPoint.ParameterIsNull("provider");
             }
 
-            var value = Provider();
-
-            return value;
+            return Provider();
         }
 
         public T Value

@@ -36,22 +36,19 @@ namespace CyroRo.Apps
         /// </summary>
         public ITaskSelectionProvider GetTaskSelectionProvider()
         {
-            var up = GetUIProvider();
-            return up?.GetTaskSelectionProvider();
+            return GetUIProvider()?.GetTaskSelectionProvider();
         }
 
         public IWorkItemSelectionProvider GetWorkItemSelectionProvider()
         {
-            var up = GetUIProvider();
-            return up?.GetWorkItemSelectionProvider();
+            return GetUIProvider()?.GetWorkItemSelectionProvider();
         }
 
         // generic
 
         public TFeature GetUIFeature<TFeature>() where TFeature : class
         {
-            var up = GetUIProvider();
-            return up == null ? null : up.GetUIFeature<TFeature>();
+            return GetUIProvider()?.GetUIFeature<TFeature>();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Belsavo.Apps.Exe
       // application closes, even if Run throws.
       using (var apk = new ObvaViaApk(AppInfo.Ptr))
       {
-        ((Soldetix.Auriga.App.WinForms.Apk.WinFormsApp)apk).Run("ObvaVia", cmdLineParams);
+        apk.Run("ObvaVia", cmdLineParams);
       }
     }
 

@@ -217,10 +217,9 @@ namespace CyroRo.Apps.Adapters
             // throws InvalidCastException.
             foreach (PinnedMenuItem task in menuItem.DropDownItems)
             {
-                var mi = task;
                 // An item is checked only while a job runs on exactly its task, and a null id is
                 // never checked.
-                mi.Checked = IsRunning && task.TaskId.IsNotNull && task.TaskId == TaskId;
+                task.Checked = IsRunning && task.TaskId.IsNotNull && task.TaskId == TaskId;
             }
         }
     }

@@ -53,12 +53,11 @@ namespace CyroRo.Apps.Adapters
 
         private ToolStripButton MakeButton(TaskTreeVisibility visibility, System.Drawing.Image image, string text, string toolTip)
         {
-            var button = new ToolStripButton(text, image, (sender, e) => TreeVisibility = visibility)
+            return new ToolStripButton(text, image, (sender, e) => TreeVisibility = visibility)
             {
                 ToolTipText = toolTip,
                 Tag = visibility,
             };
-            return button;
         }
 
         private void UpdateButtons()
