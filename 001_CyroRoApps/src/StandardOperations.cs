@@ -396,7 +396,7 @@ namespace CyroRo.Apps
 
                 // Only the bits above the low four are tested. A result with none of them set is
                 // treated as cancelled, so the saved choice is not overwritten.
-                if (((int)copyToClipFlags & 0xFFF0) == 0)
+                if ((copyToClipFlags & WorkItemCopyToClipboard.MaskColumns) == 0)
                     return;
 
                 // The chosen flags are saved before copying, so the dialog can offer them next

@@ -56,8 +56,8 @@ namespace CyroRo.Apps.Adapters
 
 			this.tooltipProvider = tooltipProvider;
 
-			this.buttons		= new Button[8];
-			this.buttonLabels	= new Label[8];
+			this.buttons		= new Button[ViewQuickTasks.MaxFavButtons];
+			this.buttonLabels	= new Label[ViewQuickTasks.MaxFavButtons];
 
 			this.buttons[0]		= btnQuick1;
 			this.buttons[1]		= btnQuick2;
@@ -77,7 +77,7 @@ namespace CyroRo.Apps.Adapters
 			this.buttonLabels[6] = info7;
 			this.buttonLabels[7] = info8;
 
-			for (int ii = 0; ii < 8; ii++)
+			for (int ii = 0; ii < ViewQuickTasks.MaxFavButtons; ii++)
 			{
 				// The tag starts as the slot index; UpdateButtons later replaces it with the task
 				// index, or null for hidden buttons.
@@ -103,7 +103,7 @@ namespace CyroRo.Apps.Adapters
 			miQuickName.Visible	= false;
 			miQuickSep.Visible	= false;
 
-			for (int ii = 0; ii < 8; ii++)
+			for (int ii = 0; ii < ViewQuickTasks.MaxFavMenus; ii++)
 			{
 				tQuickMenus[ii].Visible	= false;
 				tQuickMenus[ii].Tag		= ii;
@@ -183,7 +183,7 @@ namespace CyroRo.Apps.Adapters
 
 			if (this.buttons != null)
 			{
-				for (int ii = 0; ii < 8; ii++)
+				for (int ii = 0; ii < ViewQuickTasks.MaxFavButtons; ii++)
 				{
 					this.buttons[ii].Click -= AdapterQTasks_Click;
 				}
@@ -216,14 +216,14 @@ namespace CyroRo.Apps.Adapters
 		{
 			// Marks the menu stale before the early return, so UpdateQMenu rebuilds even when no
 			// buttons are attached.
-			if(minIndex < 8)
+			if(minIndex < ViewQuickTasks.MaxFavMenus)
 				this.qTasksChanged = true;
-			if (this.buttons == null || minIndex >= 8)
+			if (this.buttons == null || minIndex >= ViewQuickTasks.MaxFavButtons)
 				return;
 
-			var qt = this.isConnected ? new System.Collections.Generic.List<ViewQuickTasks.FavProject>(ClientCtx.VQuickTasks.GetAll(8)) : null;
+			var qt = this.isConnected ? new System.Collections.Generic.List<ViewQuickTasks.FavProject>(ClientCtx.VQuickTasks.GetAll(ViewQuickTasks.MaxFavButtons)) : null;
 			
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < ViewQuickTasks.MaxFavButtons; i++)
 			{
 				if ((qt != null) && (i < qt.Count))
 				{
@@ -276,7 +276,7 @@ namespace CyroRo.Apps.Adapters
 			if (this.qTasksVisible && rqVisible && this.qTasksLocked == rqLocked && !this.qTasksChanged)
 				return;
 
-			var qt = this.isConnected ? new System.Collections.Generic.List<ViewQuickTasks.FavProject>(ClientCtx.VQuickTasks.GetAll(8)) : null;
+			var qt = this.isConnected ? new System.Collections.Generic.List<ViewQuickTasks.FavProject>(ClientCtx.VQuickTasks.GetAll(ViewQuickTasks.MaxFavMenus)) : null;
 
 			
 		
@@ -291,7 +291,7 @@ namespace CyroRo.Apps.Adapters
 				// The separator and title item change only when overall visibility flips.
 				Array.ForEach(this.tQuickMenusAux, mi => mi.Visible = rqVisible);
 			}
-			for (int ii = 0; ii < 8; ii++)
+			for (int ii = 0; ii < ViewQuickTasks.MaxFavMenus; ii++)
 			{
 				// Any qt use here runs with rqVisible true, which implies qt is not null.
 				bool visible2 = (rqVisible) && (ii < qt.Count);

@@ -413,8 +413,8 @@ namespace CyroRo.Apps.Adapters
 		bool IsPossibleHighlightNotAdjacentItems()
 		{
 			return !optionSortByPath.Checked
-				&& filterByHidden.SelectedIndex == 0
-				&& filterByInvoiced.SelectedIndex == 0
+				&& filterByHidden.SelectedIndex == (int)FilterByHidden.NoFiltering
+				&& filterByInvoiced.SelectedIndex == (int)FilterByInvoiced.NoFiltering
 				&& string.IsNullOrEmpty(filterComment.Text)
 				&& string.IsNullOrEmpty(filterTaskPath.Text)
 				&& string.IsNullOrEmpty(filterEvidence.Text);
@@ -1841,8 +1841,8 @@ namespace CyroRo.Apps.Adapters
 				// query runs once at the end instead of once per control.
 				inLockFilter = true;
 				optionSortByPath.Checked = false;
-				filterByInvoiced.SelectedIndex = 0;
-				filterByHidden.SelectedIndex = 0;
+				filterByInvoiced.SelectedIndex = (int)FilterByInvoiced.NoFiltering;
+				filterByHidden.SelectedIndex = (int)FilterByHidden.NoFiltering;
 				filterTaskPath.Text = string.Empty;
 				filterComment.Text = string.Empty;
 				filterEvidence.Text = string.Empty;

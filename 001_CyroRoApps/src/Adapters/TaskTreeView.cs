@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Belsavo.Apps.Defs;
 using CyroRo.Apps.Extensions;
 using CyroRo.Server;
 using Soldetix.Auriga.App.WinForms;
@@ -989,9 +990,9 @@ namespace CyroRo.Apps.Adapters
                 {
                     // Names over 64 characters are refused, and editing restarts with the typed
                     // text so the user can shorten it.
-                    if (checkedLabel.Length > 64)
+                    if (checkedLabel.Length > MaxFieldLengths.TaskName)
                     {
-                        DialogBoxUI.TextError(string.Format(ClientResx.LongTaskName, 64));
+                        DialogBoxUI.TextError(string.Format(ClientResx.LongTaskName, MaxFieldLengths.TaskName));
                         fForcedBeginEdit = true;
                     }
                     else
