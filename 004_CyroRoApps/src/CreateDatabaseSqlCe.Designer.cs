@@ -96,7 +96,7 @@ namespace CyroRo.Apps
             this.tbDbIdent.Properties.MaxLength = 30000;
             this.tbDbIdent.Size = new System.Drawing.Size(160, 20);
             this.tbDbIdent.TabIndex = 4;
-            this.tbDbIdent.Leave += new System.EventHandler(this.tbDbName_Leave);
+            this.tbDbIdent.Leave += new System.EventHandler(this.tbDbIdent_Leave);
             // 
             // chkPassword
             // 

@@ -151,7 +151,7 @@ namespace CyroRo.Apps
             return UiValidator.ValidateDbIdent(tbDbIdent, this.errorProvider, true);
         }
 
-        private void tbDbName_Leave(object sender, EventArgs e)
+        private void tbDbIdent_Leave(object sender, EventArgs e)
         {
             // On leave the identifier is checked with false as the last argument, while OK passes
             // true.

@@ -18,7 +18,7 @@ namespace CyroRo.Apps
 		void CloseFormFromTaskbar();
 		void ShowTaskController();
 		void ShowInTaskbarEx(bool showInTaskBar, bool formVisible);
-		void SafelyUpdateGui(Action updateRestartManager);
+		void SafelyUpdateGui(Action updateAction);
 		BarPictureItem StatusBarUpdates { get; }
 		BarStaticItem StatusBarDatabase { get; }
 		BarSubItem StatusBarRestart { get; }

@@ -597,9 +597,9 @@ namespace CyroRo.Apps
 			}
 
 			// Oznaczanie wybranego elementu ::TN::0:5bce14ad3169::
-			string dv = ClientCtx.SLink.IsOpen ? ClientCtx.SLink.DbLocation : null;
+			string openDbLocation = ClientCtx.SLink.IsOpen ? ClientCtx.SLink.DbLocation : null;
 			foreach (BarButtonItemLink mi in this.mfConnector.RecentDatabases.ItemLinks)
-				mi.Item.Down = dv != null && string.Compare(dv, ((MenuItemPath)mi.Item).Path, StringComparison.OrdinalIgnoreCase) == 0;
+				mi.Item.Down = openDbLocation != null && string.Compare(openDbLocation, ((MenuItemPath)mi.Item).Path, StringComparison.OrdinalIgnoreCase) == 0;
 		}
 		#endregion
 		#region Pasek statusu ::TN::0:5bce14ad3915::

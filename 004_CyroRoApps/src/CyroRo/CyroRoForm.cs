@@ -455,11 +455,11 @@ namespace CyroRo
         }
 
         /// <inheritdoc />
-        /// <param name="updateActionProc">Proc to execute</param>
-        void IMainFormConnector.SafelyUpdateGui(Action updateActionProc)
+        /// <param name="updateAction">Proc to execute</param>
+        void IMainFormConnector.SafelyUpdateGui(Action updateAction)
         {
             // Callers may be on any thread. The action is marshalled to the UI thread when needed.
-            this.InvokeIfRequired(updateActionProc);
+            this.InvokeIfRequired(updateAction);
         }
 
         #endregion

@@ -924,10 +924,10 @@ namespace CyroRo.Apps.OldAssembly
             try
             {
 
-                TimeSpan durationTimeOfDay = GetDuration();
+                TimeSpan duration = GetDuration();
                 // The end is always the start plus the entered duration. The start never moves
                 // when the duration is edited.
-                SetStop(GetStart() + durationTimeOfDay);
+                SetStop(GetStart() + duration);
 
                 ManageOkButton();
 

@@ -256,22 +256,21 @@ namespace CyroRo.Apps.OldAssembly
 
     private void btnSave_Click(object sender, EventArgs e)
     {
-      bool c1 = UiValidator.TaskName(taskErrorProvider, (TextBoxWrapper)this.tbName);
-      bool c2 = UiValidator.TaskNickame(taskErrorProvider, (TextBoxWrapper)this.tbNickName);
-      bool c3 = UiValidator.TaskDescription(taskErrorProvider, (TextBoxWrapper)(TextEdit)tbDescription);
-      bool c4 = UiValidator.TaskRate(taskErrorProvider, (TextBoxWrapper)this.tbRate,
+      bool nameOk = UiValidator.TaskName(taskErrorProvider, (TextBoxWrapper)this.tbName);
+      bool nicknameOk = UiValidator.TaskNickame(taskErrorProvider, (TextBoxWrapper)this.tbNickName);
+      bool descriptionOk = UiValidator.TaskDescription(taskErrorProvider, (TextBoxWrapper)(TextEdit)tbDescription);
+      bool rateOk = UiValidator.TaskRate(taskErrorProvider, (TextBoxWrapper)this.tbRate,
                   this.lblPerHour, out DbDecimalWn preparedRate);
       // Each validator runs before this test so every invalid field gets its error mark at once,
       // not just the first one.
-      if ( !c1 || !c2 || !c3 || !c4 )
+      if ( !nameOk || !nicknameOk || !descriptionOk || !rateOk )
         return;
-      // Pinned maps to 1 and favourite to 2. If both were checked, favourite would win, but the
-      // checkbox handlers keep them exclusive.
-      CyroRo.Server.ProjectFavourite favourite = (CyroRo.Server.ProjectFavourite)0;
+      // If both were checked, favourite would win, but the checkbox handlers keep them exclusive.
+      CyroRo.Server.ProjectFavourite favourite = CyroRo.Server.ProjectFavourite.Regular;
       if ( this.chkPinned.Checked )
-        favourite = (CyroRo.Server.ProjectFavourite)1;
+        favourite = CyroRo.Server.ProjectFavourite.Pinned;
       if ( this.chkFavourite.Checked )
-        favourite = (CyroRo.Server.ProjectFavourite)2;
+        favourite = CyroRo.Server.ProjectFavourite.Favourite;
       // The dialog closes only when creation succeeds. On failure it stays open with the input
       // kept.
       if ( StandardOperations.Project.CreateCls( parentTaskId, this.tbName.Text, this.tbNickName.Text,

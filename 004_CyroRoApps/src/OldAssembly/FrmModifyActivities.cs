@@ -334,17 +334,17 @@ namespace CyroRo.Apps.OldAssembly
                 return;
             }
 
-            DbBoolWn enumInvoiced = DbBoolWn.Null;
+            DbBoolWn invoiced = DbBoolWn.Null;
             // Only index 2 (False) and index 3 (True) carry a value. Index 0 raises no Invoiced
-            // flag. Any other index leaves enumInvoiced Null.
+            // flag. Any other index leaves invoiced Null.
             switch (cmbInvoiced.SelectedIndex)
             {
-                case 2: enumInvoiced = DbBoolWn.False; break;
-                case 3: enumInvoiced = DbBoolWn.True; break;
+                case 2: invoiced = DbBoolWn.False; break;
+                case 3: invoiced = DbBoolWn.True; break;
             }
             // Description and evidence go through Norm before saving. They are sent every time,
             // but only the fields named in flags are applied.
-            StandardOperations.WorkItem.UpdateMany2(wiCollection, flags, newTaskId, tbDescription.Text.Norm(), newRate, enumInvoiced, tbEvidence.Text.Norm());
+            StandardOperations.WorkItem.UpdateMany2(wiCollection, flags, newTaskId, tbDescription.Text.Norm(), newRate, invoiced, tbEvidence.Text.Norm());
 
             /*@[Saving] #btnOk_Click StandardOperations.WorkItem.UpdateMany2 called with necessary parameters@*/
             Close();

@@ -2525,17 +2525,17 @@ namespace CyroRo.Apps.OldAssembly
         /// </summary>
         private bool VerifyDialog()
         {
-            bool f1 = CyroRo.UiValidator.SettingMaxRecentDatabases(settingsError, tbMaxRecentDatabases, lblMaxRecentDatabases);
-            bool f2 = CyroRo.UiValidator.SettingRunningTask(settingsError, cmbDbOpenWarnMinutes, lblDbOpenWarnMinutes);
-            bool f3 = CyroRo.UiValidator.SettingShortestAct(settingsError, tbShortest, lblShortestSec);
-            bool f41 = CyroRo.UiValidator.SettingReminderEveryMins(settingsError, txtRemindEveryMins, lblRemindEveryMins);
-            bool f42 = CyroRo.UiValidator.SettingReminderTooLong(settingsError, txtRemindWorkingLong, lblRemindWorkingLong);
-            bool f5 = CyroRo.UiValidator.SettingStartTaskCont(settingsError, tbStartTaskContMins, lblStartTaskContMins, chkStartTaskContWarn.Checked);
-            bool f6 = CyroRo.UiValidator.SettingRestartWorkitem(settingsError, tbRestartWorkitemMins, lblRestartWorkitemMins, chkRestartWorkitemWarn.Checked);
-            bool f7 = CyroRo.UiValidator.SettingGapAdjacentTask(settingsError, edtGapAdjacentTasks, lblAdjacentTask);
+            bool maxRecentDatabasesOk = CyroRo.UiValidator.SettingMaxRecentDatabases(settingsError, tbMaxRecentDatabases, lblMaxRecentDatabases);
+            bool dbOpenWarnMinutesOk = CyroRo.UiValidator.SettingRunningTask(settingsError, cmbDbOpenWarnMinutes, lblDbOpenWarnMinutes);
+            bool shortestActivityOk = CyroRo.UiValidator.SettingShortestAct(settingsError, tbShortest, lblShortestSec);
+            bool remindEveryMinsOk = CyroRo.UiValidator.SettingReminderEveryMins(settingsError, txtRemindEveryMins, lblRemindEveryMins);
+            bool remindTooLongOk = CyroRo.UiValidator.SettingReminderTooLong(settingsError, txtRemindWorkingLong, lblRemindWorkingLong);
+            bool startTaskContOk = CyroRo.UiValidator.SettingStartTaskCont(settingsError, tbStartTaskContMins, lblStartTaskContMins, chkStartTaskContWarn.Checked);
+            bool restartWorkItemOk = CyroRo.UiValidator.SettingRestartWorkitem(settingsError, tbRestartWorkitemMins, lblRestartWorkitemMins, chkRestartWorkitemWarn.Checked);
+            bool gapAdjacentTasksOk = CyroRo.UiValidator.SettingGapAdjacentTask(settingsError, edtGapAdjacentTasks, lblAdjacentTask);
             // The non-short-circuit & makes every duration control validate and show its own error
             // even after one fails.
-            bool f8 = (
+            bool durationFormatsOk = (
                 df1Tasks.ValidateDurationControl() &
                 df2WorkItems.ValidateDurationControl() &
                 df3WorkItemsSts.ValidateDurationControl() &
@@ -2548,45 +2548,45 @@ namespace CyroRo.Apps.OldAssembly
 
             // To show any error messages, we need to make sure the affected
             // tab is going to be selected.
-            if (!f1)
+            if (!maxRecentDatabasesOk)
             {
                 tabControl.SelectedTab = tabGeneral;
                 return false;
             }
 
-            if (!f7)
+            if (!gapAdjacentTasksOk)
             {
                 // The gui tab
                 tabControl.SelectedTab = tabWindows;
                 return false;
             }
 
-            if (!f2)
+            if (!dbOpenWarnMinutesOk)
             {
                 // The database tab
                 tabControl.SelectedTab = tabDatabase;
                 return false;
             }
 
-            if (!f8)
+            if (!durationFormatsOk)
             {
                 tabControl.SelectedTab = tabFormats;
                 return false;
             }
 
-            if (!f5 || !f6)
+            if (!startTaskContOk || !restartWorkItemOk)
             {
                 tabControl.SelectedTab = tabConfirm;
                 return false;
             }
 
-            if (!f3)
+            if (!shortestActivityOk)
             {
                 tabControl.SelectedTab = tabTaskProjects;
                 return false;
             }
 
-            if (!f41 || !f42)
+            if (!remindEveryMinsOk || !remindTooLongOk)
             {
                 tabControl.SelectedTab = tabSysTray;
                 return false;

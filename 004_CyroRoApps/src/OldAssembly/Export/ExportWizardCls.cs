@@ -1037,33 +1037,33 @@ namespace CyroRo.Apps.OldAssembly.Export
         /// </summary>
         private CvExportCls GatherCvExportSettings()
         {
-            CvExportCls provider = new CvExportCls();
-            provider.ExportedTasks = this.GetTaskSelection();
+            CvExportCls settings = new CvExportCls();
+            settings.ExportedTasks = this.GetTaskSelection();
             // Only the SelectedTasks mode keeps a task list, and it is cloned so later edits in
             // the dialog don't alter the saved settings.
-            if (provider.ExportedTasks == StxExportedTasks.Selected)
-                provider.TaskSelection = (DbIntWn[])taskCheckMapping.Clone();
+            if (settings.ExportedTasks == StxExportedTasks.Selected)
+                settings.TaskSelection = (DbIntWn[])taskCheckMapping.Clone();
 
-            provider.ExportedWorkItems = this.GetWorkItemsSelection();
-            provider.ExportNumberOfSessions = chk3ExportSessions.Checked;
-            provider.ExportDescription = chk3ExportComments.Checked;
-            provider.ExportDuration = chk3ExportDuration.Checked;
-            provider.ExportDurationQnt = chk3ExportDurationQnt.Checked;
-            provider.FilterByInvoiced = (FilterByInvoiced)cmbFilterInvoiced.SelectedIndex;
-            provider.ExportValue = chk3ExportValue.Checked;
-            provider.ExportValueQnt = chk3ExportValueQnt.Checked;
-            provider.ExportRate = chk3ExportRate.Checked;
-            provider.ExportInvoiced = chk3ExportInvoiced.Checked;
-            provider.ExportEvidence = chk3ExportEvidence.Checked;
-            provider.ExportNickname = chk3ExportNickname.Checked;
+            settings.ExportedWorkItems = this.GetWorkItemsSelection();
+            settings.ExportNumberOfSessions = chk3ExportSessions.Checked;
+            settings.ExportDescription = chk3ExportComments.Checked;
+            settings.ExportDuration = chk3ExportDuration.Checked;
+            settings.ExportDurationQnt = chk3ExportDurationQnt.Checked;
+            settings.FilterByInvoiced = (FilterByInvoiced)cmbFilterInvoiced.SelectedIndex;
+            settings.ExportValue = chk3ExportValue.Checked;
+            settings.ExportValueQnt = chk3ExportValueQnt.Checked;
+            settings.ExportRate = chk3ExportRate.Checked;
+            settings.ExportInvoiced = chk3ExportInvoiced.Checked;
+            settings.ExportEvidence = chk3ExportEvidence.Checked;
+            settings.ExportNickname = chk3ExportNickname.Checked;
 
-            provider.ExportedPeriod = GetExportPeriod();
-            provider.TimePeriodFromEx = (DbDateWn)dtp6From.Value.Date;
-            provider.TimePeriodToEx = (DbDateWn)dtp6To.Value.Date;
-            provider.ExportedDurationFmt = this.GetDurationFmtSelection();
-            provider.ExportedOutputFmt = this.GetOutputFormattingSelection();
-            provider.ExportHeaderRow = chk4HeaderRow.Checked;
-            return provider;
+            settings.ExportedPeriod = GetExportPeriod();
+            settings.TimePeriodFromEx = (DbDateWn)dtp6From.Value.Date;
+            settings.TimePeriodToEx = (DbDateWn)dtp6To.Value.Date;
+            settings.ExportedDurationFmt = this.GetDurationFmtSelection();
+            settings.ExportedOutputFmt = this.GetOutputFormattingSelection();
+            settings.ExportHeaderRow = chk4HeaderRow.Checked;
+            return settings;
         }
 
         /// <summary>
