@@ -73,8 +73,7 @@ namespace CyroRo.Apps
         private void btnSaveDbFile_Click(object sender, EventArgs e)
         {
             String selFile;
-            var stdDlgRes = DialogBoxCenter.StandardDialog(new SaveSdfFile(), out selFile);
-            if (stdDlgRes)
+            if (DialogBoxCenter.StandardDialog(new SaveSdfFile(), out selFile))
             {
                 this.tbDbLocation.Text = selFile;
             }
@@ -89,8 +88,7 @@ namespace CyroRo.Apps
         private void btnRestoreBackup_Click(object sender, EventArgs e)
         {
             String selFile;
-            var stdDlgRes = DialogBoxCenter.StandardDialog(new OpenBackupFile(), out selFile);
-            if (stdDlgRes)
+            if (DialogBoxCenter.StandardDialog(new OpenBackupFile(), out selFile))
             {
                 this.tbBackupLocation.Text = selFile;
                 this.validateRestore();

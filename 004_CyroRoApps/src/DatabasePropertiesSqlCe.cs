@@ -99,12 +99,9 @@ namespace CyroRo.Apps
 
         bool validateDialog()
         {
-            bool valid = true;
-
             // The non-short-circuit & runs both validators, so every invalid field gets its error
             // mark at once.
-            return valid &
-                validateDbIdent() &
+            return validateDbIdent() &
                 validateDbPassword()
                 ;
         }

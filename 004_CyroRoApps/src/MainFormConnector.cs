@@ -354,12 +354,10 @@ namespace CyroRo.Apps
 		{
 			Version versionFrom;
 			Version versionTo;
-			bool openPasswordSucceeded;
 
 			try
 			{
-				openPasswordSucceeded = this.OpenBusinessLayerCore_Password(databaseLocation, ref databasePassword);
-				return openPasswordSucceeded;
+				return this.OpenBusinessLayerCore_Password(databaseLocation, ref databasePassword);
 			}
 			catch (InvalidDbVersionException exception)
 			{

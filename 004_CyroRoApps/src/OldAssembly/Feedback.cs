@@ -74,7 +74,7 @@ namespace CyroRo.Apps.OldAssembly
 			// actually posted.
 			feedback.CalcChecksum();
 			var exch = new WebServiceProxy();
-			var result = exch.PostJson(InternetCenter.ServiceAddress(FeedbackEndpoint), feedback);
+			exch.PostJson(InternetCenter.ServiceAddress(FeedbackEndpoint), feedback);
 			DialogBoxUI.TextInfo(TextResx.FeedbackOk);
 		}
 

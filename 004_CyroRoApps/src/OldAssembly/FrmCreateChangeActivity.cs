@@ -824,9 +824,7 @@ namespace CyroRo.Apps.OldAssembly
         {
             // The dialog closes only when the delete reports success. Otherwise it stays open for
             // further edits.
-            bool deleted = StandardOperations.WorkItem.Delete(_initialTaskId);
-
-            if (deleted)
+            if (StandardOperations.WorkItem.Delete(_initialTaskId))
             {
                 Close();
             }
