@@ -22,7 +22,7 @@ namespace CyroRo.Apps
             var mtrcs = DbaMetrics.Instance[DbaEngine.MsSqlCompact];
             // Overrides the designer's 30000-character limit; the identifier is capped at 8
             // characters.
-            this.tbDbIdent.Properties.MaxLength = 8;
+            this.tbDbIdent.Properties.MaxLength = Belsavo.Apps.Defs.MaxFieldLengths.DatabaseSid;
             // Password limits come from the SqlCe engine metrics and override the designer value,
             // so both boxes accept the same maximum.
             this.tbDbPassword.Properties.MaxLength = mtrcs.MaxPasswordLength;

@@ -31,7 +31,7 @@ namespace CyroRo.Apps
 
             // The 8-character limit is set here, not in the designer. It only limits typing; the
             // validator still runs on OK.
-            tbDbIdent.Properties.MaxLength = 8;
+            tbDbIdent.Properties.MaxLength = Belsavo.Apps.Defs.MaxFieldLengths.DatabaseSid;
 
             InitFields();
             // Replaces the "..." placeholder in the label before the dialog is first shown.

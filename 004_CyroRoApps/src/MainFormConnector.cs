@@ -229,10 +229,10 @@ namespace CyroRo.Apps
 
 			// Aktualizowanie aplikacji ::TN::0:5bce14acdefc::
 			string path = null;
-			// Only bit 2 of the restart reason means an installed update; without it, or when the
-			// new executable cannot be resolved or is missing, the current build restarts as
-			// before, otherwise the new executable starts and this one exits.
-			if ((((int)CoreCtx.Restart.RestartReason) & 2) == 0 ||
+			// Only the NewVersion reason means an installed update; without it, or when the new
+			// executable cannot be resolved or is missing, the current build restarts as before,
+			// otherwise the new executable starts and this one exits.
+			if ((CoreCtx.Restart.RestartReason & RestartManagerReason.NewVersion) == 0 ||
 				CoreCtx.Updates.VersionInstalled.IsEmpty() ||
 				!NewVersionManager.GetFullExecPath(CoreCtx.Updates.VersionInstalled, out path) ||
 				string.IsNullOrEmpty(path) ||

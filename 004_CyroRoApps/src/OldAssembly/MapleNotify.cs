@@ -67,7 +67,7 @@ namespace CyroRo.Apps.OldAssembly
 			
 			// The tooltip built in CalcTooltip is trimmed so that head, task name and tail
 			// together fit within this many characters.
-			_maxTooltipLength = 127; 
+			_maxTooltipLength = NotificationInfo.MaxTooltipLength;
 			// The icon must exist before the callback handler is set, since callbacks use it.
 			_notificationIcon = notificationHub.GetAccess((Enum)NotificationIconType.Standard);
 			_notificationIcon.SetupIcons(

@@ -34,7 +34,7 @@ namespace CyroRo.Apps.OldAssembly.Export {
 			streamWriter    = null;
 			// The comma-values format uses a comma between fields. Every other format uses a
 			// semicolon.
-			mSeparator = (this.exportSettings.ExportedOutputFmt == StxExportedOutputFormatting.SeparatorComma) ? ',' : ';';
+			mSeparator = (this.exportSettings.ExportedOutputFmt == StxExportedOutputFormatting.SeparatorComma) ? SymbolsLocal.DataSeparatorComma : SymbolsLocal.DataSeparatorSemicolon;
 
 			dateEffFrom = this.exportSettings.TimePeriodFromEx.ValueNative.Date;
 			// The end is exclusive: one day is added to the last chosen date, so 3 Mar to 5 Mar
