@@ -9,7 +9,7 @@ namespace CyroRo.Apps
 {
     /// <summary>
     /// Modal prompt for a protected database's password. OK stays disabled until the trimmed entry
-    /// is non-empty and no longer than the Firebird engine's maximum password length.
+    /// is non-empty and no longer than the SQL Server Compact engine's maximum password length.
     /// </summary>
     public class QueryDbPassword : DialogBoxEx
     {

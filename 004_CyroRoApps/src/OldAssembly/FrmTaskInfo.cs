@@ -17,7 +17,7 @@ namespace CyroRo.Apps.OldAssembly {
 
 			ComboFilterHiddenInvoiced.SetupInv(cmbInvoiced);
 
-			// Task-only is the default, so an untouched dialog maps to JustSetNewRate in
+			// Task-only is the default, so an untouched dialog maps to ProjectOnly in
 			// getRatePolicy.
 			rbTaskOnly.Checked = true;
 		}

@@ -124,7 +124,7 @@ public class SysTrayManager : DisposableOfManaged {
         FormWindowState desiredFormState;
 
         if (windowOpen) {
-            // ShowOnlyCloseInSystray hides the taskbar button whether the window is open or
+            // SysTrayOnly hides the taskbar button whether the window is open or
             // minimized.
             showInTaskbar = !( tbPresence == PolicyTaskbarPresence.SysTrayOnly );
             showInAltTab = true;
@@ -149,7 +149,7 @@ public class SysTrayManager : DisposableOfManaged {
     }
 
     private void ReconfigureSysTray() {
-        // Tray icon shows for ShowOnlyCloseInSystray and ShowAllTime; other policies hide it.
+        // Tray icon shows for SysTrayOnly and TaskBarAndSysTray; other policies hide it.
         notificationArea.ShowIcon( tbPresence == PolicyTaskbarPresence.SysTrayOnly || tbPresence == PolicyTaskbarPresence.TaskBarAndSysTray );
     }
 
