@@ -347,8 +347,8 @@ namespace CyroRo.Server.DbManager
 					xtw.WriteStartElement(entityDbInfo);
 					xtw.WriteElementString(entityDbInfoTime, Obj2Txt(DbTimeWn.Now));
 					xtw.WriteElementString(entityDbInfoLoc, database.Source);
-					// DB_GUID is passed to the Guid byte-array constructor, so it must be exactly
-					// 16 bytes or this throws.
+					// DB_GUID is parsed by the Guid string constructor, so text that is no GUID
+					// throws.
 					xtw.WriteElementString(entityDbInfoGuid, new Guid(dbData.DB_GUID.ValueNative).ToString());
 					xtw.WriteElementString(entityDbInfoSid, dbData.DB_SID.ValueNative);
 					xtw.WriteElementString(entityDbInfoVer, dbData.DB_VER.ValueNative.Trim());

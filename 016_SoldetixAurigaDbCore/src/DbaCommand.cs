@@ -109,7 +109,7 @@ namespace Soldetix.Auriga.Db.Core {
             int recordsProcessed;
 
             try {
-                // This call runs outside the try so that a missing command or missing text is
+                // CheckCommandObject runs before the try, so a missing command or missing text is
                 // never matched against directives.
                 recordsProcessed = _dbCommand.ExecuteNonQuery();
             } catch (Exception exception) {
