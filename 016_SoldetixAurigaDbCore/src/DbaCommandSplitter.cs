@@ -40,10 +40,8 @@ namespace Soldetix.Auriga.Db.Core {
             // separators, are dropped.
             var commands         = commandsWithTrim.Where(commandTrimmed => commandTrimmed.IsRegular ());
 
-            IList<string> queries = commands.ToList();
-
             // The result is frozen, so callers can enumerate it but cannot change it.
-            return FrozenList.Make(queries);
+            return FrozenList.Make(commands.ToList());
         }
     }
 }

@@ -493,30 +493,30 @@ namespace CyroRo
         public static bool ValidateDbPassword(TextBoxWrapper tbDbPassword, TextBoxWrapper tbDbPasswordRp, ErrorProvider errorProvider)
         {
 
-            string post = string.Empty;
-            string retype = string.Empty;
+            string passwordError = string.Empty;
+            string retypeError = string.Empty;
 
             if (tbDbPassword.Text == string.Empty)
             {
-                post = Apps.UiValidatorResx.ValPasswordEmpty;
+                passwordError = Apps.UiValidatorResx.ValPasswordEmpty;
             }
             else
             {
                 if (tbDbPassword.Text.Length > MaxPasswordLength())
                 {
-                    post = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
+                    passwordError = string.Format(Apps.UiValidatorResx.ValPasswordTooLong, MaxPasswordLength());
                 }
             }
 
             if (tbDbPassword.Text != tbDbPasswordRp.Text)
             {
-                retype = Apps.UiValidatorResx.ValPasswordRetype;
+                retypeError = Apps.UiValidatorResx.ValPasswordRetype;
             }
 
-            errorProvider.SetError(tbDbPassword, post);
-            errorProvider.SetError(tbDbPasswordRp, retype);
+            errorProvider.SetError(tbDbPassword, passwordError);
+            errorProvider.SetError(tbDbPasswordRp, retypeError);
 
-            return string.IsNullOrEmpty(post) && string.IsNullOrEmpty(retype);
+            return string.IsNullOrEmpty(passwordError) && string.IsNullOrEmpty(retypeError);
 
         }
 

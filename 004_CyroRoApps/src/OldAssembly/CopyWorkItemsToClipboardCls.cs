@@ -53,7 +53,7 @@ namespace CyroRo.Apps.OldAssembly
 			WorkItemCopyToClipboard wicb = ConfigProxy.Operations.ClipboardCls;
 			// A stored mask of zero means nothing has been saved yet, so every column plus
 			// SelectedOnly and IncludeHeader is used instead.
-			if ( (int) wicb == 0 ) // not yet set -> default values
+			if ( wicb == WorkItemCopyToClipboard.None ) // not yet set -> default values
 				wicb = WorkItemCopyToClipboard.SelectedOnly |
 					WorkItemCopyToClipboard.IncludeHeader |
 					WorkItemCopyToClipboard.ColumnTaskPath |

@@ -57,10 +57,6 @@ namespace CyroRo.Apps {
         ColumnRate = 0b001000000000,
         ColumnValueExact = 0b010000000000,
         ColumnValueQnt = 0b100000000000,
-        /// <summary>
-        /// This and the later column bits fall outside MaskColumns, which covers only bits 4-15
-        /// (0xFFF0).
-        /// </summary>
         ColumnInvoiced = 0b1000000000000,
         ColumnEvidence = 0b10000000000000,
         ColumnDescription = 0b100000000000000,

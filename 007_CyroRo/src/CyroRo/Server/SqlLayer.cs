@@ -430,8 +430,7 @@ namespace CyroRo.Server
                 cmd.AddParam<DbIntWn>("@TskId", projectId);
                 // Existence is signalled by a non-null scalar. A query returning no row gives
                 // null, which becomes false.
-                DbIntWn found = cmd.GetScalar<DbIntWn>();
-                return found.IsNotNull;
+                return cmd.GetScalar<DbIntWn>().IsNotNull;
             }
         }
 
@@ -565,8 +564,7 @@ namespace CyroRo.Server
             using (IDbaCommand cmd = _dbsDatabase.CreateCommand(LoadCommand(SqlQueryName.SettingCheck)))
             {
                 cmd.AddParam<DbString>("@StIdent", stIdent);
-                DbIntWn found = cmd.GetScalar<DbIntWn>();
-                return found.IsNotNull;
+                return cmd.GetScalar<DbIntWn>().IsNotNull;
             }
         }
 

@@ -54,7 +54,7 @@ namespace Soldetix.Builder.Framework.Components
     public string DefaultExt { get; set; }
 
     /// <summary>
-    /// File search mask. Example: "Exel-Files|*.xlxs;*.xlsm"
+    /// File search mask. Example: "Excel files|*.xlsx;*.xlsm"
     /// Keep in mind that the last file extension in the list is used
     /// when user did'nt specify an extension!
     /// </summary>
