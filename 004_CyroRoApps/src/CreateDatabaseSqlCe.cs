@@ -22,7 +22,7 @@ namespace CyroRo.Apps
             var mtrcs = DbaMetrics.Instance[DbaEngine.MsSqlCompact];
             // Overrides the designer's 30000-character limit; the identifier is capped at 8
             // characters.
-            this.tbDbIdent.Properties.MaxLength = 8;
+            this.tbDbIdent.Properties.MaxLength = Belsavo.Apps.Defs.MaxFieldLengths.DatabaseSid;
             // Password limits come from the SqlCe engine metrics and override the designer value,
             // so both boxes accept the same maximum.
             this.tbDbPassword.Properties.MaxLength = mtrcs.MaxPasswordLength;
@@ -73,8 +73,7 @@ namespace CyroRo.Apps
         private void btnSaveDbFile_Click(object sender, EventArgs e)
         {
             String selFile;
-            var stdDlgRes = DialogBoxCenter.StandardDialog(new SaveSdfFile(), out selFile);
-            if (stdDlgRes)
+            if (DialogBoxCenter.StandardDialog(new SaveSdfFile(), out selFile))
             {
                 this.tbDbLocation.Text = selFile;
             }
@@ -89,8 +88,7 @@ namespace CyroRo.Apps
         private void btnRestoreBackup_Click(object sender, EventArgs e)
         {
             String selFile;
-            var stdDlgRes = DialogBoxCenter.StandardDialog(new OpenBackupFile(), out selFile);
-            if (stdDlgRes)
+            if (DialogBoxCenter.StandardDialog(new OpenBackupFile(), out selFile))
             {
                 this.tbBackupLocation.Text = selFile;
                 this.validateRestore();
@@ -151,7 +149,7 @@ namespace CyroRo.Apps
             return UiValidator.ValidateDbIdent(tbDbIdent, this.errorProvider, true);
         }
 
-        private void tbDbName_Leave(object sender, EventArgs e)
+        private void tbDbIdent_Leave(object sender, EventArgs e)
         {
             // On leave the identifier is checked with false as the last argument, while OK passes
             // true.

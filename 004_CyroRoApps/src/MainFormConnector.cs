@@ -229,10 +229,10 @@ namespace CyroRo.Apps
 
 			// Aktualizowanie aplikacji ::TN::0:5bce14acdefc::
 			string path = null;
-			// Only bit 2 of the restart reason means an installed update; without it, or when the
-			// new executable cannot be resolved or is missing, the current build restarts as
-			// before, otherwise the new executable starts and this one exits.
-			if ((((int)CoreCtx.Restart.RestartReason) & 2) == 0 ||
+			// Only the NewVersion reason means an installed update; without it, or when the new
+			// executable cannot be resolved or is missing, the current build restarts as before,
+			// otherwise the new executable starts and this one exits.
+			if ((CoreCtx.Restart.RestartReason & RestartManagerReason.NewVersion) == 0 ||
 				CoreCtx.Updates.VersionInstalled.IsEmpty() ||
 				!NewVersionManager.GetFullExecPath(CoreCtx.Updates.VersionInstalled, out path) ||
 				string.IsNullOrEmpty(path) ||
@@ -354,12 +354,10 @@ namespace CyroRo.Apps
 		{
 			Version versionFrom;
 			Version versionTo;
-			bool openPasswordSucceeded;
 
 			try
 			{
-				openPasswordSucceeded = this.OpenBusinessLayerCore_Password(databaseLocation, ref databasePassword);
-				return openPasswordSucceeded;
+				return this.OpenBusinessLayerCore_Password(databaseLocation, ref databasePassword);
 			}
 			catch (InvalidDbVersionException exception)
 			{
@@ -597,9 +595,9 @@ namespace CyroRo.Apps
 			}
 
 			// Oznaczanie wybranego elementu ::TN::0:5bce14ad3169::
-			string dv = ClientCtx.SLink.IsOpen ? ClientCtx.SLink.DbLocation : null;
+			string openDbLocation = ClientCtx.SLink.IsOpen ? ClientCtx.SLink.DbLocation : null;
 			foreach (BarButtonItemLink mi in this.mfConnector.RecentDatabases.ItemLinks)
-				mi.Item.Down = dv != null && string.Compare(dv, ((MenuItemPath)mi.Item).Path, StringComparison.OrdinalIgnoreCase) == 0;
+				mi.Item.Down = openDbLocation != null && string.Compare(openDbLocation, ((MenuItemPath)mi.Item).Path, StringComparison.OrdinalIgnoreCase) == 0;
 		}
 		#endregion
 		#region Pasek statusu ::TN::0:5bce14ad3915::

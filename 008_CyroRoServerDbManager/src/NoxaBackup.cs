@@ -347,8 +347,8 @@ namespace CyroRo.Server.DbManager
 					xtw.WriteStartElement(entityDbInfo);
 					xtw.WriteElementString(entityDbInfoTime, Obj2Txt(DbTimeWn.Now));
 					xtw.WriteElementString(entityDbInfoLoc, database.Source);
-					// DB_GUID is passed to the Guid byte-array constructor, so it must be exactly
-					// 16 bytes or this throws.
+					// DB_GUID is parsed by the Guid string constructor, so text that is no GUID
+					// throws.
 					xtw.WriteElementString(entityDbInfoGuid, new Guid(dbData.DB_GUID.ValueNative).ToString());
 					xtw.WriteElementString(entityDbInfoSid, dbData.DB_SID.ValueNative);
 					xtw.WriteElementString(entityDbInfoVer, dbData.DB_VER.ValueNative.Trim());
@@ -401,7 +401,7 @@ namespace CyroRo.Server.DbManager
 				ctx.Writer.WriteAttributeString(propTaskContainer, Obj2Txt(task.TSK_CONTAINER.ValueNative));
 				// Writes pinned as favourite greater than zero, so readers of pre-V3 files still
 				// find the attribute.
-				ctx.Writer.WriteAttributeString(propTaskPinned, Obj2Txt(task.TSK_FAVOURITE.ValueNative > 0));
+				ctx.Writer.WriteAttributeString(propTaskPinned, Obj2Txt(task.TSK_FAVOURITE.ValueNative > BkpConst.ProjectRegular));
 				ctx.Writer.WriteAttributeString(propTaskFavourite, Obj2Txt(task.TSK_FAVOURITE));
 				ctx.Writer.WriteAttributeString(propTaskHidden, Obj2Txt(task.TSK_HIDDEN.ValueNative));
 				ctx.Writer.WriteAttributeString(propTaskRate, Obj2Txt(task.TSK_RATE));
@@ -612,7 +612,7 @@ namespace CyroRo.Server.DbManager
 						TSK_CREATED = Txt2NoxaTime(getAttribute(propTaskCreated, InvStructureErr.MissingTaskCreated)),
 						TSK_FAVOURITE = ctx.BackupVersionId < BackupVersionId.BackupVersionV3
 							                ? Txt2Boolean(getAttribute(propTaskPinned, InvStructureErr.MissingTaskPinned))
-								                  .ValueNative ? 1 : 0
+								                  .ValueNative ? BkpConst.ProjectPinned : BkpConst.ProjectRegular
 							                : Txt2NoxaReqInt(getAttribute(propTaskFavourite, InvStructureErr.MissingTaskFavourite)),
 						TSK_NICKNAME = ctx.BackupVersionId < BackupVersionId.BackupVersionV3 ? DbString.Null : getAttribute(propTaskNickname),
 						TSK_CONTAINER = Txt2Boolean(getAttribute(propTaskContainer, InvStructureErr.MissingTaskContainer)),
@@ -755,17 +755,17 @@ namespace CyroRo.Server.DbManager
 		{
 			DatabaseCreatorInfo.Check("DatabaseCreator.CreateSQLCE", info);
 
-			var finder = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact);
+			var driver = DbaDrivers.Ptr.GetDriver(DbaEngine.MsSqlCompact);
 			// Deletes any existing file at the location first, so creating overwrites silently.
-			finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
-			finder.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, info.PasswordTxt));
+			driver.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
+			driver.CreateDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, info.PasswordTxt));
 
 			try
 			{
 				// The version is the application's current one, stored through the setup script's
 				// @VERSION parameter, so a new database starts at the running version.
 				var initVer = ApkDbVersion.GetVersion().ToString();
-				using (var db = finder.GetDatabase())
+				using (var db = driver.GetDatabase())
 				{
 					db.Open(new DbaSpecification(info.Location, DbaOpenMode.ReadWrite, info.PasswordTxt));
 
@@ -781,7 +781,7 @@ namespace CyroRo.Server.DbManager
 			}
 			catch
 			{
-				finder.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
+				driver.DeleteDatabase(new DbaSpecification(info.Location, DbaOpenMode.Unspecified, null));
 				throw;
 			}
 		}

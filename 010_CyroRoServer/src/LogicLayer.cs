@@ -218,11 +218,11 @@ namespace CyroRo.Server {
 
 		IFrozenCollection<IDtoProject> ILogicLayerProject.GetByParent(DbIntWn parentId) {
 			ThrowIfDisposed();
-			List<IDtoProject> personList = new List<IDtoProject>();
-			foreach(Recs.RecordProject recordPerson in sqlLayer.ProjectEnumerate(parentId)) {
-				personList.Add(RecordWrapper.Wrap(recordPerson));
+			List<IDtoProject> projects = new List<IDtoProject>();
+			foreach(Recs.RecordProject recordProject in sqlLayer.ProjectEnumerate(parentId)) {
+				projects.Add(RecordWrapper.Wrap(recordProject));
 			}
-			return FrozenCollection.MakeInstance(personList);
+			return FrozenCollection.MakeInstance(projects);
 		}
 
 		void ILogicLayerProject.ChangeParent(NotificationCollector nCollector, DbIntWn taskId, DbIntWn parentId) {
@@ -742,10 +742,10 @@ namespace CyroRo.Server {
 				return;
 
 			// Тут задачка проверить контракты - нельзя менять настройки
-			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
-				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.DescriptionX | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
+			if((fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.Description | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced)) != 0)
+				throw ExceptionFactory.LogicLayer_ProhibitedTaskFieldChange(fields & ~(TaskChangedFields.Name | TaskChangedFields.Nickname | TaskChangedFields.Description | TaskChangedFields.IsContainer | TaskChangedFields.Favourite | TaskChangedFields.IsHidden | TaskChangedFields.Rate | TaskChangedFields.InitInvoiced));
 			if(newTaskRecord.TSK_CONTAINER.ValueNative) {
-				if(newTaskRecord.TSK_FAVOURITE.ValueNative != 0)
+				if(newTaskRecord.TSK_FAVOURITE.ValueNative != (int)ProjectFavourite.Regular)
 					throw ExceptionBusiness.Logic_PinnedAndFavCannotBeContainers();
 			}
 
@@ -837,7 +837,7 @@ namespace CyroRo.Server {
 			if(rec1.TSK_CREATED != rec2.TSK_CREATED)
 				fields |= TaskChangedFields.DateCreated;
 			if(rec1.TSK_DESCRIPTION != rec2.TSK_DESCRIPTION)
-				fields |= TaskChangedFields.DescriptionX;
+				fields |= TaskChangedFields.Description;
 			if(rec1.TSK_NICKNAME != rec2.TSK_NICKNAME)
 				fields |= TaskChangedFields.Nickname;
 			if(rec1.TSK_ID != rec2.TSK_ID)
@@ -1185,7 +1185,7 @@ namespace CyroRo.Server {
 					TSK_PARENT_ID = targetId,
 					TSK_DESCRIPTION = srcNode.Item.TSK_DESCRIPTION,
 					TSK_CONTAINER = srcNode.Item.TSK_CONTAINER,
-					TSK_FAVOURITE = 0,
+					TSK_FAVOURITE = (int)ProjectFavourite.Regular,
 					TSK_HIDDEN = asHidden,
 					TSK_ORDER = ++orderEnd,
 					TSK_RATE = srcNode.Item.TSK_RATE,

@@ -413,8 +413,8 @@ namespace CyroRo.Apps.Adapters
 		bool IsPossibleHighlightNotAdjacentItems()
 		{
 			return !optionSortByPath.Checked
-				&& filterByHidden.SelectedIndex == 0
-				&& filterByInvoiced.SelectedIndex == 0
+				&& filterByHidden.SelectedIndex == (int)FilterByHidden.NoFiltering
+				&& filterByInvoiced.SelectedIndex == (int)FilterByInvoiced.NoFiltering
 				&& string.IsNullOrEmpty(filterComment.Text)
 				&& string.IsNullOrEmpty(filterTaskPath.Text)
 				&& string.IsNullOrEmpty(filterEvidence.Text);
@@ -811,10 +811,10 @@ namespace CyroRo.Apps.Adapters
 
 			// Without SelectedOnly every filtered row is copied in sorted order. Otherwise only the
 			// selected rows are copied, in view order.
-			IEnumerable<DvNamedWorkItem> consumer = (ctc & WorkItemCopyToClipboard.SelectedOnly) == 0 ?
+			IEnumerable<DvNamedWorkItem> itemsToCopy = (ctc & WorkItemCopyToClipboard.SelectedOnly) == 0 ?
 				sortedList :
 				workItemsListView.SelectedItems.Cast<ListViewItem>().Select(lv => (DvNamedWorkItem)lv.Tag);
-			foreach (DvNamedWorkItem namedWorkItem in consumer)
+			foreach (DvNamedWorkItem namedWorkItem in itemsToCopy)
 			{
 				WiData wiData;
 				// Copied durations and amounts are the range-clipped values, the same as the
@@ -1841,8 +1841,8 @@ namespace CyroRo.Apps.Adapters
 				// query runs once at the end instead of once per control.
 				inLockFilter = true;
 				optionSortByPath.Checked = false;
-				filterByInvoiced.SelectedIndex = 0;
-				filterByHidden.SelectedIndex = 0;
+				filterByInvoiced.SelectedIndex = (int)FilterByInvoiced.NoFiltering;
+				filterByHidden.SelectedIndex = (int)FilterByHidden.NoFiltering;
 				filterTaskPath.Text = string.Empty;
 				filterComment.Text = string.Empty;
 				filterEvidence.Text = string.Empty;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Belsavo.Apps.Defs;
 using CyroRo.Apps.Extensions;
 using CyroRo.Server;
 using Soldetix.Auriga.App.WinForms;
@@ -604,7 +605,7 @@ namespace CyroRo.Apps.Adapters
             if (jobTaskId == taskId)
                 return;
 
-            var oldTemp = jobTaskId;
+            var oldJobTaskId = jobTaskId;
             // The id is stored even before the tree exists, so PopulateTree draws the running icon
             // correctly later.
             jobTaskId = taskId;
@@ -613,9 +614,9 @@ namespace CyroRo.Apps.Adapters
                 return;
 
             // Only the old and new running tasks change icon, and only when they have nodes.
-            if (oldTemp.IsNotNull && GetTaskVisibility(oldTemp))
+            if (oldJobTaskId.IsNotNull && GetTaskVisibility(oldJobTaskId))
             {
-                SetupNodeIcon(GetNode(oldTemp));
+                SetupNodeIcon(GetNode(oldJobTaskId));
             }
             if (jobTaskId.IsNotNull && GetTaskVisibility(jobTaskId))
             {
@@ -989,9 +990,9 @@ namespace CyroRo.Apps.Adapters
                 {
                     // Names over 64 characters are refused, and editing restarts with the typed
                     // text so the user can shorten it.
-                    if (checkedLabel.Length > 64)
+                    if (checkedLabel.Length > MaxFieldLengths.TaskName)
                     {
-                        DialogBoxUI.TextError(string.Format(ClientResx.LongTaskName, 64));
+                        DialogBoxUI.TextError(string.Format(ClientResx.LongTaskName, MaxFieldLengths.TaskName));
                         fForcedBeginEdit = true;
                     }
                     else

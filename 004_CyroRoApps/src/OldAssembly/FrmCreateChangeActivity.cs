@@ -824,9 +824,7 @@ namespace CyroRo.Apps.OldAssembly
         {
             // The dialog closes only when the delete reports success. Otherwise it stays open for
             // further edits.
-            bool deleted = StandardOperations.WorkItem.Delete(_initialTaskId);
-
-            if (deleted)
+            if (StandardOperations.WorkItem.Delete(_initialTaskId))
             {
                 Close();
             }
@@ -924,10 +922,10 @@ namespace CyroRo.Apps.OldAssembly
             try
             {
 
-                TimeSpan durationTimeOfDay = GetDuration();
+                TimeSpan duration = GetDuration();
                 // The end is always the start plus the entered duration. The start never moves
                 // when the duration is edited.
-                SetStop(GetStart() + durationTimeOfDay);
+                SetStop(GetStart() + duration);
 
                 ManageOkButton();
 

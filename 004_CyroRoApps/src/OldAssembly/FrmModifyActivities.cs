@@ -326,25 +326,25 @@ namespace CyroRo.Apps.OldAssembly
             }
 
             DbDecimalWn newRate;
-            // This parse runs even when the rate is kept or copied. If tbRate holds text that
-            // cannot be parsed, the method returns here without saving and without showing an
-            // error, and the dialog stays open.
-            if (!UiValidator.WorkItemRate(null, tbRate, null, out newRate))
+            // This parse runs even when the rate is kept or copied. Text that cannot be parsed
+            // stops the save only when "Set rate to" is selected, since otherwise the rate is
+            // not used.
+            if (!UiValidator.WorkItemRate(null, tbRate, null, out newRate) && radioSet.Checked)
             {
                 return;
             }
 
-            DbBoolWn enumInvoiced = DbBoolWn.Null;
+            DbBoolWn invoiced = DbBoolWn.Null;
             // Only index 2 (False) and index 3 (True) carry a value. Index 0 raises no Invoiced
-            // flag. Any other index leaves enumInvoiced Null.
+            // flag. Any other index leaves invoiced Null.
             switch (cmbInvoiced.SelectedIndex)
             {
-                case 2: enumInvoiced = DbBoolWn.False; break;
-                case 3: enumInvoiced = DbBoolWn.True; break;
+                case 2: invoiced = DbBoolWn.False; break;
+                case 3: invoiced = DbBoolWn.True; break;
             }
             // Description and evidence go through Norm before saving. They are sent every time,
             // but only the fields named in flags are applied.
-            StandardOperations.WorkItem.UpdateMany2(wiCollection, flags, newTaskId, tbDescription.Text.Norm(), newRate, enumInvoiced, tbEvidence.Text.Norm());
+            StandardOperations.WorkItem.UpdateMany2(wiCollection, flags, newTaskId, tbDescription.Text.Norm(), newRate, invoiced, tbEvidence.Text.Norm());
 
             /*@[Saving] #btnOk_Click StandardOperations.WorkItem.UpdateMany2 called with necessary parameters@*/
             Close();

@@ -20,12 +20,11 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
 
       return Array.ConvertAll(
                               source,
-                              λ =>
+                              element =>
                                 {
-                                ICloneableExp<T1>? cl = (ICloneableExp<T1>?)λ;
                                 // Null elements stay null in the copy; the others are replaced by
                                 // their own Clone result.
-                                return cl == null ? default! : cl.Clone();
+                                return element == null ? default! : element.Clone();
                                 }
                               );
       }
@@ -42,7 +41,7 @@ namespace Soldetix.Auriga.Bs.Tools.Extensions
       if (arr1.Length != arr2.Length)
         return false;
 
-      return !arr1.Where((T1? elem, int index) => !arr2[index]!.Equals(elem)).Any();
+      return !arr1.Where((T1? elem, int index) => !object.Equals(arr2[index], elem)).Any();
       }
     }
   }
