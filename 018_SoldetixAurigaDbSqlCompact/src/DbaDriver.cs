@@ -17,8 +17,8 @@ namespace Soldetix.Auriga.Db.SqlCompact
 		}
 
 		/// <summary>
-		/// Re-keys the file by compacting it into a new file that carries the new password; a null
-		/// or empty new password yields an unencrypted database.
+		/// Re-keys the file by compacting it in place (the destination names no file) with the new
+		/// password; a null or empty new password yields an unencrypted database.
 		/// </summary>
 		void IDbaDriver.ChangePassword(DbaSpecification dbSpecification, String newPassword)
 		{
@@ -31,7 +31,7 @@ namespace Soldetix.Auriga.Db.SqlCompact
 					// The source is opened Exclusive so no other connection uses the file while it
 					// is rewritten.
 					engine.LocalConnectionString = ConnectionStringBuilder.Calc(dbSpecification.Location, dbSpecification.Password, DbaOpenMode.Exclusive);
-					engine.Compact(ConnectionStringBuilder.Calc(dbSpecification.Location, newPassword, DbaOpenMode.Unspecified));
+					engine.Compact(ConnectionStringBuilder.Calc(String.Empty, newPassword, DbaOpenMode.Unspecified));
 				}
 			}
 			catch (SqlCeException ex)

@@ -135,13 +135,18 @@ namespace System.Data.SqlServerCe
 
 		/// <summary>
 		/// Copies the database into the destination with the destination's password (none gives a
-		/// plain file); the same path as the source, or none, rewrites the source in place.
+		/// plain file); a destination that names no file rewrites the source in place, one that
+		/// exists is refused.
 		/// </summary>
 		public void Compact(string destConnectionString)
 		{
 			string source = SqlCeConnection.Setting(SqlCeConnection.Parse(LocalConnectionString), "Data Source");
 			DbConnectionStringBuilder destination = SqlCeConnection.Parse(destConnectionString);
 			string target = SqlCeConnection.Setting(destination, "Data Source");
+			if (File.Exists(target))
+			{
+				throw new SqlCeException(25114, String.Format("The database file already exists '{0}'.", target), null);
+			}
 			string copy = (target.Length > 0 ? target : source) + ".compact";
 
 			File.Delete(copy);
